@@ -1,0 +1,30 @@
+public class BankInfo : Bean
+{
+    public string bankCardID = string.Empty; //银行卡号
+
+    public string userName = string.Empty; //收款人姓名
+
+    public string idCard = string.Empty; //身份证号
+        
+    protected override int writing(){
+        writeString(bankCardID);
+        writeString(userName);
+        writeString(idCard);
+        return base.writing();
+    }
+
+    protected override int reading(){
+        bankCardID = readString();
+        userName = readString();
+        idCard = readString();
+        return base.reading();
+    }
+
+    public override int getBytesNum(){
+        int l_num = 0;
+        l_num += getNum(bankCardID);
+        l_num += getNum(userName);
+        l_num += getNum(idCard);
+        return l_num;
+    }
+}

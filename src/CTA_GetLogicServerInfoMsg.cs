@@ -1,0 +1,27 @@
+//请求逻辑服务器地址
+
+public class CTA_GetLogicServerInfoMsg : Message
+{
+    protected override int writing(){
+
+        return base.writing();
+    }
+
+    protected override int reading(){
+
+        return base.reading();
+    }
+
+    public override int getBytesNum(){
+
+        int l_num = 0;
+
+        return l_num;
+    }
+
+    public override int getID()
+    {
+        return (int)E_PROTOCAL_MESSAGE.CTA_101;
+    }
+
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class CTL_DelVideoChatMsg : Message {
+    public string orderID = string.Empty;
+    protected override int writing()
+    {
+        writeString(orderID);
+        return base.writing();
+    }
+    protected override int reading()
+    {
+        orderID = readString();
+        return base.reading();
+    }
+    public override int getBytesNum()
+    {
+        int num = 0;
+        num += getNum(orderID);
+        return num;
+    }
+    public override int getID()
+    {
+        return 363;
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class CustomMonoBehaviour : MonoBehaviour
+{
+
+    /// <summary>
+    /// 清除物体子对象
+    /// </summary>
+    /// <param name="trans"></param>
+    public void ClearAllChild(Transform trans)
+    {
+        for (int i = 0; i < trans.childCount; ++i)
+        {
+            Destroy(trans.transform.GetChild(i).gameObject);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LTC_FeedBackResultHandler : Handler
+{
+    public override void action()
+    {
+        var msg = message as LTC_FeedBackResultMsg;
+    }
+}

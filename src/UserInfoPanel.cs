@@ -1,0 +1,319 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+
+//查看用户信息面板
+public class UserInfoPanel : MyBasePanel
+{
+    private UserItemInfo _userInfo = null;
+
+    private Text _txtName;
+    private Text _txtMoney;
+    private Text _txtAge;
+    private Text _txtHome;
+    private Text _txtID;
+    private Text _txtTip;
+    private Image _btnCallImage;
+    private Image _imgSex;
+
+    //滚动视图
+    private PageScrollView _pagePicSV;
+    private Image _imgMoney;
+
+
+    private RectTransform _giftRoot;
+    private RectTransform _tipRoot;
+
+    private RectTransform _contentRoot;
+
+    private const int INIT_CONTENT_H=1455;
+    private const int INIT_ROOT_MORE_H = 95;
+    private const int OFFSET_H = 40;
+    public override void InitPanelInfo()
+    {
+        base.InitPanelInfo();
+
+        _txtName = GetControl<Text>("txtName");
+        _txtMoney = GetControl<Text>("txtMoney");
+        _txtAge = GetControl<Text>("txtAge");
+        _txtHome = GetControl<Text>("txtHome");
+        _txtID = GetControl<Text>("txtID");
+        _txtTip = GetControl<Text>("txtTip");
+        _imgSex = GetControl<Image>("imgSex");
+
+        _pagePicSV = GlobalUtil.GetChildGameObjectComponent<PageScrollView>(gameObject, "ScrollViewPic");
+
+        _imgMoney = GetControl<Image>("imgMoney");
+
+
+        _contentRoot = GlobalUtil.GetChildGameObjectComponent<RectTransform>(gameObject, "Content");
+
+        _giftRoot= GlobalUtil.GetChildGameObjectComponent<RectTransform>(gameObject, "rootGift"); 
+
+        _tipRoot = GlobalUtil.GetChildGameObjectComponent<RectTransform>(gameObject, "rootTip");
+
+
+        _btnCallImage = GetControl<Button>("btnCall").GetComponent<Image>();
+
+        ShowMore(false);
+
+        HideMe();
+    }
+
+    private void ShowMore(bool isShow)
+    {
+        GetControl<Button>("imgMore").gameObject.SetActive(isShow);
+    }
+
+    public override void ShowMe()
+    {
+        base.ShowMe();
+        BaseManager<UIManager>.GetInstance().HidePanel("MainPanel");
+    }
+
+    public override void HideMe()
+    {
+        base.HideMe();
+        BaseManager<UIManager>.GetInstance().ShowPanel("MainPanel");
+    }
+
+    public override void OnPointerClick(CustomControl control)
+    {
+        base.OnPointerClick(control);
+
+        if (control.name == "btnCall")
+        {
+            if (_userInfo != null)
+            {
+                BaseManager<VideoChatMgr>.GetInstance().CallUser(_userInfo);
+            }
+        }
+        else if (control.name == "btnMsg")
+        {
+            if (BaseManager<UserMgr>.GetInstance().CheckLogined() && _userInfo != null)
+            {
+                BaseManager<ChatMgr>.GetInstance().SendMsgToUser(_userInfo.userID, _userInfo.userName, _userInfo.userHead);
+            }
+        }
+        else if (control.name == "btnFriend")
+        {
+            if (BaseManager<UserMgr>.GetInstance().CheckLogined() && _userInfo != null)
+            {
+                if (BaseManager<UserMgr>.GetInstance().mainUserInfo.userID == _userInfo.userID)
+                {
+                    BaseManager<TipsMgr>.GetInstance().ShowCenterTip("不能添加自己为好友");
+                    return;
+                }
+
+                if (BaseManager<FriendMgr>.GetInstance().blackMap.ContainsKey(_userInfo.userID))
+                {
+                    BaseManager<TipsMgr>.GetInstance().ShowCenterTip("对方在你的黑名单中,请先从黑名单中将其移除");
+                    return;
+                }
+
+                if (BaseManager<FriendMgr>.GetInstance().myFriendMap.ContainsKey(_userInfo.userID))
+                {
+                    BaseManager<TipsMgr>.GetInstance().ShowCenterTip("对方已是好友");
+                    return;
+                }
+
+                BaseManager<FriendMgr>.GetInstance().SendCTL_RequestAddFriendMsg(_userInfo.userID);
+                BaseManager<TipsMgr>.GetInstance().ShowCenterTip("好友请求已发送");
+            }
+        }
+        else if (control.name == "btnEdit")
+        {
+            BaseManager<SDKManager>.GetInstance().ShowOrHideWaitPanel(true, "请稍等");
+            BaseManager<UserMgr>.GetInstance().SendCTL_CanCheckUserInfoMsg();
+        }
+        else if (control.name == "btnMore")
+        {
+            ShowMore(true);
+        }
+        else if (control.name == "imgMore")
+        {
+            ShowMore(false);
+        }
+        else if (control.name == "btnBlack")
+        {
+            if (_userInfo == null)
+            {
+                BaseManager<TipsMgr>.GetInstance().ShowCenterTip("不能对自己进行此操作");
+            }
+            else if (BaseManager<UserMgr>.GetInstance().CheckLogined() && _userInfo != null)
+            {
+                BaseManager<FriendMgr>.GetInstance().SendCTL_AddBlackMsg(_userInfo.userID);
+                BaseManager<TipsMgr>.GetInstance().ShowCenterTip("请求已发送"); 
+            }
+            ShowMore(false);
+        }
+        else if (control.name == "btnWarning")
+        {
+            ShowMore(false);
+        }
+    }
+
+    private void InitGiftInfo()
+    {
+        if (_userInfo != null)
+        {
+            var g = TextUtil.splitStr(_userInfo.giftInfo,1);
+            for (int i = 1; i <= 6; i++)
+            {
+                GetControl<Text>("txt" + (i)).text = BaseManager<GiftMgr>.GetInstance().giftInfos[i - 1].giftName + "x" + ((g.Length == 0) ? "0" : g[i - 1]);
+            }
+        }
+        else
+        {
+            var temMainInfo = BaseManager<UserMgr>.GetInstance().mainUserInfo;
+            if (temMainInfo.userState != 4)
+            {
+                return;
+            }
+            else
+            {
+                GlobalUtil.Log("礼物信息面板刷新"+temMainInfo.giftInfo);
+
+                var g = TextUtil.splitStr(temMainInfo.giftInfo, 1);
+                for (int i = 1; i <= 6; i++)
+                {
+                    GetControl<Text>("txt" + (i)).text = BaseManager<GiftMgr>.GetInstance().giftInfos[i - 1].giftName + "x" + ((g.Length == 0) ? "0" : g[i - 1]);
+                }
+            }
+        }
+    }
+
+    private void InitPicInfo()
+    {
+        if (_userInfo != null)
+        {
+            _pagePicSV.AddPicPath(_userInfo.userID, _userInfo.userHead,_userInfo.imgInfo);
+        }
+        else
+        {
+            _pagePicSV.AddPicPath(BaseManager<UserMgr>.GetInstance().mainUserInfo.userID, BaseManager<UserMgr>.GetInstance().mainUserInfo.userHead, BaseManager<UserMgr>.GetInstance().mainUserInfo.imgInfo);
+        }
+    }
+
+    public void InitInfo(UserItemInfo info = null)
+    {
+        _userInfo = info;
+
+        //以下按钮，不是自己才能显示
+        GetControl<Button>("btnCall").gameObject.SetActive(_userInfo == null ? false : true);
+        GetControl<Button>("btnMsg").gameObject.SetActive(_userInfo == null ? false : true);
+        GetControl<Button>("btnFriend").gameObject.SetActive(_userInfo == null ? false : true);
+
+        GetControl<Button>("btnEdit").gameObject.SetActive(_userInfo == null ? true : false);
+
+
+        if (_userInfo != null)
+        {
+            switch (_userInfo.userState)
+            {
+                case 1:
+                    _btnCallImage.overrideSprite = Resources.Load<Sprite>("UIRes/CallState/free");
+                    break;
+                case 2:
+                    _btnCallImage.overrideSprite = Resources.Load<Sprite>("UIRes/CallState/calling");
+                    break;
+                case 3:
+                case 4:
+                    _btnCallImage.overrideSprite = Resources.Load<Sprite>("UIRes/CallState/busy");
+                    break;
+            }
+        }
+
+
+        InitPicInfo();
+
+        if (_userInfo != null)
+        {
+            GetControl<Button>("btnMore").gameObject.SetActive(true);
+
+            _txtName.text = info.userName;
+            _txtMoney.text = info.money + "虾米/每分钟";
+            _txtAge.text = (DateTime.Now.Year - Convert.ToDateTime(info.bornDate).Year).ToString();
+            _txtHome.text = info.bornPos;
+            _txtID.text = info.userID.ToString();
+
+            _txtTip.text = info.userExplain;
+
+            _imgSex.overrideSprite = _userInfo.sex == 1 ? Resources.Load<Sprite>("UIRes/VideoChatItem/boy_o") : Resources.Load<Sprite>("UIRes/VideoChatItem/gril_o");
+
+            if (BaseManager<FriendMgr>.GetInstance().myFriendMap.ContainsKey(_userInfo.userID))
+            {
+                GetControl<Button>("btnFriend").gameObject.SetActive(false);
+            }
+
+            GetControl<Image>("imgMoney").gameObject.SetActive(_userInfo.userType == 4);
+
+            float txtH = _txtTip.preferredHeight;
+            _tipRoot.sizeDelta = new Vector3(_tipRoot.sizeDelta.x, INIT_ROOT_MORE_H+  txtH);
+            _contentRoot.sizeDelta = new Vector3(_contentRoot.sizeDelta.x, INIT_CONTENT_H  + txtH);
+
+            if (info.userType != 4)
+            {
+                //会员
+                _imgMoney.gameObject.SetActive(false);
+                _giftRoot.gameObject.SetActive(false);
+            }
+            else//展示礼物区及水晶虾米
+            {
+                _imgMoney.gameObject.SetActive(true);
+                _giftRoot.gameObject.SetActive(true);
+
+                InitGiftInfo();
+
+                _giftRoot.localPosition = new Vector3(_giftRoot.localPosition.x,_tipRoot.localPosition.y- _tipRoot.sizeDelta.y- OFFSET_H, 0);
+                _contentRoot.sizeDelta = new Vector3(_contentRoot.sizeDelta.x, - _giftRoot.localPosition.y+_giftRoot.sizeDelta.y+ OFFSET_H);
+            }
+        }
+        else
+        {
+            var info_1 = BaseManager<UserMgr>.GetInstance().mainUserInfo;
+            //如果是自己
+            GetControl<Button>("btnMore").gameObject.SetActive(false);
+
+            _txtName.text = info_1.userName;
+            _txtMoney.text = info_1.chargeStandard + "虾米/每种";
+            _txtAge.text = (DateTime.Now.Year - Convert.ToDateTime(info_1.userBorn).Year).ToString();
+            _txtHome.text = info_1.userPos;
+            _txtID.text = info_1.userID.ToString();
+
+            _txtTip.text = info_1.information;
+
+
+
+            GetControl<Image>("imgMoney").gameObject.SetActive(false);
+
+            _imgSex.overrideSprite = info_1.sex == 1 ? Resources.Load<Sprite>("UIRes/VideoChatItem/boy_o") : Resources.Load<Sprite>("UIRes/VideoChatItem/gril_o");
+
+            float txtH = _txtTip.preferredHeight;
+            _tipRoot.sizeDelta = new Vector3(_tipRoot.sizeDelta.x, INIT_ROOT_MORE_H + txtH);
+            _contentRoot.sizeDelta = new Vector3(_contentRoot.sizeDelta.x, INIT_CONTENT_H + txtH);
+
+
+
+            GetControl<Image>("imgMoney").gameObject.SetActive(info_1.userState == 4);
+
+
+
+            if (info_1.userState != 4)
+            {
+                _giftRoot.gameObject.SetActive(false);
+            }
+            else
+            {
+                _giftRoot.gameObject.SetActive(true);
+
+                InitGiftInfo();
+                
+                _giftRoot.localPosition = new Vector3(_giftRoot.localPosition.x, _tipRoot.localPosition.y - _tipRoot.sizeDelta.y - OFFSET_H, 0);
+                _contentRoot.sizeDelta = new Vector3(_contentRoot.sizeDelta.x, -_giftRoot.localPosition.y + _giftRoot.sizeDelta.y + OFFSET_H);
+            }
+        }
+
+       _contentRoot.localPosition = Vector3.zero;
+    }
+}
