@@ -7,6 +7,7 @@ public enum E_MAIN_PAGE
     MSG,
     FRIENT,
     SELF,
+    LOGIN,
 }
 
 public enum E_USER_STATE
@@ -15,6 +16,12 @@ public enum E_USER_STATE
     WAITING,//等待审核
     FAIL,//认证失败
     ANCHOR, //主播
+
+    //对方的通话状态 UserItemInfo.userState
+    ONLINE_STATE = 1,//空闲
+    CALLING_STATE,//呼叫中
+    BUSY_STATE,//忙碌
+    ANSWER_STATE,//通话中
 }
 
 public enum E_TIP_TITLE

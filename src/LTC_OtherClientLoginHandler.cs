@@ -1,0 +1,7 @@
+public class LTC_OtherClientLoginHandler : Handler
+{
+    public override void action()
+    {
+        BaseManager<LoginMgr>.GetInstance().RecLTC_OtherClientLogin();
+    }
+}
