@@ -1,4 +1,5 @@
 using UnityEngine;
+using System;
 using System.Collections.Generic;
 
 /// <summary>
@@ -13,6 +14,9 @@ public class UIManager : BaseManager<UIManager>
     private List<MyBasePanel> _showList = new List<MyBasePanel>();
 
     private Transform _canvas;
+
+    //常驻的底部页签栏和顶部标题栏, 切换页面时不隐藏
+    private readonly string[] _fixedPanels = { "MainPanel", "TopTitlePanel" };
 
     private Transform canvas
     {
@@ -62,13 +66,16 @@ public class UIManager : BaseManager<UIManager>
     }
 
     /// <summary>
-    /// 隐藏所有打开的界面
+    /// 隐藏除页签栏和标题栏外所有显示的界面
     /// </summary>
     public void HideAllPanel()
     {
-        for (int i = _showList.Count - 1; i >= 0; --i)
+        foreach (KeyValuePair<string, MyBasePanel> pair in new List<KeyValuePair<string, MyBasePanel>>(_panelMap))
         {
-            _showList[i].HideMe();
+            if (pair.Value.gameObject.activeSelf && Array.IndexOf(_fixedPanels, pair.Key) < 0)
+            {
+                pair.Value.HideMe();
+            }
         }
     }
 
