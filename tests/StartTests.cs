@@ -82,7 +82,9 @@ public class StartTests
                 string apk = Path.Combine(player.DataDir, "XiaLiao.apk");
                 player.WaitFor("native: AutoInstall(" + apk + ")");
                 Assert.Equal(server.UpdatePackage, File.ReadAllBytes(apk));
-                Assert.Contains("txtPro \"100%\"", player.Show());
+                string screen = player.Show();
+                Assert.Contains("txtPro \"100%\"", screen);
+                Assert.Contains("sliderDown value=100", screen);
                 player.Do("click btnQuit");
                 Assert.True(player.WaitExit());
             }

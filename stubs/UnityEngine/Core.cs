@@ -202,6 +202,8 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject go;
+        // Values the layout gives this component (Type.member=value), applied to every copy.
+        internal List<(string member, string value)> settings;
 
         public GameObject gameObject => go;
         public Transform transform => go?.transform;

@@ -468,6 +468,7 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             Func<Transform, Transform> lookup = t => t != null && map.TryGetValue(t, out var m) ? m : t;
             foreach (var (from, to) in pairs) to.CopyFrom(from, lookup);
+            foreach (var (from, to) in pairs) Resources.ApplySettings(to, from.settings, copy);
             if (parent != null) { copy.rectTransform.parentT = parent; parent.children.Add(copy.rectTransform); }
             else roots.Add(copy);
             RefreshTree(copy);

@@ -249,8 +249,10 @@ namespace UnityEngine
 
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 
-        // One object a line, two spaces of indent a level: [-]name Component Component ...
-        // A leading '-' makes the object start inactive; blank lines and '#' lines are skipped.
+        // One object a line, two spaces of indent a level: [-]name Component Component ... Type.member=value ...
+        // A leading '-' makes the object start inactive; a name with spaces is quoted; Type.member=value
+        // sets a member of that component as the Inspector would (a reference names an object of the layout);
+        // blank lines and '#' lines are skipped.
         internal static GameObject LoadPrefab(string file)
         {
             var lines = File.ReadAllLines(file);
@@ -267,7 +269,7 @@ namespace UnityEngine
                 int depth = indent / 2;
                 if (depth == 0 && root != null) throw new InvalidDataException(where + "a prefab has one root object");
                 if (depth > stack.Count) throw new InvalidDataException(where + "indented more than one level below its parent");
-                var tokens = body.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                var tokens = Tokens(body);
                 string name = tokens[0];
                 bool active = !name.StartsWith("-");
                 if (!active) name = name.Substring(1);
@@ -282,8 +284,17 @@ namespace UnityEngine
                 else root = go;
                 stack.RemoveRange(depth, stack.Count - depth);
                 stack.Add(go);
-                for (int k = 1; k < tokens.Length; k++)
+                for (int k = 1; k < tokens.Count; k++)
                 {
+                    int eq = tokens[k].IndexOf('='), dot = tokens[k].IndexOf('.');
+                    if (eq > 0 && dot > 0 && dot < eq)
+                    {
+                        var target = go.components.FirstOrDefault(c => c.GetType().Name == tokens[k].Substring(0, dot));
+                        if (target == null) throw new InvalidDataException(where + "no component for " + tokens[k]);
+                        if (target.settings == null) target.settings = new List<(string, string)>();
+                        target.settings.Add((tokens[k].Substring(dot + 1, eq - dot - 1), tokens[k].Substring(eq + 1)));
+                        continue;
+                    }
                     var type = ComponentType(tokens[k]);
                     if (type == null) throw new InvalidDataException(where + "unknown component " + tokens[k]);
                     go.AddRaw(type);
@@ -291,6 +302,58 @@ namespace UnityEngine
             }
             if (root == null) throw new InvalidDataException(file + ": no object");
             return root;
+        }
+
+        // Words split by spaces; "a b" is one word.
+        static List<string> Tokens(string line)
+        {
+            var tokens = new List<string>();
+            var word = new StringBuilder();
+            bool quoted = false, any = false;
+            foreach (char ch in line + " ")
+            {
+                if (ch == '"') { quoted = !quoted; any = true; }
+                else if (ch == ' ' && !quoted) { if (any) tokens.Add(word.ToString()); word.Clear(); any = false; }
+                else { word.Append(ch); any = true; }
+            }
+            return tokens;
+        }
+
+        // Sets the layout's values on a component of a scene copy; references are found by name in root.
+        internal static void ApplySettings(Component c, List<(string member, string value)> settings, GameObject root)
+        {
+            if (settings == null) return;
+            c.settings = settings;
+            foreach (var (member, value) in settings)
+            {
+                const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+                PropertyInfo p = null; FieldInfo f = null;
+                for (var t = c.GetType(); t != null && p == null && f == null; t = t.BaseType)
+                {
+                    p = t.GetProperty(member, all | BindingFlags.DeclaredOnly);
+                    f = p == null ? t.GetField(member, all | BindingFlags.DeclaredOnly) : null;
+                }
+                var type = p != null ? p.PropertyType : f?.FieldType ?? throw new InvalidDataException(c.GetType().Name + " has no " + member);
+                object v;
+                if (typeof(Object).IsAssignableFrom(type))
+                {
+                    var found = FindByName(root.transform, value) ?? throw new InvalidDataException("no object " + value + " for " + member);
+                    v = type == typeof(GameObject) ? found.gameObject : (object)found.GetComponent(type);
+                }
+                else v = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+                if (p != null) p.SetValue(c, v); else f.SetValue(c, v);
+            }
+        }
+
+        static Transform FindByName(Transform t, string name)
+        {
+            if (t.name == name) return t;
+            foreach (var ch in t.children)
+            {
+                var found = FindByName(ch, name);
+                if (found != null) return found;
+            }
+            return null;
         }
 
         // A component class by simple name across the loaded assemblies (the scripts' own first).
