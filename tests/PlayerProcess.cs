@@ -11,6 +11,9 @@ using Xunit;
 // driven by the player's commands and read from its output.
 public sealed class PlayerProcess : IDisposable
 {
+    // The server stand-in's port for the tests: VIDEOCHAT_TEST_PORT, else the shipped setting's 7000.
+    public static readonly int Port = int.Parse(Environment.GetEnvironmentVariable("VIDEOCHAT_TEST_PORT") ?? "7000");
+
     public readonly string DataDir;
     private readonly Process _process;
     private readonly List<string> _lines = new List<string>();
@@ -29,6 +32,14 @@ public sealed class PlayerProcess : IDisposable
         info.ArgumentList.Add(Path.GetFullPath(exe));
         info.ArgumentList.Add("--data");
         info.ArgumentList.Add(DataDir);
+        if (Port != 7000)
+        {
+            string overlay = Path.Combine(DataDir + "-resources", "Config");
+            Directory.CreateDirectory(overlay);
+            File.WriteAllText(Path.Combine(overlay, "ServerList.txt"), "localhost:" + Port);
+            info.ArgumentList.Add("--resources");
+            info.ArgumentList.Add(DataDir + "-resources");
+        }
         _process = Process.Start(info);
         _process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (_lines) _lines.Add(e.Data); };
         _process.BeginOutputReadLine();

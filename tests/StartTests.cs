@@ -8,7 +8,7 @@ public class StartTests
 {
     public static GameServer StartServer(string version = "1.1.5", bool maintenance = false)
     {
-        GameServer server = new GameServer(7000, version, maintenance);
+        GameServer server = new GameServer(PlayerProcess.Port, version, maintenance);
         server.Output = null;
         server.Start();
         return server;

@@ -18,6 +18,7 @@ public static class Program
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--data") data = args[i + 1];
+            if (args[i] == "--resources") Host.ResourcesOverlay = Path.GetFullPath(args[i + 1]);
         }
 
         Host.Init(Path.GetFullPath(data));

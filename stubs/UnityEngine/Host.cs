@@ -31,6 +31,8 @@ namespace UnityEngine
         static long activations;
 
         public static string ResourcesRoot { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        // A folder whose files are read before those of ResourcesRoot (e.g. another Config/ServerList.txt).
+        public static string ResourcesOverlay { get; set; }
         public static bool Quitting { get; internal set; }
 
         // Sets the persistent data folder and starts an empty scene at time 0.

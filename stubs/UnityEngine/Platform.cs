@@ -224,6 +224,8 @@ namespace UnityEngine
             if (loaded.TryGetValue(key, out var cached) && cached != null) return cached;
             Object result = null;
             string file = Path.Combine(Host.ResourcesRoot, path);
+            string over = Host.ResourcesOverlay == null ? null : Path.Combine(Host.ResourcesOverlay, path);
+            if (over != null && (File.Exists(over + ".txt") || File.Exists(over + ".bytes") || File.Exists(over + ".prefab"))) file = over;
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 if (File.Exists(file + ".prefab"))
