@@ -22,14 +22,13 @@ public sealed class PlayerProcess : IDisposable
     public PlayerProcess(string dataDir = null)
     {
         DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
-        string exe = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "stubs", "Player", "bin",
-            new DirectoryInfo(AppContext.BaseDirectory).Parent.Name, "net10.0", "Player.dll");
+        string exe = Path.Combine(AppContext.BaseDirectory, "Player.dll");
         ProcessStartInfo info = new ProcessStartInfo("dotnet")
         {
             RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
             StandardOutputEncoding = System.Text.Encoding.UTF8,
         };
-        info.ArgumentList.Add(Path.GetFullPath(exe));
+        info.ArgumentList.Add(exe);
         info.ArgumentList.Add("--data");
         info.ArgumentList.Add(DataDir);
         if (Port != 7000)

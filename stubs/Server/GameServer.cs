@@ -77,7 +77,19 @@ namespace ServerStandIn
 
             AccountsById[SystemUserId] = new Account { UserId = SystemUserId, Name = "系统消息" };
             RegisterAccount();
+            RegisterProfile();
+            RegisterCall();
+            RegisterChat();
+            RegisterFriend();
+            RegisterMoney();
         }
+
+        // Each area's requests, in its own file GameServer.<Area>.cs.
+        partial void RegisterProfile();
+        partial void RegisterCall();
+        partial void RegisterChat();
+        partial void RegisterFriend();
+        partial void RegisterMoney();
 
         public string AndroidUrl { get { return "http://" + Host + ":" + HttpPort + "/update.apk"; } }
 
