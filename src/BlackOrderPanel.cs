@@ -16,6 +16,9 @@ public class BlackOrderPanel : MyBasePanel
     private List<FriendInfoItem> _friendInfos = new List<FriendInfoItem>();
     private Dictionary<string, FriendLetter> _letterInfos = new Dictionary<string, FriendLetter>();
 
+    //列出的名单, 好友界面列好友
+    protected virtual Dictionary<int, FriendInfo> InfoMap { get { return BaseManager<FriendMgr>.GetInstance().blackMap; } }
+
     public override void InitPanelInfo()
     {
         base.InitPanelInfo();
@@ -34,7 +37,7 @@ public class BlackOrderPanel : MyBasePanel
         base.OnPointerClick(control);
         if (control.name == "btnEditor")
         {
-            if (BaseManager<FriendMgr>.GetInstance().blackMap.Count == 0)
+            if (InfoMap.Count == 0)
             {
                 BaseManager<TipsMgr>.GetInstance().ShowCenterTip("黑名单为空");
                 return;
@@ -86,7 +89,7 @@ public class BlackOrderPanel : MyBasePanel
     private IEnumerator<int> UpdateFriend()
     {
         int index = 0;
-        foreach (var info in BaseManager<FriendMgr>.GetInstance().blackMap.Values)
+        foreach (var info in InfoMap.Values)
         {
             string str = NPinyin.Pinyin.GetInitials(info.friendName.Substring(0, 1));
             AddLetter(str, index);
@@ -106,7 +109,7 @@ public class BlackOrderPanel : MyBasePanel
         }
         waitDel.Clear();
         _myScrollView.contentRoot.sizeDelta = Vector2.up * _letterInfos.Count * OFFSET_H_LETTER + Vector2.up * _friendInfos.Count * OFFSET_H_INFO + Vector2.up * 200 * 2;
-        if (BaseManager<FriendMgr>.GetInstance().blackMap.Count == 0 && _isEditor)
+        if (InfoMap.Count == 0 && _isEditor)
         {
             _isEditor = false;
             GetControl<Text>("txtEditor").text = _isEditor ? "完成" : "编辑";

@@ -197,7 +197,7 @@ public class ChatMgr : BaseManager<ChatMgr>
     /// </summary>
     private int SortChatInfo(ChatInfo a, ChatInfo b)
     { 
-        if(a.msgTime <= b.msgTime)
+        if(a.sendTime <= b.sendTime)
         {
             return -1;
         }

@@ -166,7 +166,7 @@ public class SystemUtil
     public static int GetSpellByOneChar(char onechar)
     {
         string strChar = onechar.ToString();
-        byte[] bArr = System.Text.Encoding.Default.GetBytes(strChar);
+        byte[] bArr = System.Text.Encoding.GetEncoding("GB2312").GetBytes(strChar);
 
         //汉字
         if (bArr.Length > 1)

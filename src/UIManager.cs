@@ -105,6 +105,11 @@ public class UIManager : BaseManager<UIManager>
 
     public void AddShowPanel(MyBasePanel panel)
     {
+        //页签栏和标题栏重新显示时不算打开的界面, 返回键不关闭它们
+        if (Array.IndexOf(_fixedPanels, panel.name) >= 0)
+        {
+            return;
+        }
         _showList.Remove(panel);
         _showList.Add(panel);
     }

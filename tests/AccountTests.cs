@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using ServerStandIn;
 using Xunit;
 
@@ -14,34 +13,15 @@ public class AccountTests : IDisposable
         _server.Stop();
     }
 
-    // The SMS code the server prints after the next code request.
+    // Then Players.WaitCode gets the code of the next request.
     private void ForgetCode(string phone)
     {
         lock (_server.Sync) _server.SmsCodes.Remove(phone);
     }
 
-    private string WaitCode(string phone)
-    {
-        for (int i = 0; i < 200; i++)
-        {
-            lock (_server.Sync)
-            {
-                if (_server.SmsCodes.TryGetValue(phone, out string code)) return code;
-            }
-            Thread.Sleep(50);
-        }
-        throw new TimeoutException("no SMS code for " + phone);
-    }
-
     private int Count(string request)
     {
         lock (_server.Sync) return _server.Received.Count(r => r == request);
-    }
-
-    private void WaitUntil(Func<bool> condition, string what)
-    {
-        for (int i = 0; i < 200 && !condition(); i++) Thread.Sleep(50);
-        Assert.True(condition(), what);
     }
 
     private bool Online(string phone)
@@ -50,38 +30,6 @@ public class AccountTests : IDisposable
         {
             return _server.AccountsByPhone.TryGetValue(phone, out Account account) && _server.Online.ContainsKey(account.UserId);
         }
-    }
-
-    // First run: login panel, unknown phone, register with an SMS code.
-    private PlayerProcess Register(string phone, string password = "abc123")
-    {
-        PlayerProcess player = new PlayerProcess();
-        player.WaitScreen("FirstPanel");
-        player.Do("click btnZhu");
-        player.Do("click togAgree");
-        player.Do("type inputPhoneNum " + phone);
-        player.Do("click btnLogin");
-        player.WaitScreen("RegisterPanel");
-        player.Do("click btnGetVC");
-        player.Do("click togAgree");
-        player.Do("type inputVC " + WaitCode(phone));
-        player.Do("type inputPW " + password);
-        player.Do("click btnRegister");
-        player.WaitFor("native: ShowCenterTips(登录成功)");
-        return player;
-    }
-
-    // A known phone on a fresh phone: the password step.
-    private PlayerProcess StartLogin(string phone)
-    {
-        PlayerProcess player = new PlayerProcess();
-        player.WaitScreen("FirstPanel");
-        player.Do("click btnZhu");
-        player.Do("click togAgree");
-        player.Do("type inputPhoneNum " + phone);
-        player.Do("click btnLogin");
-        player.WaitScreen("inputPasswPasswNum");
-        return player;
     }
 
     [Fact]
@@ -130,7 +78,7 @@ public class AccountTests : IDisposable
             player.Do("click btnLogin");
             player.WaitScreen("RegisterPanel");
             player.Do("click btnGetVC");
-            string code = WaitCode("13800000001");
+            string code = Players.WaitCode(_server, "13800000001");
             Assert.Matches("txtGetVC \"[0-9]+s\"", player.Show()); // the countdown
             player.Do("click togAgree");
             player.Do("type inputVC " + code);
@@ -158,8 +106,8 @@ public class AccountTests : IDisposable
     [Fact]
     public void PasswordLoginChecksPassword()
     {
-        Register("13800000002").Dispose();
-        using (PlayerProcess player = StartLogin("13800000002"))
+        Players.Register(_server, "13800000002").Dispose();
+        using (PlayerProcess player = Players.StartLogin("13800000002"))
         {
             player.Do("type inputPasswPasswNum wrong99");
             player.Do("click btnLogin");
@@ -174,14 +122,14 @@ public class AccountTests : IDisposable
     [Fact]
     public void ForgottenPasswordIsChangedByCode()
     {
-        Register("13800000003").Dispose();
-        using (PlayerProcess player = StartLogin("13800000003"))
+        Players.Register(_server, "13800000003").Dispose();
+        using (PlayerProcess player = Players.StartLogin("13800000003"))
         {
             player.Do("click btnForget");
             player.WaitScreen("ChangePwPanel");
             ForgetCode("13800000003");
             player.Do("click btnGetVC");
-            string code = WaitCode("13800000003");
+            string code = Players.WaitCode(_server, "13800000003");
             player.Do("type inputVC " + (code == "1111" ? "2222" : "1111"));
             player.Do("type inputPW newpass1");
             player.Do("click btnChange");
@@ -201,14 +149,14 @@ public class AccountTests : IDisposable
             player.WaitScreen("FirstPanel");
             player.Do("click btnZhu");
             player.Do("click LoginPanel/btnClose");
-            WaitUntil(() => Count("CTL_CancelLoginMsg") == 1, "login panel's close");
+            Players.WaitUntil(() => Count("CTL_CancelLoginMsg") == 1, "login panel's close");
             player.Do("click btnSelfCenter");
             player.Do("click togAgree");
             player.Do("type inputPhoneNum 13800000004");
             player.Do("click btnLogin");
             player.WaitScreen("RegisterPanel");
             player.Do("click RegisterPanel/btnClose");
-            WaitUntil(() => Count("CTL_CancelLoginMsg") == 2, "register panel's close");
+            Players.WaitUntil(() => Count("CTL_CancelLoginMsg") == 2, "register panel's close");
             Assert.DoesNotContain("RegisterPanel", player.Show());
         }
     }
@@ -232,20 +180,20 @@ public class AccountTests : IDisposable
     [Fact]
     public void AfterLoginTheClientReportsAndLogsInAgainByItself()
     {
-        PlayerProcess first = Register("13800000005");
+        PlayerProcess first = Players.Register(_server, "13800000005");
         int id;
         lock (_server.Sync) id = _server.AccountsByPhone["13800000005"].UserId;
         Assert.Contains("native: startBackgroundSocket(localhost, 52014, " + id + ")", first.Output);
-        WaitUntil(() => Count("CTL_UserFromPlatMsg") == 1 && Count("CTL_RequestOffLineMsgMsg") == 1
+        Players.WaitUntil(() => Count("CTL_UserFromPlatMsg") == 1 && Count("CTL_RequestOffLineMsgMsg") == 1
             && Count("CTL_RequestFriendListMsg") == 1, "after-login requests");
         first.Do("quit");
         Assert.True(first.WaitExit());
-        WaitUntil(() => !Online("13800000005"), "the first run's session ends");
+        Players.WaitUntil(() => !Online("13800000005"), "the first run's session ends");
 
         using (PlayerProcess again = new PlayerProcess(first.DataDir))
         {
             again.WaitFor("native: startBackgroundSocket");
-            WaitUntil(() => Online("13800000005"), "auto-login");
+            Players.WaitUntil(() => Online("13800000005"), "auto-login");
             Assert.DoesNotContain("登录成功", again.Output);
             Assert.DoesNotContain("FirstPanel", again.Show());
         }
@@ -255,22 +203,22 @@ public class AccountTests : IDisposable
     [Fact]
     public void PushTokenIsSentAfterLogin()
     {
-        using (PlayerProcess player = Register("13800000006"))
+        using (PlayerProcess player = Players.Register(_server, "13800000006"))
         {
             player.Do("send Main InitPushDeviceToken token-42");
-            WaitUntil(() => { lock (_server.Sync) return _server.AccountsByPhone["13800000006"].PushToken == "token-42"; }, "push token");
+            Players.WaitUntil(() => { lock (_server.Sync) return _server.AccountsByPhone["13800000006"].PushToken == "token-42"; }, "push token");
         }
     }
 
     [Fact]
     public void PauseAndResumeAreReported()
     {
-        using (PlayerProcess player = Register("13800000007"))
+        using (PlayerProcess player = Players.Register(_server, "13800000007"))
         {
             player.Do("pause");
             player.Do("resume");
             player.Do("pause");
-            WaitUntil(() => Count("CTL_UserIsGoBackMsg") == 2, "the first pause is ignored, then resume and pause");
+            Players.WaitUntil(() => Count("CTL_UserIsGoBackMsg") == 2, "the first pause is ignored, then resume and pause");
             lock (_server.Sync) Assert.True(_server.Online.Values.Single().IsBack);
         }
     }
@@ -278,21 +226,21 @@ public class AccountTests : IDisposable
     [Fact]
     public void LostConnectionReconnectsAndLogsInAgain()
     {
-        using (PlayerProcess player = Register("13800000008"))
+        using (PlayerProcess player = Players.Register(_server, "13800000008"))
         {
             _server.Stop();
             player.WaitFor("native: ShowOneBtnTipDialog(提示, 连接断开,尝试重连, 确定)");
             _server.Start();
             player.Do("send Main OneBtnSure");
-            WaitUntil(() => Online("13800000008"), "logged in again after reconnecting");
+            Players.WaitUntil(() => Online("13800000008"), "logged in again after reconnecting");
         }
     }
 
     [Fact]
     public void LoginElsewhereLogsTheFirstPhoneOut()
     {
-        using (PlayerProcess first = Register("13800000009"))
-        using (PlayerProcess second = StartLogin("13800000009"))
+        using (PlayerProcess first = Players.Register(_server, "13800000009"))
+        using (PlayerProcess second = Players.StartLogin("13800000009"))
         {
             second.Do("type inputPasswPasswNum abc123");
             second.Do("click btnLogin");
@@ -306,7 +254,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void LogoutClearsTheAccountAndGoesHome()
     {
-        PlayerProcess player = Register("13800000010");
+        PlayerProcess player = Players.Register(_server, "13800000010");
         player.Do("click btnSelfCenter");
         player.WaitScreen("UserPanel");
         player.Do("click btnSetting");
@@ -318,7 +266,7 @@ public class AccountTests : IDisposable
         string screen = player.Show();
         Assert.Contains("RankMainPanel", screen);
         Assert.DoesNotContain("UserPanel", screen);
-        WaitUntil(() => !Online("13800000010"), "logged out on the server");
+        Players.WaitUntil(() => !Online("13800000010"), "logged out on the server");
         player.Do("quit");
         player.WaitExit();
         using (PlayerProcess again = new PlayerProcess(player.DataDir))
@@ -338,7 +286,7 @@ public class AccountTests : IDisposable
             player.Do("click btnFriend");
             player.WaitScreen("LoginPanel");
         }
-        using (PlayerProcess player = Register("13800000012"))
+        using (PlayerProcess player = Players.Register(_server, "13800000012"))
         {
             player.Do("click btnMsg");
             string screen = player.WaitScreen("MessagePanel");
@@ -361,7 +309,7 @@ public class AccountTests : IDisposable
     [Fact]
     public void MePageShowsTheUserAndOpensItsPanels()
     {
-        using (PlayerProcess player = Register("13800000013"))
+        using (PlayerProcess player = Players.Register(_server, "13800000013"))
         {
             int id;
             lock (_server.Sync) id = _server.AccountsByPhone["13800000013"].UserId;

@@ -18,7 +18,7 @@ namespace ServerStandIn
         public int Money;                         // new accounts start with no money
         public int UserSet;                       // bit mask: 1 no-disturb, 16 call sound off, 32 message sound off
         public string Pos = string.Empty;
-        public string Born = string.Empty;
+        public string Born = "1990-01-01";        // always a date: the client reads an age from it
         public string ImgInfo = string.Empty;     // ';'-separated FTP names
         public int ChargeStandard;
         public string GiftInfo = string.Empty;
@@ -34,6 +34,7 @@ namespace ServerStandIn
         public byte PlatType;                     // CTL_UserFromPlatMsg
         public string PlatAccount = string.Empty;
         public Dictionary<int, byte> Friends = new Dictionary<int, byte>();                 // friend id -> friendType (0 friend, 1 blacklisted)
+        public List<int> FriendRequests = new List<int>();                                  // ids of users whose friend request waits for this one's answer
         public Dictionary<int, List<ChatInfo>> OfflineChats = new Dictionary<int, List<ChatInfo>>(); // sender id -> chats kept until CTL_RequestOffLineMsgMsg
 
         /// <summary>A fresh UserInfo bean (each reply writes its own copy).</summary>

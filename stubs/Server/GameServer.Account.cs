@@ -44,7 +44,6 @@ namespace ServerStandIn
             On<CTL_UserPostCodeMsg>(UserPostCode);
             On<CTL_UserIsGoBackMsg>(UserIsGoBack);
             On<CTL_RequestOffLineMsgMsg>(RequestOffLineMsg);
-            On<CTL_RequestFriendListMsg>(RequestFriendList);
         }
 
         private void AddGift(int id, string name, int price)
@@ -84,6 +83,7 @@ namespace ServerStandIn
             LTC_HeartBeatMsg reply = new LTC_HeartBeatMsg();
             reply.serverTime = NowMs();
             session.Send(reply);
+            ChargeCall(session);
         }
 
         // J3: the gift table, asked for on every connection
@@ -265,33 +265,6 @@ namespace ServerStandIn
             account.OfflineChats.Clear();
         }
 
-        // after login: the friend and black lists
-        private void RequestFriendList(Session session, CTL_RequestFriendListMsg msg)
-        {
-            Account account = AccountOf(session);
-            if (account == null)
-            {
-                return;
-            }
-            LTC_RequestFriendListMsg reply = new LTC_RequestFriendListMsg();
-            foreach (KeyValuePair<int, byte> pair in account.Friends)
-            {
-                Account friend;
-                if (!AccountsById.TryGetValue(pair.Key, out friend))
-                {
-                    continue;
-                }
-                FriendInfo info = new FriendInfo();
-                info.friendID = friend.UserId;
-                info.friendName = friend.Name;
-                info.friendHead = friend.Head;
-                info.friendType = pair.Value;
-                info.online = (byte)(Online.ContainsKey(friend.UserId) ? 1 : 0);
-                reply.friendList.Add(info);
-            }
-            session.Send(reply);
-        }
-
         // ---------------- sessions and logins ----------------
 
         private void SendResult(Session session, Account account, byte result)
@@ -320,6 +293,7 @@ namespace ServerStandIn
             session.UserId = account.UserId;
             session.Phone = account.Phone;
             Online[account.UserId] = session;
+            FriendLogin(account.UserId, 1);
         }
 
         /// <summary>Logs out whoever is logged in on the session (the connection stays open).</summary>
@@ -332,7 +306,9 @@ namespace ServerStandIn
             Session current;
             if (Online.TryGetValue(session.UserId, out current) && current == session)
             {
+                LeaveCall(session.UserId);
                 Online.Remove(session.UserId);
+                FriendLogin(session.UserId, 0);
             }
             session.UserId = 0;
         }

@@ -82,6 +82,7 @@ namespace ServerStandIn
             RegisterChat();
             RegisterFriend();
             RegisterMoney();
+            RegisterRanking();
         }
 
         // Each area's requests, in its own file GameServer.<Area>.cs.
@@ -90,6 +91,7 @@ namespace ServerStandIn
         partial void RegisterChat();
         partial void RegisterFriend();
         partial void RegisterMoney();
+        partial void RegisterRanking();
 
         public string AndroidUrl { get { return "http://" + Host + ":" + HttpPort + "/update.apk"; } }
 
@@ -178,14 +180,19 @@ namespace ServerStandIn
 
         /// <summary>
         /// Passes the user's pending checks (profile change, anchor audit, real name) and pushes the
-        /// changes. Nothing can be pending yet: it only checks that the user exists.
+        /// changes (GameServer.Profile.cs). False when there is no such user.
         /// </summary>
         public bool Approve(int userId)
         {
             lock (Sync)
             {
                 Account account;
-                return AccountsById.TryGetValue(userId, out account) && userId != SystemUserId;
+                if (!AccountsById.TryGetValue(userId, out account) || userId == SystemUserId)
+                {
+                    return false;
+                }
+                PassChecks(account);
+                return true;
             }
         }
 

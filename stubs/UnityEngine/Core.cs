@@ -452,14 +452,15 @@ namespace UnityEngine
             new Vector3(position.x + Screen.width / 2f, position.y + Screen.height / 2f, position.z);
     }
 
-    // No speaker: a placeholder clip has no length, so only a looping source stays playing (until Stop).
+    // No speaker: Play prints "sound: CLIP"; a placeholder clip has no length, so only a looping source
+    // stays playing (until Stop).
     public sealed class AudioSource : Behaviour
     {
         bool playing;
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public bool isPlaying => playing && loop;
-        public void Play() => playing = true;
+        public void Play() { playing = true; Console.WriteLine("sound: " + clip?.name); }
         public void Stop() => playing = false;
     }
 }

@@ -38,6 +38,7 @@ namespace UnityEngine
         // Sets the persistent data folder and starts an empty scene at time 0.
         public static void Init(string persistentDataPath)
         {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance); // Mono's I18N: the code pages scripts name (GB2312)
             Directory.CreateDirectory(persistentDataPath);
             Application.persistentDataPath = persistentDataPath;
             roots.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
@@ -181,7 +182,7 @@ namespace UnityEngine
 
         // A frame with the mouse button pressed, then begin drag, drag by dy, end drag: a ScrollRect that receives
         // the drag moves its content, otherwise the object's own anchoredPosition.y moves; then a frame with the
-        // mouse button released.
+        // mouse button released and the finger lifted (a touch ending, as on the phone).
         public static void Drag(string name, float dy)
         {
             var go = FindOrThrow(name);
@@ -206,6 +207,7 @@ namespace UnityEngine
             ev.dragging = false;
             Deliver<IEndDragHandler>(go, h => h.OnEndDrag(ev));
             Input.pendingMouseUp[0] = true;
+            Input.pendingTouches.Add(new Touch { position = ev.position, phase = TouchPhase.Ended });
             Frame();
         }
 
@@ -227,7 +229,8 @@ namespace UnityEngine
             FlushDestroy();
         }
 
-        // Each active child of Canvas (oldest activation first) and its active controls with their state.
+        // Each active child of Canvas (oldest activation first) and its active controls with their state
+        // (an image alone, e.g. a red dot, as [image]).
         public static string Show()
         {
             var sb = new StringBuilder();
@@ -272,6 +275,7 @@ namespace UnityEngine
                 }
             }
             if (parts.Count == 0 && go.components.Any(c => !c.destroyed && c is IPointerClickHandler)) parts.Add("[click]");
+            if (parts.Count == 0 && go.components.Any(c => !c.destroyed && c is Image)) parts.Add("[image]");
             return string.Join(" ", parts);
         }
 
