@@ -25,9 +25,6 @@ public class CallTests : IDisposable
     private PlayerProcess User(string phone, int money = 0, int price = 0, int marks = 0)
     {
         PlayerProcess first = Players.Register(_server, phone);
-        first.Do("quit");
-        first.WaitExit();
-        first.Dispose();
         lock (_server.Sync)
         {
             Account account = _server.AccountsByPhone[phone];
@@ -39,26 +36,12 @@ public class CallTests : IDisposable
                 account.ChargeStandard = price;
             }
         }
-        PlayerProcess player = new PlayerProcess(first.DataDir);
-        player.WaitFor("native: startBackgroundSocket");
-        return player;
-    }
-
-    // The home page's search finds the user and opens its profile.
-    private static void OpenProfile(PlayerProcess player, Account account)
-    {
-        player.Do("click RankMainPanel/btnSearch");
-        player.Do("type inputID " + account.UserId);
-        player.Do("click btnFind");
-        player.WaitFor("native: ShowWaitPanel(请稍等)");
-        player.WaitFor("native: HideWaitPanel()"); // the answer
-        player.Do("click btnUser");
-        player.WaitScreen("UserInfoPanel");
+        return Players.Restart(first);
     }
 
     private static void CallFromProfile(PlayerProcess player, Account account)
     {
-        OpenProfile(player, account);
+        Players.OpenProfile(player, account.UserId);
         player.Do("click btnCall");
     }
 
@@ -275,7 +258,7 @@ public class CallTests : IDisposable
 
             // the anchor's gift counts, named by the gift table
             user.Do("back");
-            OpenProfile(user, host);
+            Players.OpenProfile(user, host.UserId);
             string screen = user.Show();
             Assert.Contains("txt1 \"玫瑰x1\"", screen);
             Assert.Contains("txt6 \"城堡x0\"", screen);
