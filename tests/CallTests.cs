@@ -66,14 +66,6 @@ public class CallTests : IDisposable
         callee.WaitFor("native: ConnectUpdateUI()");
     }
 
-    // Waits until the screen shows text n times (rows come one a frame); returns the screen.
-    private static string WaitRows(PlayerProcess player, string text, int n)
-    {
-        string screen = player.WaitScreen(text);
-        for (int i = 0; i < 100 && Regex.Matches(screen, text).Count < n; i++) screen = player.Show();
-        return screen;
-    }
-
     // The call closes on that phone, after that tip.
     private static void Ends(PlayerProcess player, string tip)
     {
@@ -148,6 +140,7 @@ public class CallTests : IDisposable
             {
                 Assert.Equal(0, payer.Money);
                 Assert.Equal(150, host.IncomeMoney);
+                Assert.Equal(150, Assert.Single(_server.MoneyChanges).money); // the call's line in both bills
                 Assert.Empty(_server.Rooms);
             }
         }
@@ -289,12 +282,12 @@ public class CallTests : IDisposable
             user.WaitScreen("MessagePanel");
             user.Do("click togVideo");
             string name = "txtName \"" + host.Name + "\"";
-            string screen = WaitRows(user, name, 15);
+            string screen = Players.WaitRows(user, name, 15);
             Assert.Equal(15, Regex.Matches(screen, name).Count);
             Assert.Equal(15, Regex.Matches(screen, "txtNoCall \"未通话\"").Count);
             user.Do("wait 1"); // the list settles
             user.Do("drag MyScrollView 2000");
-            screen = WaitRows(user, name, 16);
+            screen = Players.WaitRows(user, name, 16);
             Assert.Equal(16, Regex.Matches(screen, name).Count);
             Assert.Equal(15, Regex.Matches(screen, "txtNoCall \"未通话\"").Count);
 

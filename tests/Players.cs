@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using System.Threading;
 using ServerStandIn;
 
@@ -78,5 +79,20 @@ public static class Players
         player.WaitFor("native: HideWaitPanel");
         player.Do("click btnUser");
         player.WaitScreen("txtID \"" + id + "\"");
+    }
+
+    // A click answered by that center tip.
+    public static void Tip(PlayerProcess player, string click, string tip)
+    {
+        player.Do("click " + click);
+        player.WaitFor("native: ShowCenterTips(" + tip + ")");
+    }
+
+    // Waits until the screen shows text n times (rows come one a frame); returns the screen.
+    public static string WaitRows(PlayerProcess player, string text, int n)
+    {
+        string screen = player.WaitScreen(text);
+        for (int i = 0; i < 100 && Regex.Matches(screen, text).Count < n; i++) screen = player.Show();
+        return screen;
     }
 }

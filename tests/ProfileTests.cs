@@ -79,12 +79,6 @@ public class ProfileTests : IDisposable
         return Path.Combine(_server.FilesDir, id.ToString(), file);
     }
 
-    private static void Tip(PlayerProcess player, string click, string tip)
-    {
-        player.Do("click " + click);
-        player.WaitFor("native: ShowCenterTips(" + tip + ")");
-    }
-
     private static void Save(PlayerProcess player, string tip)
     {
         player.Do("click btnSave");
@@ -166,7 +160,7 @@ public class ProfileTests : IDisposable
                 player.Do("click btnAdd");
                 Picture(player, i % 2 == 0 ? "btnPai" : "btnXiangCe", 4);
             }
-            Tip(player, "btnAdd", "最多只能有5张相册图片");
+            Players.Tip(player, "btnAdd", "最多只能有5张相册图片");
             Assert.Equal(5, Regex.Matches(player.Show(), "btnDel ").Count);
             player.Do("click btnDel");
             Assert.Equal(4, Regex.Matches(player.Show(), "btnDel ").Count);
@@ -218,7 +212,7 @@ public class ProfileTests : IDisposable
             Players.WaitUntil(() => { lock (_server.Sync) return _server.ProfileChecks.ContainsKey(id); }, "under review");
             Account account = Account(phone);
             lock (_server.Sync) Assert.Equal("1 上海 用户" + id, account.Sex + " " + account.Pos + " " + account.Name); // the name waits
-            Tip(player, "btnEdit", "上次修改信息正在审核中,审核结束后才可修改");
+            Players.Tip(player, "btnEdit", "上次修改信息正在审核中,审核结束后才可修改");
 
             Assert.Equal("approved " + id, _server.Command("approve " + id));
             player.Do("click btnEdit");
@@ -241,12 +235,12 @@ public class ProfileTests : IDisposable
         {
             int id = Account(phone).UserId;
             player.Do("click btnBoZhu");
-            Tip(player, "btnBecom", "请阅读并同意播主协议");
+            Players.Tip(player, "btnBecom", "请阅读并同意播主协议");
             player.Do("click btnBoZhu");
             player.Do("click togBecom");
             player.Do("click btnBecom");
             player.WaitScreen("AuditingPanel");
-            Tip(player, "btnUp", "请先拍摄头像和视频!");
+            Players.Tip(player, "btnUp", "请先拍摄头像和视频!");
             player.Do("click btnHead");
             string head = Picture(player, "btnPai", 1);
             player.WaitFor("native: ShowCenterTips(头像上传成功)");
@@ -266,7 +260,7 @@ public class ProfileTests : IDisposable
             Assert.DoesNotContain("AuditingPanel", screen);
             Assert.True(File.Exists(Uploaded(id, head + ".jpg")) && File.Exists(Uploaded(id, "Check.mp4")));
             lock (_server.Sync) Assert.Equal(head + "|" + recorder[4], _server.AnchorAudits[id].headUrl + "|" + _server.AnchorAudits[id].checkNum);
-            Tip(player, "btnBoZhu", "审核中,请耐心等待");
+            Players.Tip(player, "btnBoZhu", "审核中,请耐心等待");
 
             _server.Command("approve " + id);
             player.Do("click btnMain");
@@ -300,14 +294,14 @@ public class ProfileTests : IDisposable
             int id = Account(phone).UserId;
             player.Do("click btnShiMin");
             player.WaitScreen("RealNamePanel");
-            Tip(player, "btnSure", "请填写正确信息");
+            Players.Tip(player, "btnSure", "请填写正确信息");
             player.Do("type inputName 张三");
             player.Do("type inputNum 11010519900101123");
             player.Do("click btnBorn");
             player.Do("click btnSure");
-            Tip(player, "btnSure", "身份证号应为18位");
+            Players.Tip(player, "btnSure", "身份证号应为18位");
             player.Do("type inputNum 11010519900101123X");
-            Tip(player, "btnSure", "请上传手持身份证照片");
+            Players.Tip(player, "btnSure", "请上传手持身份证照片");
             player.Do("click btnFront");
             Picture(player, "btnPai", 6);
             player.Do("click btnBack");
@@ -318,7 +312,7 @@ public class ProfileTests : IDisposable
             Assert.DoesNotContain("RealNamePanel", player.Show());
             Assert.True(File.Exists(Uploaded(id, "front.jpg")) && File.Exists(Uploaded(id, "back.jpg")));
             lock (_server.Sync) Assert.Equal("11010519900101123X 1970-01-01;front;back", _server.RealNames[id].idCode + " " + _server.RealNames[id].idCodePic);
-            Tip(player, "btnShiMin", "审核中,请耐心等候");
+            Players.Tip(player, "btnShiMin", "审核中,请耐心等候");
 
             _server.Command("approve " + id);
             Players.WaitUntil(() => { player.Do("click btnShiMin"); player.Do("wait 0.1"); return player.Output.Contains("(已审核通过,可进行提现)"); }, "passed");
@@ -347,8 +341,8 @@ public class ProfileTests : IDisposable
             player.WaitFor("native: ShowTwoBtnTipDialog(提示, 确定清理缓存吗?, 确定)");
             player.Do("send Main TwoBtnSure");
             player.WaitScreen("txtCache \"清理缓存(0B)\"");
-            Tip(player, "btnIndividual", "待开放");
-            Tip(player, "btnScore", "待开放");
+            Players.Tip(player, "btnIndividual", "待开放");
+            Players.Tip(player, "btnScore", "待开放");
         }
     }
 
@@ -358,9 +352,9 @@ public class ProfileTests : IDisposable
         using (PlayerProcess player = Me("13900000011"))
         {
             player.Do("click btnOpinion");
-            Tip(player, "btnSubmit", "请输入内容");
+            Players.Tip(player, "btnSubmit", "请输入内容");
             player.Do("type InputContent " + new string('好', 201));
-            Tip(player, "btnSubmit", "字数超过限制");
+            Players.Tip(player, "btnSubmit", "字数超过限制");
             player.Do("type InputContent 很好用");
             player.Do("click btnSubmit");
             Players.WaitUntil(() => { lock (_server.Sync) return _server.Feedbacks.Count == 1 && _server.Feedbacks[0].Value == "很好用"; }, "feedback");
@@ -409,7 +403,7 @@ public class ProfileTests : IDisposable
         {
             player.Do("click btnShare");
             player.Do("click btnReward");
-            Tip(player, "btnGet", "奖励金额达到300元以上才可提现");
+            Players.Tip(player, "btnGet", "奖励金额达到300元以上才可提现");
             lock (_server.Sync)
             {
                 Account(phone).ShareReward = 30000; // test code: what invited friends earned it
@@ -420,7 +414,7 @@ public class ProfileTests : IDisposable
             player.Do("type inputName 张三");
             player.Do("type inputBank 工商银行");
             player.Do("type inputBankCard 6222020000000000");
-            Tip(player, "btnSure", "请填入所有信息");
+            Players.Tip(player, "btnSure", "请填入所有信息");
             player.Do("type inputNumberPhone " + phone);
             player.Do("click btnSure");
             player.WaitFor("native: ShowTwoBtnTipDialog(提示, 确定信息正确？, 提交审核)");

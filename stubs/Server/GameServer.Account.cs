@@ -67,7 +67,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // C2: on connecting to the logic server the client gets the FTP address unasked
+        // C2: on connecting to the logic server the client gets the FTP address (and the rankings) unasked
         private void Connected(Session session)
         {
             LTC_FtpInfoMsg msg = new LTC_FtpInfoMsg();
@@ -75,6 +75,8 @@ namespace ServerStandIn
             msg.ftpUserName = FtpUser;
             msg.ftpPassword = FtpPassword;
             session.Send(msg);
+            session.Send(new LTC_IsIosPaymentMsg()); // payment is not blocked: the recharge panel's amounts
+            PushRanking(session);
         }
 
         // C11

@@ -227,6 +227,10 @@ namespace ServerStandIn
             msg.errorType = errorType;
             SendTo(record.callID, msg);
             SendTo(record.answerID, msg);
+            if (record.money > 0)
+            {
+                AddMoneyChange(room.PayerId, room.AnchorId, record.money, 1); // the call's line in both bills (GameServer.Money.cs)
+            }
             SendInfoChange(room.PayerId, 4, AccountsById[room.PayerId].Money, string.Empty);
             SendInfoChange(room.AnchorId, 20, AccountsById[room.AnchorId].IncomeMoney, string.Empty);
         }
@@ -270,6 +274,7 @@ namespace ServerStandIn
             }
             giver.Money -= price;
             receiver.IncomeMoney += price;
+            AddMoneyChange(giver.UserId, receiver.UserId, price, 2);
             string[] counts = TextUtil.splitStr(receiver.GiftInfo, 1);
             int[] gifts = new int[Gifts.Count];
             for (int i = 0; i < counts.Length && i < gifts.Length; i++)
@@ -297,11 +302,12 @@ namespace ServerStandIn
             }
         }
 
-        // 9: getType 0, the user's calls, newest first (1 and 2 ask for the bill's money records)
+        // 9: getType 0, the user's calls, newest first (1 and 2 ask for the bill's money records, GameServer.Money.cs)
         private void GetVideoChatID(Session session, CTL_GetVideoChatIDMsg msg)
         {
             if (msg.getType != 0)
             {
+                SendMoneyChangeIDs(session, msg.getType);
                 return;
             }
             LTC_GetVideoChatIDMsg reply = new LTC_GetVideoChatIDMsg();
@@ -321,6 +327,7 @@ namespace ServerStandIn
         {
             if (msg.getType != 0)
             {
+                SendMoneyChanges(session, msg);
                 return;
             }
             LTC_GetVideoChatListNewMsg reply = new LTC_GetVideoChatListNewMsg();

@@ -32,6 +32,7 @@ namespace ServerStandIn
                 return;
             }
             account.Money -= ChatPrice;
+            AddMoneyChange(account.UserId, 0, ChatPrice, 3);
             PushInfo(account, E_USER_INFO_TYPE.MONEY);
 
             ChatInfo chat = new ChatInfo();

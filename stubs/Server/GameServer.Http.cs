@@ -1,5 +1,6 @@
 // The server stand-in: a plain replacement of the app's access/logic server, run off-device.
-// Area: the HTTP side on HttpPort: the forced-update package (GET /update.apk); payment pages come later.
+// Area: the HTTP side on HttpPort: the forced-update package (GET /update.apk) and the WeChat payment page
+// (/pay, GameServer.Money.cs).
 using System;
 using System.Net;
 using System.Threading;
@@ -71,6 +72,11 @@ namespace ServerStandIn
             if (request.HttpMethod == "GET" && path == "/update.apk")
             {
                 Reply(context, 200, "application/vnd.android.package-archive", UpdatePackage);
+                return;
+            }
+            if (path.StartsWith("/pay"))
+            {
+                PayPage(context, path);
                 return;
             }
             Reply(context, 404, "text/plain; charset=utf-8", System.Text.Encoding.UTF8.GetBytes("not found: " + path + "\n"));

@@ -115,7 +115,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // C15: fields a user changes without review, echoed (the user's marks are not); money is not among them
+        // C15: fields a user changes without review, echoed (the user's marks are not); money only by an iOS purchase
         private void ChangeUserInfo(Session session, CTL_ChangeUserInfoMsg msg)
         {
             Account account = AccountOf(session);
@@ -134,6 +134,7 @@ namespace ServerStandIn
                     break;
                 case E_USER_INFO_TYPE.PIC: account.ImgInfo = msg.stringValue; break;
                 case E_USER_INFO_TYPE.CHARGE_STANDARD: account.ChargeStandard = msg.floatValue; break;
+                case E_USER_INFO_TYPE.MONEY: Settle(NewOrder(session, msg.intValue)); return; // an iOS purchase (GameServer.Money.cs)
                 default: return;
             }
             PushInfo(account, (E_USER_INFO_TYPE)msg.infoType);

@@ -190,7 +190,14 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
 
         bool on;
+        ToggleGroup toggleGroup;
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        // In an active group one toggle stays on (no switching off): turning one on turns the others off.
+        public ToggleGroup group
+        {
+            get => toggleGroup;
+            set { toggleGroup?.toggles.Remove(this); toggleGroup = value; toggleGroup?.toggles.Add(this); }
+        }
         public bool isOn
         {
             get => on;
@@ -198,6 +205,11 @@ namespace UnityEngine.UI
             {
                 if (on == value) return;
                 on = value;
+                if (toggleGroup != null && toggleGroup.IsActive() && IsActive() && (on || !toggleGroup.AnyTogglesOn()))
+                {
+                    on = true;
+                    toggleGroup.NotifyToggleOn(this);
+                }
                 onValueChanged.Invoke(on);
             }
         }
@@ -214,6 +226,13 @@ namespace UnityEngine.UI
             base.CopyFrom(source, map);
             on = ((Toggle)source).on;
         }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        internal readonly List<Toggle> toggles = new List<Toggle>();
+        public bool AnyTogglesOn() => toggles.Exists(t => t.isOn);
+        public void NotifyToggleOn(Toggle toggle) { foreach (var t in toggles.ToArray()) if (t != toggle) t.isOn = false; }
     }
 
     public class InputField : Selectable
