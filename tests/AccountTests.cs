@@ -4,15 +4,8 @@ using ServerStandIn;
 using Xunit;
 
 // Jobs J3-J19: login, register, password, logout, home tabs, Me page, played against the server stand-in.
-public class AccountTests : IDisposable
+public class AccountTests : ServerTests
 {
-    private readonly GameServer _server = StartTests.StartServer();
-
-    public void Dispose()
-    {
-        _server.Stop();
-    }
-
     // Then Players.WaitCode gets the code of the next request.
     private void ForgetCode(string phone)
     {

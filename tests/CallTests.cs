@@ -6,20 +6,8 @@ using Xunit;
 
 // Jobs V1-V17: video calls between two phones (the plug-in's part played by its callbacks), gifts
 // and the call history, against the server stand-in.
-public class CallTests : IDisposable
+public class CallTests : ServerTests
 {
-    private readonly GameServer _server = StartTests.StartServer();
-
-    public void Dispose()
-    {
-        _server.Stop();
-    }
-
-    private Account Account(string phone)
-    {
-        lock (_server.Sync) return _server.AccountsByPhone[phone];
-    }
-
     // A registered phone logged in again after test code gave it money and marks, or made it an
     // anchor of that price (its audit passed).
     private PlayerProcess User(string phone, int money = 0, int price = 0, int marks = 0)

@@ -4,15 +4,8 @@ using ServerStandIn;
 using Xunit;
 
 // Jobs C1-C7: private chat, offline messages and system notices, played by two phones against the server stand-in.
-public class ChatTests : IDisposable
+public class ChatTests : ServerTests
 {
-    private readonly GameServer _server = StartTests.StartServer();
-
-    public void Dispose()
-    {
-        _server.Stop();
-    }
-
     private int Id(string phone)
     {
         lock (_server.Sync) return _server.AccountsByPhone[phone].UserId;

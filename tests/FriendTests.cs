@@ -7,20 +7,9 @@ using Xunit;
 
 // Jobs F1-F11: friend lists, friend requests, blacklist, friends' logins and finding a user, two phones
 // against the server stand-in.
-public class FriendTests : IDisposable
+public class FriendTests : ServerTests
 {
     private const string A = "13900000001", B = "13900000002";
-    private readonly GameServer _server = StartTests.StartServer();
-
-    public void Dispose()
-    {
-        _server.Stop();
-    }
-
-    private Account Account(string phone)
-    {
-        lock (_server.Sync) return _server.AccountsByPhone[phone];
-    }
 
     // Test code puts the second user on the first one's list (a friendship on both).
     private void List(string phone, int userId, byte type)

@@ -9,20 +9,8 @@ using Xunit;
 // Jobs J10-J29 of the money inventory, J29 and J36 of the account inventory: recharge (the plug-in's payment played
 // by its callbacks, the browser by the test), bill, bank card, withdrawal and server tips, against the server stand-in.
 // Billing answers unpaid; the paid path is test code setting Billing.Paid.
-public class MoneyTests : IDisposable
+public class MoneyTests : ServerTests
 {
-    private readonly GameServer _server = StartTests.StartServer();
-
-    public void Dispose()
-    {
-        _server.Stop();
-    }
-
-    private Account Account(string phone)
-    {
-        lock (_server.Sync) return _server.AccountsByPhone[phone];
-    }
-
     private void Paid()
     {
         lock (_server.Sync) _server.Billing.Paid = true;

@@ -6,20 +6,8 @@ using Xunit;
 
 // Jobs J20-J28, J30-J35: profiles, pictures, anchor application, real name, settings, feedback, sharing,
 // played against the server stand-in; the plug-in's camera is the test putting a file where it was asked for.
-public class ProfileTests : IDisposable
+public class ProfileTests : ServerTests
 {
-    private readonly GameServer _server = StartTests.StartServer();
-
-    public void Dispose()
-    {
-        _server.Stop();
-    }
-
-    private Account Account(string phone)
-    {
-        lock (_server.Sync) return _server.AccountsByPhone[phone];
-    }
-
     // A registered phone on its Me page.
     private PlayerProcess Me(string phone)
     {

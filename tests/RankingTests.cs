@@ -6,15 +6,8 @@ using Xunit;
 
 // Jobs J1-J8 of the money inventory: the home page's ranking tabs and boards, the money cards, the full list of a
 // board, against the server stand-in; the ranked users are accounts test code made, with income and spending.
-public class RankingTests : IDisposable
+public class RankingTests : ServerTests
 {
-    private readonly GameServer _server = StartTests.StartServer();
-
-    public void Dispose()
-    {
-        _server.Stop();
-    }
-
     // An account test code made: an anchor of that price, with an introduction, when a price is given.
     private Account User(string name, int price = 0)
     {

@@ -231,8 +231,8 @@ namespace ServerStandIn
             {
                 AddMoneyChange(room.PayerId, room.AnchorId, record.money, 1); // the call's line in both bills (GameServer.Money.cs)
             }
-            SendInfoChange(room.PayerId, 4, AccountsById[room.PayerId].Money, string.Empty);
-            SendInfoChange(room.AnchorId, 20, AccountsById[room.AnchorId].IncomeMoney, string.Empty);
+            PushInfo(AccountsById[room.PayerId], E_USER_INFO_TYPE.MONEY);
+            PushInfo(AccountsById[room.AnchorId], E_USER_INFO_TYPE.INCOME_MONEY);
         }
 
         // a member logged out or lost its connection
@@ -243,15 +243,6 @@ namespace ServerStandIn
             {
                 EndCall(room, (byte)E_OVER_CALL_TYPE.OTHER_DOWN, 0);
             }
-        }
-
-        private void SendInfoChange(int userId, byte infoType, int value, string text)
-        {
-            LTC_ChangeUserInfoMsg msg = new LTC_ChangeUserInfoMsg();
-            msg.infoType = infoType;
-            msg.floatValue = value;
-            msg.stringValue = text;
-            SendTo(userId, msg);
         }
 
         // 7: the price of the server's table, from the giver to the receiver's income and gift counts
@@ -283,7 +274,7 @@ namespace ServerStandIn
             }
             gifts[index]++;
             receiver.GiftInfo = string.Join(";", gifts);
-            SendInfoChange(receiver.UserId, 17, 0, receiver.GiftInfo);
+            PushInfo(receiver, E_USER_INFO_TYPE.GIFT_INFO);
             LTC_GiveGiftSuccessMsg reply = new LTC_GiveGiftSuccessMsg();
             reply.giftID = msg.giftID;
             reply.giftMoney = price;

@@ -242,7 +242,7 @@ namespace ServerStandIn
             CashApplies.Add(apply);
             Print("   withdrawal of " + apply.getCash + " by " + account.UserId + " to " + card.bankCardID + ", " + card.userName);
             account.IncomeMoney = 0;
-            SendInfoChange(account.UserId, (byte)E_USER_INFO_TYPE.INCOME_MONEY, 0, string.Empty);
+            PushInfo(account, E_USER_INFO_TYPE.INCOME_MONEY);
         }
     }
 

@@ -63,7 +63,9 @@ namespace ServerStandIn
                 case E_USER_INFO_TYPE.BORN_DATE: msg.stringValue = account.Born; break;
                 case E_USER_INFO_TYPE.PIC: msg.stringValue = account.ImgInfo; break;
                 case E_USER_INFO_TYPE.CHARGE_STANDARD: msg.floatValue = account.ChargeStandard; break;
+                case E_USER_INFO_TYPE.GIFT_INFO: msg.stringValue = account.GiftInfo; break;
                 case E_USER_INFO_TYPE.INFORMATION: msg.stringValue = account.Information; break;
+                case E_USER_INFO_TYPE.INCOME_MONEY: msg.floatValue = account.IncomeMoney; break;
                 case E_USER_INFO_TYPE.IDENTIFICATION: msg.intValue = account.Identification; break;
                 case E_USER_INFO_TYPE.SHARE_REWARD: msg.intValue = account.ShareReward; break;
             }
