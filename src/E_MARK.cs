@@ -1,8 +1,7 @@
 /// <summary>
-/// UserInfo.userSet 的功能标记位
+/// UserInfo.userSet 的功能标记位, 见 MarkUtil
 /// </summary>
 public enum E_MARK
 {
-    NO_DISTURB = 1,             //免打扰
-    FUNCTION_VIDEO_CALL = 16,   //关闭来电铃声
+    FUNCTION_VIDEO_CALL = MarkUtil.MARK_CLOSE_CALL_MUSIC,   //关闭来电铃声
 }

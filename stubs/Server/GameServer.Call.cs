@@ -31,7 +31,7 @@ namespace ServerStandIn
         {
             CallRoom room;
             Account account;
-            if (!Online.ContainsKey(userId) || AccountsById.TryGetValue(userId, out account) && (account.UserSet & (int)E_MARK.NO_DISTURB) != 0)
+            if (!Online.ContainsKey(userId) || AccountsById.TryGetValue(userId, out account) && (account.UserSet & MarkUtil.MARK_NOT_DISTURB) != 0)
             {
                 return (byte)E_USER_STATE.BUSY_STATE;
             }
