@@ -5,9 +5,6 @@ namespace MuchDLL
     /// </summary>
     public enum ANCHOR_STATE
     {
-        NORMAL = 1,     //正常
-        WAITAUDIT,      //等待审核
-        FAIL,           //审核失败
-        ANCHOR,         //主播
+        WAITAUDIT = E_USER_STATE.WAITING,      //等待审核
     }
 }

@@ -3,6 +3,5 @@
 /// </summary>
 public enum E_USER_TYPE
 {
-    NORMAL = 1,     //普通用户
-    BUSINESSMAN = 4,//主播
+    BUSINESSMAN = E_USER_STATE.ANCHOR,  //主播
 }
