@@ -18,6 +18,9 @@ public class UIManager : BaseManager<UIManager>
     //常驻的底部页签栏和顶部标题栏, 切换页面时不隐藏
     private readonly string[] _fixedPanels = { "MainPanel", "TopTitlePanel" };
 
+    //页签切换的页面, 由页签栏切换, 返回键不关闭
+    private readonly string[] _pagePanels = { "RankMainPanel", "MessagePanel", "FriendPanel", "UserPanel" };
+
     private Transform canvas
     {
         get
@@ -105,8 +108,8 @@ public class UIManager : BaseManager<UIManager>
 
     public void AddShowPanel(MyBasePanel panel)
     {
-        //页签栏和标题栏重新显示时不算打开的界面, 返回键不关闭它们
-        if (Array.IndexOf(_fixedPanels, panel.name) >= 0)
+        //页签栏, 标题栏和页签页面显示时不算打开的界面, 返回键不关闭它们
+        if (Array.IndexOf(_fixedPanels, panel.name) >= 0 || Array.IndexOf(_pagePanels, panel.name) >= 0)
         {
             return;
         }

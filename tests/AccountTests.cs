@@ -256,6 +256,7 @@ public class AccountTests : ServerTests
         player.WaitFor("native: ShowTwoBtnTipDialog(提示, 确定退出吗?, 确定)");
         player.Do("send Main TwoBtnSure");
         player.WaitFor("native: stopBackgroundSocket()");
+        player.Do("back"); // home is a tab page: the back key leaves it
         string screen = player.Show();
         Assert.Contains("RankMainPanel", screen);
         Assert.DoesNotContain("UserPanel", screen);
@@ -283,6 +284,8 @@ public class AccountTests : ServerTests
         {
             player.Do("click btnMsg");
             string screen = player.WaitScreen("MessagePanel");
+            Assert.Contains("btnMain isOn=False", screen); // one tab on at a time
+            Assert.Contains("btnMsg isOn=True", screen);
             Assert.DoesNotContain("RankMainPanel", screen);
             Assert.Contains("MainPanel", screen);
             Assert.Contains("TopTitlePanel", screen);
@@ -292,10 +295,17 @@ public class AccountTests : ServerTests
             player.Do("click btnSelfCenter");
             screen = player.WaitScreen("UserPanel");
             Assert.DoesNotContain("FriendPanel", screen);
+            player.Do("back"); // the back key leaves the tab pages on screen
+            Assert.Contains("UserPanel", player.Show());
             player.Do("click btnMain");
             screen = player.WaitScreen("RankMainPanel");
             Assert.DoesNotContain("UserPanel", screen);
             Assert.Contains("TopTitlePanel", screen);
+            player.Do("back");
+            player.Do("click btnMain"); // the current tab stays on
+            screen = player.Show();
+            Assert.Contains("RankMainPanel", screen);
+            Assert.Contains("btnMain isOn=True", screen);
         }
     }
 

@@ -275,7 +275,9 @@ namespace UnityEngine
                 }
             }
             if (parts.Count == 0 && go.components.Any(c => !c.destroyed && c is IPointerClickHandler)) parts.Add("[click]");
-            if (parts.Count == 0 && go.components.Any(c => !c.destroyed && c is Image)) parts.Add("[image]");
+            // A lone image: placeholder art, or a picture loaded from a file (a head, an album picture).
+            var image = (Image)go.components.FirstOrDefault(c => !c.destroyed && c is Image);
+            if (parts.Count == 0 && image != null) parts.Add(image.overrideSprite?.texture?.GetRawTextureData().Length > 0 ? "[picture]" : "[image]");
             return string.Join(" ", parts);
         }
 
@@ -471,10 +473,10 @@ namespace UnityEngine
             var map = new Dictionary<Transform, Transform>();
             var pairs = new List<(Component, Component)>();
             var copy = CopyTree(original, map, pairs);
-            copy.name = original.name + "(Clone)";
             Func<Transform, Transform> lookup = t => t != null && map.TryGetValue(t, out var m) ? m : t;
             foreach (var (from, to) in pairs) to.CopyFrom(from, lookup);
-            foreach (var (from, to) in pairs) Resources.ApplySettings(to, from.settings, copy);
+            foreach (var (from, to) in pairs) Resources.ApplySettings(to, from.settings, copy); // references by the layout's names
+            copy.name = original.name + "(Clone)";
             if (parent != null) { copy.rectTransform.parentT = parent; parent.children.Add(copy.rectTransform); }
             else roots.Add(copy);
             RefreshTree(copy);
