@@ -82,8 +82,9 @@ public class MoneyTests : ServerTests
         using (HttpClient browser = new HttpClient())
         {
             player.Do("click UserPanel/btnAdd");
-            player.WaitScreen("RechargePanel");
+            Assert.Contains("togZhiFuBao isOn=True\n  togWeiXin isOn=False", player.WaitScreen("RechargePanel")); // Alipay at first
             player.Do("click togWeiXin");
+            Assert.Contains("togZhiFuBao isOn=False\n  togWeiXin isOn=True", player.Show());
             player.Do("click btn100");
             player.Do("click btnRecharge");
             string url = player.WaitFor("OpenURL: ").Substring(9);
