@@ -43,7 +43,7 @@ public class FriendAddItem : MonoBehaviour
 	{
 		if (!info.isSuccess)
 			return;
-		StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead, info.savePath, null));	
+		BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead, info.savePath, null));	
 	}
 
 	private void ClickPass()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text;
 using NPinyin;
 using ServerStandIn;
@@ -110,13 +111,17 @@ public class FriendTests : ServerTests
         }
     }
 
-    // F3, F5 (F9's btnAddFriend): a request not answered reaches the other phone again at login; refused, it is gone
+    // F3, F5 (F9's btnAddFriend): a request not answered reaches the other phone again at login (with the head
+    // picture of who asked); refused, it is gone
     [Fact]
     public void RequestWaitsForLoginAndIsRefused()
     {
         PlayerProcess b = Players.Register(_server, B);
         using (PlayerProcess a = Players.Register(_server, A))
         {
+            lock (_server.Sync) Account(A).Head = "h";
+            Directory.CreateDirectory(Path.Combine(_server.FilesDir, Account(A).UserId.ToString()));
+            File.WriteAllText(Path.Combine(_server.FilesDir, Account(A).UserId.ToString(), "h.jpg"), "jpeg");
             a.Do("click btnSearch");
             a.Do("type inputID " + Account(B).UserId);
             a.Do("click btnFind");
@@ -131,7 +136,8 @@ public class FriendTests : ServerTests
             b.WaitScreen("imgFriendTip");
             b.Do("click MainPanel/btnFriend");
             b.Do("click btnNewFriend");
-            b.WaitScreen("btnNotPass");
+            Assert.Contains("imgHead [picture]\n  txtName \"用户" + Account(A).UserId, b.WaitScreen("imgHead [picture]"));
+            Assert.DoesNotContain("Coroutine couldn't be started", b.Output);
             b.Do("click btnNotPass");
             string screen = b.Show();
             Assert.DoesNotContain("btnNotPass", screen);
@@ -244,6 +250,7 @@ public class FriendTests : ServerTests
         using (PlayerProcess a = Players.Register(_server, A))
         {
             a.Do("click btnSearch");
+            a.Do("type inputID 张三"); // a digits-only field
             a.Do("click btnFind");
             a.WaitFor("native: ShowCenterTips(请输入要查找的ID)");
             a.Do("type inputID 1234567890");

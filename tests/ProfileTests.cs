@@ -114,7 +114,8 @@ public class ProfileTests : ServerTests
             Assert.Contains("btnCall", screen);
             Assert.DoesNotContain("btnEdit", screen);
             Assert.Equal(3, Regex.Matches(screen, "btnPic").Count); // head and album, one page each
-            Assert.Single(Regex.Matches(screen, "imgSel"));          // the dot of the first page
+            Assert.Equal(3, Regex.Matches(screen, "PageIndex.* \\[image\\]").Count); // a dot a page,
+            Assert.Single(Regex.Matches(screen, "imgSel"));          // the first one selected
             foreach (string name in new[] { "h", "p1", "p2" })
             {
                 Players.WaitUntil(() => File.Exists(Path.Combine(player.DataDir, "UserInfo", id.ToString(), "Pic", name + ".jpg")), name + " downloaded");
@@ -191,6 +192,7 @@ public class ProfileTests : ServerTests
             string picture = Picture(player, "btnXiangCe", 4);
             player.Do("type inputName Alice");
             player.Do("click ToggleMan");
+            player.Do("click ToggleWoman");
             player.Do("click btnPos");
             player.Do("set dropShen 2");
             player.Do("click btnSure");
@@ -199,12 +201,13 @@ public class ProfileTests : ServerTests
             Assert.True(File.Exists(Uploaded(id, head + ".jpg")) && File.Exists(Uploaded(id, picture + ".jpg")));
             Players.WaitUntil(() => { lock (_server.Sync) return _server.ProfileChecks.ContainsKey(id); }, "under review");
             Account account = Account(phone);
-            lock (_server.Sync) Assert.Equal("1 上海 用户" + id, account.Sex + " " + account.Pos + " " + account.Name); // the name waits
+            lock (_server.Sync) Assert.Equal("0 上海 用户" + id, account.Sex + " " + account.Pos + " " + account.Name); // the name waits
             Players.Tip(player, "btnEdit", "上次修改信息正在审核中,审核结束后才可修改");
 
             Assert.Equal("approved " + id, _server.Command("approve " + id));
             player.Do("click btnEdit");
-            Assert.Contains("inputName \"Alice\"", player.WaitScreen("EditPanel"));
+            string editor = player.WaitScreen("inputName \"Alice\"");
+            Assert.Contains("ToggleMan isOn=False\n  ToggleWoman isOn=True", editor); // saved as a woman
             player.Do("back");
             player.Do("click btnSelf");
             string screen = player.WaitScreen("txtName \"Alice\"");
@@ -392,12 +395,10 @@ public class ProfileTests : ServerTests
             player.Do("click btnShare");
             player.Do("click btnReward");
             Players.Tip(player, "btnGet", "奖励金额达到300元以上才可提现");
-            lock (_server.Sync)
-            {
-                Account(phone).ShareReward = 30000; // test code: what invited friends earned it
-                _server.PushInfo(Account(phone), E_USER_INFO_TYPE.SHARE_REWARD);
-            }
-            player.WaitScreen("txtReward \"300.00\"");
+            int id = Account(phone).UserId;
+            Assert.Equal("shared " + id, _server.Command("share " + id + " 200")); // two friends joined through the link
+            Assert.Equal("shared " + id, _server.Command("share " + id + " 200"));
+            player.WaitScreen("txtReward \"400.00\"");
             player.Do("click btnGet");
             player.Do("type inputName 张三");
             player.Do("type inputBank 工商银行");
@@ -411,7 +412,10 @@ public class ProfileTests : ServerTests
             player.WaitFor("native: ShowCenterTips(提交成功,请耐心等待)");
             player.WaitFor("native: HideWaitPanel()");
             player.WaitScreen("txtReward \"0.00\"");
-            lock (_server.Sync) Assert.Equal(30000 + " 6222020000000000", _server.SharePayouts[0].Key + " " + _server.SharePayouts[0].Value.bankID);
+            player.Do("click ShareRewardPanel/btnClose");
+            player.Do("click UserPanel/btnShare");
+            player.WaitScreen("SharePanel\n  txtNum \"2\"\n  txtMoney \"400.00\""); // the total stays
+            lock (_server.Sync) Assert.Equal(40000 + " 6222020000000000", _server.SharePayouts[0].Key + " " + _server.SharePayouts[0].Value.bankID);
         }
     }
 }

@@ -67,7 +67,9 @@ namespace ServerStandIn
                 case E_USER_INFO_TYPE.INFORMATION: msg.stringValue = account.Information; break;
                 case E_USER_INFO_TYPE.INCOME_MONEY: msg.floatValue = account.IncomeMoney; break;
                 case E_USER_INFO_TYPE.IDENTIFICATION: msg.intValue = account.Identification; break;
+                case E_USER_INFO_TYPE.SHARE_NUM: msg.intValue = account.ShareNum; break;
                 case E_USER_INFO_TYPE.SHARE_REWARD: msg.intValue = account.ShareReward; break;
+                case E_USER_INFO_TYPE.SHARE_TOTAL_REWARD: msg.intValue = account.ShareTotalReward; break;
             }
             SendTo(account.UserId, msg);
         }

@@ -153,7 +153,7 @@ namespace ServerStandIn
 
         // ---------------- console commands (the operator's staff) ----------------
 
-        /// <summary>Runs one console line: "approve USERID" or "notice TEXT". Returns what to print.</summary>
+        /// <summary>Runs one console line: "approve USERID", "share USERID YUAN" or "notice TEXT". Returns what to print.</summary>
         public string Command(string line)
         {
             line = (line ?? string.Empty).Trim();
@@ -169,12 +169,20 @@ namespace ServerStandIn
                         return "usage: approve USERID";
                     }
                     return Approve(userId) ? "approved " + userId : "no user " + userId;
+                case "share":
+                    string[] args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    int yuan;
+                    if (args.Length != 2 || !int.TryParse(args[0], out userId) || !int.TryParse(args[1], out yuan))
+                    {
+                        return "usage: share USERID YUAN";
+                    }
+                    return Share(userId, yuan) ? "shared " + userId : "no user " + userId;
                 case "notice":
                     return "notice sent to " + Notice(rest) + " user(s)";
                 case "":
                     return string.Empty;
                 default:
-                    return "commands: approve USERID | notice TEXT | quit";
+                    return "commands: approve USERID | share USERID YUAN | notice TEXT | quit";
             }
         }
 
@@ -192,6 +200,29 @@ namespace ServerStandIn
                     return false;
                 }
                 PassChecks(account);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Someone joined through the user's shared link: one more share, its reward and the total reward
+        /// up by yuan, pushed. False when there is no such user.
+        /// </summary>
+        public bool Share(int userId, int yuan)
+        {
+            lock (Sync)
+            {
+                Account account;
+                if (!AccountsById.TryGetValue(userId, out account) || userId == SystemUserId)
+                {
+                    return false;
+                }
+                account.ShareNum++;
+                account.ShareReward += yuan * 100;
+                account.ShareTotalReward += yuan * 100;
+                PushInfo(account, E_USER_INFO_TYPE.SHARE_NUM);
+                PushInfo(account, E_USER_INFO_TYPE.SHARE_REWARD);
+                PushInfo(account, E_USER_INFO_TYPE.SHARE_TOTAL_REWARD);
                 return true;
             }
         }

@@ -1,6 +1,6 @@
 // The server stand-in: a plain replacement of the app's access/logic server, run off-device.
 // dotnet run --project stubs/Server -- [--port 7000] [--version 1.1.5] [--maintenance] [--files DIR]
-// Then reads console commands: approve USERID | notice TEXT | quit.
+// Then reads console commands: approve USERID | share USERID YUAN | notice TEXT | quit.
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;

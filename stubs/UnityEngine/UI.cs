@@ -2,6 +2,7 @@
 // UI: events (UnityEngine.Events), pointer interfaces (UnityEngine.EventSystems), controls (UnityEngine.UI), CanvasGroup.
 using System;
 using System.Collections.Generic;
+using System.Text;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -240,16 +241,26 @@ namespace UnityEngine.UI
         public class OnChangeEvent : UnityEvent<string> { }
         public class SubmitEvent : UnityEvent<string> { }
 
+        // The content types the layouts use: IntegerNumber keeps digits and a leading minus of what is typed.
+        public enum ContentType { Standard = 0, IntegerNumber = 2 }
+
         string value = "";
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public int characterLimit { get; set; }
+        public ContentType contentType { get; set; }
         public string text
         {
             get => value;
             set
             {
                 string v = value ?? "";
+                if (contentType == ContentType.IntegerNumber)
+                {
+                    var digits = new StringBuilder();
+                    foreach (char ch in v) if ((ch >= '0' && ch <= '9') || (ch == '-' && digits.Length == 0)) digits.Append(ch);
+                    v = digits.ToString();
+                }
                 if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
                 if (this.value == v) return;
                 this.value = v;
@@ -261,7 +272,7 @@ namespace UnityEngine.UI
         {
             base.CopyFrom(source, map);
             var s = (InputField)source;
-            value = s.value; characterLimit = s.characterLimit;
+            value = s.value; characterLimit = s.characterLimit; contentType = s.contentType;
         }
     }
 
