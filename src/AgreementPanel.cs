@@ -35,12 +35,12 @@ public class AgreementPanel : MyBasePanel
         //申请
         if (control.name == "btnBecom")
         {
-            HideMe();
             if (!GetControl<Toggle>("togBecom").isOn)
             {
                 BaseManager<TipsMgr>.GetInstance().ShowCenterTip("请阅读并同意播主协议");
                 return;
             }
+            HideMe();
             BaseManager<UIManager>.GetInstance().ShowPanel("AuditingPanel");
 
         }

@@ -68,6 +68,11 @@ public class AutoDownLoadPanel : MyBasePanel
 		WWW www = new WWW (url);
 		while(true){
 			if (www.isDone) {
+				if (www.error != null) {
+					//下载失败 重新显示更新提示
+					GetControl<Image>("ImageTip").gameObject.SetActive(true);
+					break;
+				}
 				byte[] file =  www.bytes;
 
 				string filePath = Application.persistentDataPath + "/XiaLiao.apk";

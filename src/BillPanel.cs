@@ -80,6 +80,8 @@ public class BillPanel : MyBasePanel
     public void SetOrderIDs(List<string> ids)
     {
         _nowGetIndex = 0;
+        _isGetting = false;
+        _isGetUp = true;
         _orderIDs = ids;
         GetNewUserInfo();
     }

@@ -327,7 +327,7 @@ public class MyDES
 
         byte[] buffer = new byte[8 * (int)Math.Ceiling((decimal)encryptByte.Length / 8)];
 
-        for (int i = 0, j = size >> 3; i < j; i++)
+        for (int i = 0, j = ((size == 0 ? encryptByte.Length : size) + 7) >> 3; i < j; i++)
         {
             int temp = encryptByte.Length - packNumer * 8;
             byte[] encryptTemp;

@@ -197,12 +197,7 @@ public class ChatMgr : BaseManager<ChatMgr>
     /// </summary>
     private int SortChatInfo(ChatInfo a, ChatInfo b)
     { 
-        if(a.sendTime <= b.sendTime)
-        {
-            return -1;
-        }
-
-        return 1;
+        return a.sendTime.CompareTo(b.sendTime);
     }
 
     public void SendCTL_RequestOffLineMsg()

@@ -247,14 +247,14 @@ public class EditPanel : MyBasePanel
     #region 下载图片相关
     private void HeadDownOver(FtpTaskInfo info)
     {
-        if (!info.isSuccess)
+        if (!info.isSuccess || !isShow)
             return;
 
         ChangeHead(info.savePath,true);
     }
     private void PicDownOver(FtpTaskInfo info)
     {
-        if (!info.isSuccess)
+        if (!info.isSuccess || !isShow)
             return;
         AddImagePic(info.savePath, true);
     }

@@ -32,7 +32,12 @@ public class EventCenter : BaseManager<EventCenter>
 		while (_eventDisInfo.Count > 0) {
 			lock(_eventDisInfo){
 				DispatchEventInfo dis = _eventDisInfo[0];
-				List<EventListener> liner = _eventListeners[dis.type];
+				_eventDisInfo.RemoveAt(0);
+				List<EventListener> liner;
+				if (!_eventListeners.TryGetValue(dis.type, out liner)) {
+					continue;
+				}
+				liner = new List<EventListener>(liner);
 				for (int i = 0; i < liner.Count; ++i){
 					EventListener temp = liner[i];
 					if (temp.listener != null) {
@@ -40,7 +45,6 @@ public class EventCenter : BaseManager<EventCenter>
 						temp.function(info);
 					}
 				}
-				_eventDisInfo.RemoveAt(0);
 			}
 		}
 	}

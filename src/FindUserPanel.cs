@@ -117,6 +117,10 @@ public class FindUserPanel : MyBasePanel
     /// <param name="info"></param>
     private void HeadDownOver(FtpTaskInfo info)
     {
+        if (!info.isSuccess || _findInfo == null || info.userID != _findInfo.userID)
+        {
+            return;
+        }
         StartCoroutine(LoadImageUtil.LoadHeadImage(GetControl<Image>("imgHead"), info.savePath, null));
     }
 }

@@ -10,6 +10,7 @@ public class FriendAddItem : MonoBehaviour
 	private Button _btnNotPass;
 	
 	private FriendInfo _friendInfo;
+	private Coroutine _headCor;
 
 	void Awake()
 	{
@@ -25,6 +26,7 @@ public class FriendAddItem : MonoBehaviour
 
 	public void InitInfo(FriendInfo info)
 	{
+		BaseManager<GlobalMonoMgr>.GetInstance().StopCoroutine(_headCor);
 		_friendInfo = info;
 		_txtName.text = _friendInfo.friendName;
 		_imgHead.overrideSprite = Resources.Load<Sprite>("UI/normal");
@@ -41,9 +43,9 @@ public class FriendAddItem : MonoBehaviour
 
 	private void DownOver(FtpTaskInfo info)
 	{
-		if (!info.isSuccess)
+		if (!info.isSuccess || info.userID != _friendInfo.friendID)
 			return;
-		BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead, info.savePath, null));	
+		_headCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead, info.savePath, null));	
 	}
 
 	private void ClickPass()

@@ -9,6 +9,7 @@ public class FriendInfoItem : MonoBehaviour
 	private Button _btnLook;
 
 	private FriendInfo _info;
+	private Coroutine _headCor;
 
 	void Awake()
 	{
@@ -34,6 +35,7 @@ public class FriendInfoItem : MonoBehaviour
 	public void InitInfo(FriendInfo info)
 	{
 		StopAllCoroutines();
+		BaseManager<GlobalMonoMgr>.GetInstance().StopCoroutine(_headCor);
 		_info = info;
 		_txtName.text = _info.friendName;
 		_imgHead.overrideSprite = Resources.Load<Sprite>("UI/normal");
@@ -50,8 +52,8 @@ public class FriendInfoItem : MonoBehaviour
 
 	private void DownOver(FtpTaskInfo info)
 	{
-		if (!info.isSuccess || !this.gameObject.activeSelf)
+		if (!info.isSuccess || !this.gameObject.activeSelf || info.userID != _info.friendID)
 			return;
-		BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead, info.savePath, null));	
+		_headCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead, info.savePath, null));	
 	}
 }

@@ -167,11 +167,7 @@ public class FriendMgr : BaseManager<FriendMgr>
 		if(aPinyinSort < bPinyinSort){
 			return -1;
 		}else if(aPinyinSort == bPinyinSort){
-			if(a.friendName.Length <= b.friendName.Length){
-				return -1;
-			}else{
-				return 1;
-			}
+			return a.friendName.Length.CompareTo(b.friendName.Length);
 		}else{
 			return 1;
 		}

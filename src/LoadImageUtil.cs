@@ -20,9 +20,10 @@ class LoadImageUtil
         }
         yield return www;
 
-        if (img != null && www.texture != null)
+        Texture2D tex = www.texture;
+        if (img != null && tex != null)
         {
-            SetHeadPic(www.texture,img,callBack);
+            SetHeadPic(tex,img,callBack);
         }
         www.Dispose();
     }
@@ -39,9 +40,10 @@ class LoadImageUtil
         }
         yield return www;
 
-        if (img != null && www.texture != null)
+        Texture2D tex = www.texture;
+        if (img != null && tex != null)
         {
-            SetHeadPic(www.texture, img, callBack);
+            SetHeadPic(tex, img, callBack);
         }
         www.Dispose();
     }

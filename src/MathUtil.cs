@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MathUtil
 {
-    public const float PI = 3.1415f;
+    public const float PI = Mathf.PI;
     public const int MAX_ANGLE = 360;
     public const int MIN_ANGLE = 0;
     //180度
@@ -100,7 +100,7 @@ public class MathUtil
             float time = 0;
             if (useSmooth)
             {
-                time = Mathf.Lerp(0, 1, bezTime);
+                time = Mathf.SmoothStep(0, 1, bezTime);
             }
             else
             {

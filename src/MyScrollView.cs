@@ -309,12 +309,12 @@ public class MyScrollView : MonoBehaviour
         switch (_nowMoveType)
         {
             case E_MOVE_TYPE.UP:
-                _moveSpeed = 400;
-                _endY = _initPos.y + H_OFFSET;
-                break;
-            case E_MOVE_TYPE.DOWN:
                 _moveSpeed = -400;
                 _endY = _initPos.y - H_OFFSET;
+                break;
+            case E_MOVE_TYPE.DOWN:
+                _moveSpeed = 400;
+                _endY = _initPos.y + H_OFFSET;
                 break;
             case E_MOVE_TYPE.INIT:
                 _moveSpeed = 400;

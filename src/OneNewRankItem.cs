@@ -120,7 +120,7 @@ public class OneNewRankItem : MonoBehaviour {
     {
         // activeSelf checks only this object's own flag, so an item under a hidden parent still
         // starts loading.
-        if (!info.isSuccess || !this.gameObject.activeSelf)
+        if (!info.isSuccess || !this.gameObject.activeSelf || _info == null || info.userID != _info.userID)
         {
             return;
         }

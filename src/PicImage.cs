@@ -7,6 +7,8 @@ public class PicImage : MonoBehaviour
     private Button _btnPic;
     private Image _imgBtn;
     private int _alphaChangeSpeed = 5;
+    private int _userID;
+    private Coroutine _loadCor;
 
     private void Awake()
     {
@@ -17,11 +19,13 @@ public class PicImage : MonoBehaviour
     public void ResetInfo()
     {
         StopAllCoroutines();
+        BaseManager<GlobalMonoMgr>.GetInstance().StopCoroutine(_loadCor);
         _imgBtn.color = new Color(1,1,1,0);
     }
     public void InitPicInfo(int userID,string path)
     {
         ResetInfo();
+        _userID = userID;
         if (path != string.Empty)
         {
             BaseManager<FtpMgr>.GetInstance().AddDownloadTask(userID, path, DownLoadOver, true);
@@ -30,15 +34,15 @@ public class PicImage : MonoBehaviour
     }
     public void DownLoadOver(FtpTaskInfo info)
     {
-        if (info.isSuccess)
+        if (info.isSuccess && info.userID == _userID)
         {
-            BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(
+            _loadCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(
                 LoadImageUtil.LoadHeadImage(_imgBtn, info.savePath, SetImgOver));
         }
     }
     private void SetImgOver()
     {
-        BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(ChangeImgAlpha());
+        _loadCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(ChangeImgAlpha());
     }
     IEnumerator ChangeImgAlpha()
     {

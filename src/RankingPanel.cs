@@ -78,6 +78,8 @@ public class RankingPanel : MyBasePanel
     public void SetUserIDs(List<int> ids)
     {
         _nowGetIndex = 0;
+        _isGetting = false;
+        _isGetUp = true;
         userIDs = ids;
         GetNewUserInfo();
     }

@@ -10,6 +10,7 @@ public class RankingRoot : CustomMonoBehaviour
 	private Text _txtNoInfo;
 	private Button _btnMore;
 	private List<UserHead> _headList = new List<UserHead>();
+	private Coroutine _createCor;
 	
 
 	void Awake()
@@ -37,12 +38,13 @@ public class RankingRoot : CustomMonoBehaviour
 	public void UpdateInfo(RankingRuleInfo info)
 	{
         StopAllCoroutines();
+		BaseManager<GlobalMonoMgr>.GetInstance().StopCoroutine(_createCor);
 		_rankInfo = info;
 		_txtName.text = _rankInfo.rankName;
 
         _txtNoInfo.gameObject.SetActive(info.rankUserInfoList.Count == 0);
 
-		BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(CreateUserHead());
+		_createCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(CreateUserHead());
 	}
 
 	public void ClearInfo()

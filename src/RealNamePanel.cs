@@ -127,6 +127,7 @@ public class RealNamePanel : MyBasePanel {
 
 				return;
 			}
+			_uploadIndex = 0;
 			BaseManager<SDKManager>.GetInstance ().ShowOrHideWaitPanel (true,"提交中");
 			//发送实名认证请求
 			BaseManager<BankMgr>.GetInstance().SendCTL_RealNameMsg(GetControl<InputField>("inputName").text,GetControl<InputField>("inputNum").text,GetControl<Text>("txtBorn").text,_frontPicName,_backPicName);

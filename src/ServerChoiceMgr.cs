@@ -35,7 +35,7 @@ public class ServerChoiceMgr : BaseManager<ServerChoiceMgr> {
             _androidURL = msg.androidUrl;
             _iosURL = msg.iosUrl;
             BaseManager<UIManager>.GetInstance().ShowPanel<AutoDownLoadPanel>("AutoDownLoadPanel")
-                .SetUrl(_androidURL);
+                .SetUrl(Application.platform == RuntimePlatform.IPhonePlayer ? _iosURL : _androidURL);
         }else{
             if (msg.ip == string.Empty)
             {

@@ -200,7 +200,7 @@ public class SystemUtil
         }
         else
         {
-            if (bArr[0] > 94 && bArr[0] < 'z' + 1)
+            if (bArr[0] > 96 && bArr[0] < 'z' + 1)
             {
                 return bArr[0] - 32;
             }
@@ -236,7 +236,7 @@ public class SystemUtil
     public static string GetCharSpellCode(string CnChar)
     {
         long iCnChar;
-        byte[] ZW = System.Text.Encoding.Default.GetBytes(CnChar);
+        byte[] ZW = System.Text.Encoding.GetEncoding("GB2312").GetBytes(CnChar);
         if (ZW.Length == 1)
         {
             return CnChar.ToUpper();
@@ -362,7 +362,7 @@ public class SystemUtil
     {
         string spell;
 
-        byte[] arrCN = System.Text.Encoding.Default.GetBytes(cnChar);
+        byte[] arrCN = System.Text.Encoding.GetEncoding("GB2312").GetBytes(cnChar);
 
         // 中文 
         if (arrCN.Length > 1)
@@ -397,6 +397,7 @@ public class SystemUtil
     {
         MD5 md5 = new MD5CryptoServiceProvider();
         byte[] buffer = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(str));
+        md5.Dispose();
         char[] str3 = new char[buffer.Length * 2];
         int num = 0;
         int num2 = 0;

@@ -27,7 +27,11 @@ public class TextUtil
             {
                 for (i = 0; i < count; i++)
                 {
-                    tempStr = tempStr.Replace("{@}", strParams[i]);
+                    int index = tempStr.IndexOf("{@}");
+                    if (index != -1)
+                    {
+                        tempStr = tempStr.Remove(index, 3).Insert(index, strParams[i]);
+                    }
                 }
             }
             else
@@ -166,7 +170,7 @@ public class TextUtil
         }
         if (!nos)
         {
-            if (!(@int == 0 && egZero))
+            if (!(s == 0 && egZero))
             {
                 if (!(b == 0 && a == 0 && egZero))
                 {
@@ -266,7 +270,7 @@ public class TextUtil
     /// </summary>
     public static int GetNumberInt(string str)
     {
-        string result = null;
+        string result = string.Empty;
         char char0;
         foreach (char ch in str)
         {
@@ -275,12 +279,12 @@ public class TextUtil
             {
                 result = result + ch;
             }
-            else
+            else if (result != string.Empty)
             {
                 break;
             }
         }
-        return int.Parse(result);
+        return result == string.Empty ? 0 : int.Parse(result);
     }
     /// <summary>
     /// 通过Content获取枚举描述

@@ -88,7 +88,7 @@ public class TitleRankItem : MonoBehaviour
 
     private void HeadDownOver(FtpTaskInfo info)
     {
-        if (!info.isSuccess || !gameObject.activeSelf)
+        if (!info.isSuccess || !gameObject.activeSelf || _info == null || info.userID != _info.userID)
             return;
 
         _downCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead, info.savePath, null));

@@ -11,6 +11,7 @@ public class UserHead : CustomMonoBehaviour
     private Text _txtMoney;
     private UserItemInfo _userInfo;
     private int _alphaChangeSpeed = 5;
+    private Coroutine _headCor;
 
 	void Awake()
 	{
@@ -30,6 +31,7 @@ public class UserHead : CustomMonoBehaviour
     public void UpdateInfo(UserItemInfo info)
 	{
 		StopAllCoroutines();
+		BaseManager<GlobalMonoMgr>.GetInstance().StopCoroutine(_headCor);
 
 		_userInfo = info;
 		_txtName.text = info.userName + ":" + info.userExplain;
@@ -55,13 +57,13 @@ public class UserHead : CustomMonoBehaviour
 			return;
 		if (info.isSuccess && gameObject.activeSelf)
 		{
-			BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgBtn, info.savePath,SetImgOver));
+			_headCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgBtn, info.savePath,SetImgOver));
 		}
 	}
 
 	private void SetImgOver()
 	{
-		BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(ChangeImgAlpha());
+		_headCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(ChangeImgAlpha());
 	}
 
 	IEnumerator ChangeImgAlpha()

@@ -233,7 +233,8 @@ public class UserInfoPanel : MyBasePanel
 
             _txtName.text = info.userName;
             _txtMoney.text = info.money + "虾米/每分钟";
-            _txtAge.text = (DateTime.Now.Year - Convert.ToDateTime(info.bornDate).Year).ToString();
+            DateTime born = Convert.ToDateTime(info.bornDate);
+            _txtAge.text = (DateTime.Now.Year - born.Year - (DateTime.Now < born.AddYears(DateTime.Now.Year - born.Year) ? 1 : 0)).ToString();
             _txtHome.text = info.bornPos;
             _txtID.text = info.userID.ToString();
 
@@ -276,8 +277,9 @@ public class UserInfoPanel : MyBasePanel
             GetControl<Button>("btnMore").gameObject.SetActive(false);
 
             _txtName.text = info_1.userName;
-            _txtMoney.text = info_1.chargeStandard + "虾米/每种";
-            _txtAge.text = (DateTime.Now.Year - Convert.ToDateTime(info_1.userBorn).Year).ToString();
+            _txtMoney.text = info_1.chargeStandard + "虾米/每分钟";
+            DateTime born = Convert.ToDateTime(info_1.userBorn);
+            _txtAge.text = (DateTime.Now.Year - born.Year - (DateTime.Now < born.AddYears(DateTime.Now.Year - born.Year) ? 1 : 0)).ToString();
             _txtHome.text = info_1.userPos;
             _txtID.text = info_1.userID.ToString();
 

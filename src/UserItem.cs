@@ -16,6 +16,7 @@ public class UserItem : CustomMonoBehaviour
     private Image _imgMoney;
 	private UserItemInfo _userItemInfo;
     private int _alphaChangeSpeed = 5;
+    private Coroutine _headCor;
 
 	void Awake()
 	{
@@ -38,6 +39,7 @@ public class UserItem : CustomMonoBehaviour
 	public void UpdateInfo(UserItemInfo info)
 	{
 		StopAllCoroutines();
+		BaseManager<GlobalMonoMgr>.GetInstance().StopCoroutine(_headCor);
 
 		_userItemInfo = info;
 
@@ -99,13 +101,13 @@ public class UserItem : CustomMonoBehaviour
 			return;
 		if (info.isSuccess)
 		{
-			BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead,info.savePath,SetImgOver));
+			_headCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead,info.savePath,SetImgOver));
 		}
 	}
 
 	private void SetImgOver()
 	{
-		BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(ChangeImgAlpha());
+		_headCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(ChangeImgAlpha());
 	}
 
 	IEnumerator ChangeImgAlpha()

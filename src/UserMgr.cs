@@ -146,6 +146,7 @@ public class UserMgr : BaseManager<UserMgr>
         }
         else
         {
+            BaseManager<SDKManager>.GetInstance().ShowOrHideWaitPanel(false, "请稍等");
             BaseManager<TipsMgr>.GetInstance().ShowCenterTip("视频上传失败!");
         }
     }
@@ -212,6 +213,10 @@ public class UserMgr : BaseManager<UserMgr>
         }
         else
         {
+            if (info.fileName == _headFileName)
+            {
+                _headFileName = string.Empty;
+            }
             GlobalUtil.Log("头像上传失败");
         }
     }
@@ -466,6 +471,7 @@ public class UserMgr : BaseManager<UserMgr>
             yield return 1;
         }
         call(www.texture);
+        www.Dispose();
     }
     #region Get and Set Function
 

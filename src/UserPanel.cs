@@ -10,6 +10,8 @@ public class UserPanel : MyBasePanel
     private Text _txtID;
     //头像
     private Image _imgHead;
+    //头像加载协程
+    private Coroutine _headCor;
     //成为博主
     private Text _txtBecome;
     //去认证
@@ -177,7 +179,8 @@ public class UserPanel : MyBasePanel
             return;
         }
 
-        BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead, info.savePath, null));
+        BaseManager<GlobalMonoMgr>.GetInstance().StopCoroutine(_headCor);
+        _headCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead, info.savePath, null));
     }
 
     public void UpdateMoney()

@@ -67,6 +67,8 @@ public class VideoChatInfoPanel : MonoBehaviour
     public void SetOrderIDs(List<string> ids)
     {
         _nowGetIndex = 0;
+        _isGetting = false;
+        _isGetUp = true;
         this._orderIDs = ids;
         GetNewUserInfo();
     }

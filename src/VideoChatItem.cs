@@ -92,7 +92,7 @@ public class VideoChatItem:MonoBehaviour
     //头像 下载完成回调
     private void HeadDownOver(FtpTaskInfo info)
     {
-        if (!info.isSuccess)
+        if (!info.isSuccess || info.userID != _userID)
         {
             return;
         }

@@ -48,6 +48,11 @@ public class FriendTests : ServerTests
         foreach (string name in new[] { "李四", "张三", "amy", "刘五" }) friends.Add(new FriendInfo { friendName = name });
         friends.Sort(FriendMgr.GetInstance().SortFriend);
         Assert.Equal("A L L Z", string.Join(" ", friends.ConvertAll(f => Pinyin.GetInitials(f.friendName.Substring(0, 1)))));
+        // many names of one initial and length: equal for the sort
+        friends.Clear();
+        for (int i = 0; i < 20; i++) friends.Add(new FriendInfo { friendName = "张" + (char)('一' + i % 4) });
+        friends.Sort(FriendMgr.GetInstance().SortFriend);
+        Assert.Equal(20, friends.Count);
     }
 
     // F1: at login and pulled down

@@ -141,4 +141,29 @@ public class MessageTests
         Assert.Null(pool.getMessage(12345));
         Assert.Null(pool.getHandler(12345));
     }
+
+    // The hand-off of received messages to the main thread: each queued event reaches every listener once, a frame later.
+    [Fact]
+    public void QueuedEventsReachEachListenerOnceWhateverTheListenersDo()
+    {
+        EventCenter center = EventCenter.GetInstance();
+        List<string> calls = new List<string>();
+        object first = new object(), second = new object(), third = new object();
+        center.AddEventListener("test", first, info => { calls.Add("first " + info.data); center.RemoveEventListener("test", first); });
+        center.AddEventListener("test", second, info =>
+        {
+            calls.Add("second " + info.data);
+            if ((int)info.data == 1) throw new InvalidOperationException("a listener fails");
+        });
+        center.DispatchEvent("test", 1);
+        center.DispatchEvent("test", 2);
+        UnityEngine.Host.Frame(); // the failing listener ends this frame's dispatching
+        UnityEngine.Host.Frame();
+        center.DispatchEvent("test", 3);
+        center.clearEventCenter(); // before the next frame
+        center.AddEventListener("other", third, info => calls.Add("third " + info.data));
+        center.DispatchEvent("other", 4);
+        UnityEngine.Host.Frame();
+        Assert.Equal(new[] { "first 1", "second 1", "second 2", "third 4" }, calls);
+    }
 }

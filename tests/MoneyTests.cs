@@ -184,6 +184,10 @@ public class MoneyTests : ServerTests
             Assert.Contains(recharge, Players.WaitRows(player, "txtMoney \"2000虾米\"", 1));
 
             player.Do("click togZhiChu");
+            player.WaitScreen(row);
+            player.Do("click togShouRu"); // while the spending rows still come, one a frame
+            Assert.DoesNotContain("聊天信息", Players.WaitRows(player, "txtMoney \"2000虾米\"", 1));
+            player.Do("click togZhiChu");
             Assert.Equal(15, Regex.Matches(Players.WaitRows(player, row, 15), row).Count);
             player.Do("wait 1");
             player.Do("drag MyScrollView 2000"); // pulled up, the next page

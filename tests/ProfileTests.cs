@@ -108,7 +108,7 @@ public class ProfileTests : ServerTests
             string screen = player.Show();
             screen = screen.Substring(screen.IndexOf("UserInfoPanel"));
             Assert.Contains("txtName \"Bob\"", screen);
-            Assert.Contains("txtAge \"" + (DateTime.Now.Year - 2000) + "\"", screen);
+            Assert.Contains("txtAge \"" + (DateTime.Now.Year - 2000 - (DateTime.Now < new DateTime(DateTime.Now.Year, 5, 6) ? 1 : 0)) + "\"", screen);
             Assert.Contains("txtHome \"北京\"", screen);
             Assert.Contains("txtTip \"hi\"", screen);
             Assert.Contains("btnCall", screen);
@@ -232,19 +232,34 @@ public class ProfileTests : ServerTests
             player.Do("click btnBecom");
             player.WaitScreen("AuditingPanel");
             Players.Tip(player, "btnUp", "请先拍摄头像和视频!");
+            string blocked = Path.Combine(_server.FilesDir, id.ToString());
+            File.WriteAllText(blocked, ""); // a file where the user's folder goes: the FTP server stores nothing for it
             player.Do("click btnHead");
-            string head = Picture(player, "btnPai", 1);
-            player.WaitFor("native: ShowCenterTips(头像上传成功)");
+            Picture(player, "btnPai", 1);
+            player.Do("wait 1");
+            Assert.DoesNotContain("头像上传成功", player.Show() + player.Output);
+            File.Delete(blocked);
             player.Do("click btnRecorder");
             string[] recorder = Args(player.WaitFor("native: RecorderVideo(")); // type, folder, data folder, file, check number
             string video = recorder[1] + "/" + recorder[3];
             Write(player.DataDir + video);
             Write(player.DataDir + recorder[1] + "/CheckPic.jpg"); // the plug-in's still of the video
             player.Do("send Main VideoRecorderOver " + video + "_2_" + recorder[4]);
+            player.WaitScreen("imgVideoPic [picture]");
+            Players.Tip(player, "btnUp", "请先拍摄头像和视频!"); // the head never reached the server
+            player.Do("click btnHead");
+            string head = Picture(player, "btnPai", 1);
+            player.WaitFor("native: ShowCenterTips(头像上传成功)");
             player.Do("click btnPlay");
             player.WaitFor("native: PlayVideo(" + player.DataDir + video + ")");
             player.Do("click btnFuZhi");
             player.WaitFor("native: FuZhiJianQieBan(客服QQ:800012345)");
+            File.Delete(player.DataDir + video); // the video's upload fails: the wait panel closes
+            player.Do("click btnUp");
+            player.WaitFor("native: ShowWaitPanel(视频上传中)");
+            player.WaitFor("native: HideWaitPanel()");
+            player.WaitFor("native: ShowCenterTips(视频上传失败!)");
+            Write(player.DataDir + video);
             player.Do("click btnUp");
             player.WaitFor("native: ShowWaitPanel(视频上传中)");
             string screen = player.WaitScreen("txtBoZhuGo \"审核中(24小时内完成审核)\"");

@@ -78,6 +78,13 @@ public class StartTests
             using (PlayerProcess player = new PlayerProcess())
             {
                 player.WaitScreen("AutoDownLoadPanel");
+                byte[] package = server.UpdatePackage;
+                server.UpdatePackage = null; // the download fails: nothing is installed, the prompt is back
+                player.Do("click btnSure");
+                player.Do("wait 1");
+                Assert.Contains("btnSure", player.Show());
+                Assert.DoesNotContain("native: AutoInstall", player.Output);
+                server.UpdatePackage = package;
                 player.Do("click btnSure");
                 string apk = Path.Combine(player.DataDir, "XiaLiao.apk");
                 player.WaitFor("native: AutoInstall(" + apk + ")");

@@ -69,7 +69,7 @@ namespace ServerStandIn
             HttpListenerRequest request = context.Request;
             string path = request.Url.AbsolutePath;
             Print("<- HTTP " + request.HttpMethod + " " + path);
-            if (request.HttpMethod == "GET" && path == "/update.apk")
+            if (request.HttpMethod == "GET" && path == "/update.apk" && UpdatePackage != null)
             {
                 Reply(context, 200, "application/vnd.android.package-archive", UpdatePackage);
                 return;

@@ -37,7 +37,7 @@ namespace ServerStandIn
         public readonly Dictionary<string, string> SmsCodes = new Dictionary<string, string>(); // phone -> last code sent
         public readonly List<string> Received = new List<string>();              // names of the requests received, in order
         public readonly List<GiftInfo> Gifts = new List<GiftInfo>();             // the gift table (id, name, price)
-        public byte[] UpdatePackage;                                             // served as GET /update.apk
+        public byte[] UpdatePackage;                                             // served as GET /update.apk (null: 404)
 
         /// <summary>Where the server prints (requests, SMS codes, events). Console by default.</summary>
         public Action<string> Output = Console.WriteLine;
