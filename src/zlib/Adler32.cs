@@ -1,4 +1,4 @@
-namespace aaaah
+namespace zlib
 {
     internal sealed class Adler32
     {
