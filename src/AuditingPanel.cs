@@ -118,7 +118,7 @@ public class AuditingPanel : MyBasePanel
         }
         else if (control.name == "btnRecorder")
         {
-            BaseManager<SDKManager>.GetInstance().RecorderVideo(2, "/UserInfo/" + BaseManager<UserMgr>.GetInstance().mainUserInfo.userID.ToString() + "/Video", "Check.mp4");
+            BaseManager<SDKManager>.GetInstance().RecorderVideo((int)E_CAMERA_TYPE.AUDITING_VIDEO_RECORDER, "/UserInfo/" + BaseManager<UserMgr>.GetInstance().mainUserInfo.userID.ToString() + "/Video", "Check.mp4");
         }
         else if (control.name == "btnPlay")
         {
@@ -126,7 +126,7 @@ public class AuditingPanel : MyBasePanel
         }
         else if (control.name == "btnReRecorder")
         {
-            BaseManager<SDKManager>.GetInstance().RecorderVideo(2, "/UserInfo/" + BaseManager<UserMgr>.GetInstance().mainUserInfo.userID.ToString() + "/Video", "Check.mp4");
+            BaseManager<SDKManager>.GetInstance().RecorderVideo((int)E_CAMERA_TYPE.AUDITING_VIDEO_RECORDER, "/UserInfo/" + BaseManager<UserMgr>.GetInstance().mainUserInfo.userID.ToString() + "/Video", "Check.mp4");
         }
 
         else if (control.name == "btnFuZhi")
@@ -146,8 +146,7 @@ public class AuditingPanel : MyBasePanel
 
     private IEnumerator LoadVideoTex()
     {
-        string path = string.Empty;
-        path = "file://" + Application.persistentDataPath + "/UserInfo/" + BaseManager<UserMgr>.GetInstance().mainUserInfo.userID + "/Video/CheckPic.jpg";
+        string path = "file://" + Application.persistentDataPath + "/UserInfo/" + BaseManager<UserMgr>.GetInstance().mainUserInfo.userID + "/Video/CheckPic.jpg";
         WWW www = new WWW(path);
         while (!www.isDone)
         {

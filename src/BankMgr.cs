@@ -52,7 +52,7 @@ public class BankMgr : BaseManager<BankMgr> {
 		BaseManager<SDKManager>.GetInstance ().ShowOrHideWaitPanel (false,"请稍等");
 
 		if (msg.bankCardID.Equals (string.Empty)) {
-			ChangeBankCard panel = BaseManager<UIManager>.GetInstance ().ShowPanel<ChangeBankCard> ("ChangeBankCard");
+			BaseManager<UIManager>.GetInstance ().ShowPanel<ChangeBankCard> ("ChangeBankCard");
 		} else {
 			GetMoneyPanel panel = BaseManager<UIManager>.GetInstance ().ShowPanel<GetMoneyPanel> ("GetMoneyPanel");
 

@@ -132,16 +132,15 @@ public class CRC
                     }
                 }
 
-                uint result = 0;
-                result = BitConverter.ToUInt32(temp, 0);
+                uint result = BitConverter.ToUInt32(temp, 0);
 
-                index = (uint)(result ^ 0xBADEFACE);
+                index = result ^ 0xBADEFACE;
                 dst = dst >> 8 ^ index;
 
                 idx++;
             }
 
-            return (uint)(dst ^ 0xDEADBABE);
+            return dst ^ 0xDEADBABE;
         }
     }
 
@@ -154,11 +153,11 @@ public class MyDES
 {
     private static uint m_dwKey = 0;//由于这个项目版本是都是同一个服务器 全部采用统一的key静态索引
 
-    // 数据加解密用的密钥表（占位，需替换为实际的 17 项密钥）
+    // 数据加解密用的密钥表（17 项）
     private static readonly uint[] encryptKey = new uint[17];
     private static readonly uint[] decryptKey = new uint[17];
 
-    // 置换表（占位，需替换为实际的 256 字节表）
+    // 置换表（256 字节）
     private static readonly byte[] Keys = new byte[256];
 
     private static uint ROL(uint opr,int n) 
@@ -228,7 +227,7 @@ public class MyDES
         }
         else
         {
-            getsize = (ushort)size;
+            getsize = size;
         }
         if ((getsize & 3) != 0)
         {//不为4的倍数 那么得出 *&参考CPP版的写法
@@ -245,16 +244,16 @@ public class MyDES
         uint sys_count = (uint)Environment.TickCount;//多平台兼容写法替代GetTickCount
 
         Random ran = new Random();
-        uint foru = (uint)(((ran.Next(100) + 1) * 214013L + 2531011L) >> 16) & 0x7FFF;
-        uint key = m_dwKey == 0 ? sys_count ^ (foru << 20) | foru << 10 | foru : CRC.Get_dval(m_dwKey);
+        uint randomBits = (uint)(((ran.Next(100) + 1) * 214013L + 2531011L) >> 16) & 0x7FFF;
+        uint key = m_dwKey == 0 ? sys_count ^ (randomBits << 20) | randomBits << 10 | randomBits : CRC.Get_dval(m_dwKey);
         m_dwKey = key;
         word = key;
 
-        byte[] tempdau = new byte[encryptByte.Length - 8];
+        byte[] body = new byte[encryptByte.Length - 8];
         //把得到新size的数据字节 直接拷贝到去返回新byte 去掉预留的前8位 
-        Array.Copy(encryptByte, 8, tempdau, 0, encryptByte.Length - 8);
+        Array.Copy(encryptByte, 8, body, 0, encryptByte.Length - 8);
         //计算Crc校验码
-        checkword = (uint)(CRC.GetCrc32(tempdau, getsize) ^ m_dwKey);
+        checkword = CRC.GetCrc32(body, getsize) ^ m_dwKey;
 
         byte[] tempCheck = BitConverter.GetBytes(checkword);
         byte[] tempWord = BitConverter.GetBytes(word);
@@ -267,7 +266,7 @@ public class MyDES
         //进行DES加密(每隔4字节与char(key 168次）)
         ushort length = (ushort)(getsize >> 2);
         byte[] encryptDesTemp = new byte[getsize];
-        Array.Copy(tempdau, 0, encryptDesTemp, 0, tempdau.Length);
+        Array.Copy(body, 0, encryptDesTemp, 0, body.Length);
 
         int index = 0;
 

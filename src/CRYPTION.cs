@@ -14,13 +14,13 @@ public class CRYPTION {
 	
 	public byte[] ToBytes () {
 		byte [] datas = new byte[4 + 8 + 8];
-		int index1 = 0;
+		int index = 0;
 		int size = 0;
-		System.BitConverter.GetBytes(crc32).CopyTo(datas, index1);
-		index1 += 4;
-		dnphdr.ToBytes(out size).CopyTo(datas, index1);
-		index1 += size;
-		System.BitConverter.GetBytes(signature).CopyTo(datas, index1);
+		System.BitConverter.GetBytes(crc32).CopyTo(datas, index);
+		index += 4;
+		dnphdr.ToBytes(out size).CopyTo(datas, index);
+		index += size;
+		System.BitConverter.GetBytes(signature).CopyTo(datas, index);
 		return datas;
 	}
 	

@@ -11,7 +11,7 @@ public class CustomMonoBehaviour : MonoBehaviour
     {
         for (int i = 0; i < trans.childCount; ++i)
         {
-            Destroy(trans.transform.GetChild(i).gameObject);
+            Destroy(trans.GetChild(i).gameObject);
         }
     }
 }

@@ -11,10 +11,10 @@ public class EventCenter : BaseManager<EventCenter>
 		public string type;
 		public object data;
 
-		public DispatchEventInfo( string s, object d)
+		public DispatchEventInfo( string type, object data)
 		{
-			type = s;
-			data = d;
+			this.type = type;
+			this.data = data;
 		}
 
 	}
@@ -33,13 +33,13 @@ public class EventCenter : BaseManager<EventCenter>
 			lock(_eventDisInfo){
 				DispatchEventInfo dis = _eventDisInfo[0];
 				_eventDisInfo.RemoveAt(0);
-				List<EventListener> liner;
-				if (!_eventListeners.TryGetValue(dis.type, out liner)) {
+				List<EventListener> listeners;
+				if (!_eventListeners.TryGetValue(dis.type, out listeners)) {
 					continue;
 				}
-				liner = new List<EventListener>(liner);
-				for (int i = 0; i < liner.Count; ++i){
-					EventListener temp = liner[i];
+				listeners = new List<EventListener>(listeners);
+				for (int i = 0; i < listeners.Count; ++i){
+					EventListener temp = listeners[i];
 					if (temp.listener != null) {
 						EventInfo info = new EventInfo(dis.type, dis.data);
 						temp.function(info);
@@ -126,7 +126,7 @@ public class EventCenter : BaseManager<EventCenter>
     {
         if (!CheckIsHaveEvent(eventType)) 
         {
-            return; ;
+            return;
         }
 
 		// 问题:  TCP同时来两个相同的消息会上来就调两个Update, 那么列表会有（MesageId）同样的两个，先加入列表
@@ -257,10 +257,10 @@ public class EventInfo
 	private string _eventType;
 	private object _data;
 
-	public EventInfo( string type, object tmp)
+	public EventInfo( string type, object data)
 	{
 		_eventType = type;
-		_data = tmp;
+		_data = data;
 	}
 
 	public string eventType

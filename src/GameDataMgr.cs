@@ -66,9 +66,7 @@ public class GameDataMgr : BaseManager<GameDataMgr>
             return null;
 		}
 
-        object obj = null;
-
-        return obj;
+        return null;
 	}
 
 	

@@ -10,8 +10,7 @@ class LoadImageUtil
 	}
     public static IEnumerator LoadHeadImage(Image img, string savePath, CallBack callBack = null)
     {
-        string path = savePath;
-        path = "file://" + savePath;
+        string path = "file://" + savePath;
 
         WWW www = new WWW(path);
         while (!www.isDone)
@@ -30,8 +29,7 @@ class LoadImageUtil
 
     public static IEnumerator LoadHeadImageNoPersistent(Image img, string savePath, CallBack callBack = null)
     {
-        string path = savePath;
-        path = "file://" + Application.persistentDataPath + savePath;
+        string path = "file://" + Application.persistentDataPath + savePath;
 
         WWW www = new WWW(path);
         while (!www.isDone)

@@ -31,7 +31,6 @@ public class OffLineChatInfo : Bean
 		int count = this.readInt();
 		for (int i = 0; i < count; i++)
 		{
-			ChatInfo chatInfo = new ChatInfo();
 			this.chatifo.Add(this.readBean("ChatInfo") as ChatInfo);
 		}
 		return base.reading();

@@ -68,8 +68,7 @@ public class PoolInfo
         }
 
         // 不存在则添加
-        GameObject obj = CreateObject();
-        return obj;
+        return CreateObject();
     }
     /// <summary>
     /// 缓存池中添加物体

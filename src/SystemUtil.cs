@@ -32,10 +32,10 @@ public class SystemUtil
     /// <summary>     
     /// 将UTC时间转换为DateTime时间
     /// </summary>    
-    public static DateTime ConvertLongToDateTime(long d)
+    public static DateTime ConvertLongToDateTime(long ticks)
     {
         DateTime time = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-        TimeSpan toNow = new System.TimeSpan(d);
+        TimeSpan toNow = new System.TimeSpan(ticks);
         DateTime date = time.Add(toNow);
         return date;
     }
@@ -68,9 +68,9 @@ public class SystemUtil
     {
         TimeSpan ts = DateTime.Now - DateTime.Parse("1970-1-1");
         //总毫秒
-        long totalSeconds = ts.Ticks;
-        totalSeconds = long.Parse(totalSeconds.ToString().Substring(0, totalSeconds.ToString().Length - 4));
-        return totalSeconds;
+        long totalMilliseconds = ts.Ticks;
+        totalMilliseconds = long.Parse(totalMilliseconds.ToString().Substring(0, totalMilliseconds.ToString().Length - 4));
+        return totalMilliseconds;
 
     }
 
@@ -89,7 +89,7 @@ public class SystemUtil
     }
 
     //    返回此周期内经历的秒数
-    public static double SetSystemSeconds()
+    public static double GetSystemSeconds()
     {
         TimeSpan ts = DateTime.Now - DateTime.Parse("1970-1-1");
         return ts.TotalSeconds;
@@ -171,9 +171,9 @@ public class SystemUtil
         //汉字
         if (bArr.Length > 1)
         {
-            int byteCount1 = bArr[0];
-            int byteCount2 = bArr[1];
-            int mix = (byteCount1 << 8) + byteCount2;
+            int highByte = bArr[0];
+            int lowByte = bArr[1];
+            int code = (highByte << 8) + lowByte;
 
             /*
              * GBK编码表：a-45217,b-45253,c-45761,d-46318,e-46826,f-47010,g-47297
@@ -181,7 +181,7 @@ public class SystemUtil
              *                  o-50614,p-50622,q-50906,r-51387,s-51446,t-52218
              *                  w-52698,x-52980,y-53689,z-54481
              */
-            int[] unicode = new int[]{45217,45253,45761,46318,46826,47010,47297,47614,48119,48119,49062,49324,49896,
+            int[] areaCodes = new int[]{45217,45253,45761,46318,46826,47010,47297,47614,48119,48119,49062,49324,49896,
 						50371,50614,50622,50906,51387,51446,52218,52698,52698,52698,52980,53689,54481};
 
             for (int i = 0; i < 26; i++)
@@ -189,9 +189,9 @@ public class SystemUtil
                 int max = 55290;//last-'8'-unicode
                 if (i != 25)
                 {
-                    max = unicode[i + 1];
+                    max = areaCodes[i + 1];
                 }
-                if (unicode[i] <= mix && mix < max)
+                if (areaCodes[i] <= code && code < max)
                 {
                     return i + 200;
                 }
@@ -247,13 +247,13 @@ public class SystemUtil
             int b2 = ZW[1];
             if (ZW.Length == 2)
             {
-                b1 = (int)ZW[0];
-                b2 = (int)ZW[1];
+                b1 = ZW[0];
+                b2 = ZW[1];
             }
             if (ZW.Length == 3)
             {
-                b1 = (int)ZW[1];
-                b2 = (int)ZW[2];
+                b1 = ZW[1];
+                b2 = ZW[2];
             }
             iCnChar = b1 * 256 + b2;
         }
@@ -367,8 +367,8 @@ public class SystemUtil
         // 中文 
         if (arrCN.Length > 1)
         {
-            int area = (short)arrCN[0];
-            int pos = (short)arrCN[1];
+            int area = arrCN[0];
+            int pos = arrCN[1];
             int code = (area << 8) + pos;
 
             int[] areacode = {45217,45253,45761,46318,46826,47010,47297,47614,48119,48119,49062,49324,49896,
@@ -398,29 +398,28 @@ public class SystemUtil
         MD5 md5 = new MD5CryptoServiceProvider();
         byte[] buffer = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(str));
         md5.Dispose();
-        char[] str3 = new char[buffer.Length * 2];
-        int num = 0;
-        int num2 = 0;
-        while (num < buffer.Length)
+        char[] hexChars = new char[buffer.Length * 2];
+        int byteIndex = 0;
+        int charIndex = 0;
+        while (byteIndex < buffer.Length)
         {
-            byte oct = buffer[num];
-            str3[num2++] = DIGITS_LOWER[foo(240 & oct, 4)];
-            str3[num2++] = DIGITS_LOWER[0xf & oct];
-            num++;
+            byte oct = buffer[byteIndex];
+            hexChars[charIndex++] = DIGITS_LOWER[UnsignedShiftRight(240 & oct, 4)];
+            hexChars[charIndex++] = DIGITS_LOWER[0xf & oct];
+            byteIndex++;
         }
-        return new string(str3);
+        return new string(hexChars);
     }
 
     private static char[] DIGITS_LOWER = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', 'a', 'b', 'c', 'd', 'e', 'f' };
 
 
-    public static int foo(int x, int y)
+    public static int UnsignedShiftRight(int x, int y)
     {
-        int num2 = 0x7fffffff;
         for (int i = 0; i < y; i++)
         {
             x = x >> 1;
-            x &= num2;
+            x &= int.MaxValue;
         }
         return x;
     }

@@ -120,28 +120,25 @@ public class TextUtil
     /// <summary>
     /// 秒数转化为00:00:00格式
     /// </summary>
-    /// <param name="egZero">是否显示为0的时分秒</param>
-    public static string secondToHMS(int s, bool egZero = false)
+    /// <param name="ignoreZero">是否不显示为0的时分秒</param>
+    public static string secondToHMS(int s, bool ignoreZero = false)
     {
-        int @int = s;
-        int c1 = 3600;
-        int c2 = 60;
-        int a = s / c1;
-        @int = @int % c1;
-        int b = @int / c2;
-        int c = @int % c2;
+        int hours = s / 3600;
+        int remainder = s % 3600;
+        int minutes = remainder / 60;
+        int seconds = remainder % 60;
         string str = string.Empty;
-        if (!(a == 0 && egZero))
+        if (!(hours == 0 && ignoreZero))
         {
-            str += a.ToString() + "时";
+            str += hours.ToString() + "时";
         }
-        if (!(b == 0 && egZero && a == 0))
+        if (!(minutes == 0 && ignoreZero && hours == 0))
         {
-            str += b.ToString() + "分";
+            str += minutes.ToString() + "分";
         }
-        if (!(c == 0 && egZero && a == 0 && b == 0))
+        if (!(seconds == 0 && ignoreZero && hours == 0 && minutes == 0))
         {
-            str += c.ToString() + "秒";
+            str += seconds.ToString() + "秒";
         }
         if (str == string.Empty)
         {
@@ -150,35 +147,32 @@ public class TextUtil
         return str;
     }
 
-    public static string secondToHMS2(int s, bool egZero = false, bool nos = false)
+    public static string secondToHMS2(int s, bool ignoreZero = false, bool noSeconds = false)
     {
-        int @int = s;
-        int c1 = 3600;
-        int c2 = 60;
-        int a = s / c1;
-        @int = @int % c1;
-        int b = @int / c2;
-        int c = @int % c2;
+        int hours = s / 3600;
+        int remainder = s % 3600;
+        int minutes = remainder / 60;
+        int seconds = remainder % 60;
         string str = string.Empty;
-        if (!(a == 0 && egZero))
+        if (!(hours == 0 && ignoreZero))
         {
-            str += getNumStr(a, 2) + ":";
+            str += getNumStr(hours, 2) + ":";
         }
-        if (!(b == 0 && egZero && a == 0))
+        if (!(minutes == 0 && ignoreZero && hours == 0))
         {
-            str += getNumStr(b, 2);
+            str += getNumStr(minutes, 2);
         }
-        if (!nos)
+        if (!noSeconds)
         {
-            if (!(s == 0 && egZero))
+            if (!(s == 0 && ignoreZero))
             {
-                if (!(b == 0 && a == 0 && egZero))
+                if (!(minutes == 0 && hours == 0 && ignoreZero))
                 {
-                    str += ":" + getNumStr(c, 2);
+                    str += ":" + getNumStr(seconds, 2);
                 }
                 else
                 {
-                    str += (getNumStr(c, 2) + "s");
+                    str += (getNumStr(seconds, 2) + "s");
                 }
             }
             else
@@ -190,20 +184,17 @@ public class TextUtil
     }
     public static string secondToHMS3(int s)
     {
-        int @int = s;
-        int c1 = 3600;
-        int c2 = 60;
-        int a = s / c1;
-        @int = @int % c1;
-        int b = @int / c2;
-        int c = @int % c2;
+        int hours = s / 3600;
+        int remainder = s % 3600;
+        int minutes = remainder / 60;
+        int seconds = remainder % 60;
         string str = string.Empty;
-        if (a != 0)
+        if (hours != 0)
         {
-            str += getNumStr(a, 2) + ":";
+            str += getNumStr(hours, 2) + ":";
         }
-        str += getNumStr(b, 2);
-        str += ":" + getNumStr(c, 2);
+        str += getNumStr(minutes, 2);
+        str += ":" + getNumStr(seconds, 2);
 
         return str;
     }
@@ -227,11 +218,11 @@ public class TextUtil
     {
         string[] temp = s.Split(',');
         float x = 0;
-        float z = 0;
+        float y = 0;
         if (temp.Length > 1)
         {
             x = float.Parse(temp[0]);
-            z = float.Parse(temp[1]);
+            y = float.Parse(temp[1]);
         }
         else
         {
@@ -239,7 +230,7 @@ public class TextUtil
             return Vector2.zero;
         }
 
-        return new Vector2(x, z);
+        return new Vector2(x, y);
     }
 
     /// <summary>
