@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class AnchorPanel : MyBasePanel {
-	private int _nowMoney;
+	private int _chargeStandard;
 
 	public override void InitPanelInfo ()
 	{
@@ -14,8 +14,8 @@ public class AnchorPanel : MyBasePanel {
 	}
 
 	private void SliderChange(float value){
-		_nowMoney = (int)(value * 10);
-		GetControl<Text>("txtMoneyTime").text = (_nowMoney / 100.0f).ToString("0.0");
+		_chargeStandard = (int)(value * 10);
+		GetControl<Text>("txtMoneyTime").text = (_chargeStandard / 100.0f).ToString("0.0");
 	}
 
 	/// <summary>
@@ -45,7 +45,7 @@ public class AnchorPanel : MyBasePanel {
 			}
 			BaseManager<BankMgr>.GetInstance ().SendCTL_RequestBankInfoMsg ();
 		} else if (control.name == "btnSure") {
-			BaseManager<UserMgr>.GetInstance ().SendCTL_ChangeUserInfoMsg (16, string.Empty, 0, _nowMoney);
+			BaseManager<UserMgr>.GetInstance ().SendCTL_ChangeUserInfoMsg ((byte)E_USER_INFO_TYPE.CHARGE_STANDARD, string.Empty, 0, _chargeStandard);
 
 			BaseManager<SDKManager>.GetInstance().ShowOrHideWaitPanel(true,"请稍等");
 		} else if (control.name == "btnShiMin") {

@@ -155,7 +155,7 @@ public class BillPanel : MyBasePanel
             item.transform.localScale = Vector3.one;
             (item.transform as RectTransform).anchoredPosition3D =  Vector3.up * ONE_ITEM_HEIGHT * (begin + i) + Vector3.up * INIT_POS_Y;
             _itemMap.Add(infoList[i].orderID, item);
-            _myScrollView.contentRoot.sizeDelta = Vector2.down * _itemMap.Count * -170  + Vector2.down * 200 * -2;
+            _myScrollView.contentRoot.sizeDelta = Vector2.down * _itemMap.Count * ONE_ITEM_HEIGHT  + Vector2.down * 200 * -2;
             yield return 1;
         }
 

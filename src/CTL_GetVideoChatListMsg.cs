@@ -20,9 +20,9 @@ public class CTL_GetVideoChatListMsg : Message {
     protected override int reading()
     {
         getType = readByte();
-        int entryValueSize = readInt();
+        int chatListCount = readInt();
         idList = new List<string>();
-        for (int i = 0; i < entryValueSize; ++i)
+        for (int i = 0; i < chatListCount; ++i)
         {
             idList.Add(readString());
         }

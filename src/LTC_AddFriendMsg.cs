@@ -27,6 +27,6 @@ public class LTC_AddFriendMsg : Message
 
 	public override int getID()
 	{
-		return 331;
+		return (int)NetProtocol.AddFriend;
 	}
 }

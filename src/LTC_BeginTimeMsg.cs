@@ -35,6 +35,6 @@ public class LTC_BeginTimeMsg : Message {
     }
     public override int getID()
     {
-        return 227;
+        return (int)NetProtocol.BeginTime;
     }
 }

@@ -24,6 +24,6 @@ public class LTC_BeginVideoChatMsg : Message {
     }
     public override int getID()
     {
-        return 211;
+        return (int)NetProtocol.BeginVideoChat;
     }
 }

@@ -23,6 +23,6 @@ public class LTC_CallResultMsg : Message {
     }
     public override int getID()
     {
-        return 255;
+        return (int)NetProtocol.CallResult;
     }
 }

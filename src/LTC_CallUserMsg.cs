@@ -50,6 +50,6 @@ public class LTC_CallUserMsg : Message {
     }
     public override int getID()
     {
-        return 254;
+        return (int)NetProtocol.CallUser;
     }
 }

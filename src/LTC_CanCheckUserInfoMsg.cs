@@ -29,6 +29,6 @@ public class LTC_CanCheckUserInfoMsg : Message
 
     public override int getID()
     {
-        return 297;
+        return (int)NetProtocol.CanCheckUserInfo;
     }
 }

@@ -42,6 +42,6 @@ public class LTC_ChangeUserInfoMsg : Message
 
     public override int getID()
     {
-        return 145;
+        return (int)NetProtocol.ChangeUserInfo;
     }
 }

@@ -22,6 +22,6 @@ public class LTC_ChatMsgMsg : Message
 	}
     public override int getID()
     {
-		return 260;
+		return (int)NetProtocol.ChatMsg;
     }
 }

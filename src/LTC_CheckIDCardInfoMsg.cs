@@ -24,6 +24,6 @@ public class LTC_CheckIDCardInfoMsg : Message
 
     public override int getID()
     {
-        return 401;
+        return (int)NetProtocol.CheckIDCardInfo;
     }
 }

@@ -29,6 +29,6 @@ public class LTC_CheckUserInfoMsg : Message
 
     public override int getID()
     {
-        return 299;
+        return (int)NetProtocol.CheckUserInfo;
     }
 }

@@ -27,6 +27,6 @@ public class LTC_DelFriendMsg : Message
 
 	public override int getID()
 	{
-		return 335;
+		return (int)NetProtocol.DelFriend;
 	}
 }

@@ -20,6 +20,6 @@ public class LTC_DelVideoChatMsg : Message {
     }
     public override int getID()
     {
-        return 364;
+        return (int)NetProtocol.DelVideoChat;
     }
 }

@@ -29,6 +29,6 @@ public class LTC_FeedBackResultMsg : Message
 
     public override int getID()
     {
-        return 244;
+        return (int)NetProtocol.FeedBackResult;
     }
 }

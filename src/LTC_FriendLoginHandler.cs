@@ -3,6 +3,6 @@ public class LTC_FriendLoginHandler : Handler
 	public override void action()
 	{
 		LTC_FriendLoginMsg loginMsg = message as LTC_FriendLoginMsg;
-		BaseManager<FriendMgr>.GetInstance().RecLTC_FriendChangeType(loginMsg);
+		BaseManager<FriendMgr>.GetInstance().RecLTC_FriendLoginMsg(loginMsg);
 	}
 }

@@ -31,6 +31,6 @@ public class LTC_FriendLoginMsg : Message
 
 	public override int getID()
 	{
-		return 409;
+		return (int)NetProtocol.FriendLogin;
 	}
 }

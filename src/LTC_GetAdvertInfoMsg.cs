@@ -35,6 +35,6 @@ public class LTC_GetAdvertInfoMsg : Message {
 	}
 
 	public override int getID(){
-		return 414;
+		return (int)NetProtocol.GetAdvertInfo;
 	}
 }

@@ -43,6 +43,6 @@ public class LTC_GetGiftInfoMsg : Message
 
 	public override int getID()
 	{
-		return 501;
+		return (int)NetProtocol.GetGiftInfo;
 	}
 }

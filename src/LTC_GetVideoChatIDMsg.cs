@@ -39,6 +39,6 @@ public class LTC_GetVideoChatIDMsg : Message {
     }
     public override int getID()
     {
-        return 374;
+        return (int)NetProtocol.GetVideoChatID;
     }
 }

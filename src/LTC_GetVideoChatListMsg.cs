@@ -19,9 +19,9 @@ public class LTC_GetVideoChatListMsg : Message {
     }
     protected override int reading()
     {
-        int entryValueSize = readInt();
+        int chatListCount = readInt();
         chatList = new List<MoneyChangeInfo>();
-        for (int i = 0; i < entryValueSize; ++i)
+        for (int i = 0; i < chatListCount; ++i)
         {
 			chatList.Add(readBean("MoneyChangeInfo") as MoneyChangeInfo);
 		}
@@ -42,6 +42,6 @@ public class LTC_GetVideoChatListMsg : Message {
     }
     public override int getID()
     {
-        return 376;
+        return (int)NetProtocol.GetVideoChatList;
     }
 }

@@ -14,9 +14,9 @@ public class LTC_GetVideoChatListNewMsg : Message {
     }
     protected override int reading()
     {
-        int entryValueSize = readInt();
+        int chatListCount = readInt();
         chatList = new List<VideoChatInfoNew>();
-        for (int i = 0; i < entryValueSize; ++i)
+        for (int i = 0; i < chatListCount; ++i)
         {
 			chatList.Add(readBean("VideoChatInfoNew") as VideoChatInfoNew);
 		}
@@ -35,6 +35,6 @@ public class LTC_GetVideoChatListNewMsg : Message {
     }
     public override int getID()
     {
-        return 397;
+        return (int)NetProtocol.GetVideoChatListNew;
     }
 }

@@ -27,6 +27,6 @@ public class LTC_GiveGiftSuccessMsg : Message {
     }
     public override int getID()
     {
-        return 399;
+        return (int)NetProtocol.GiveGiftSuccess;
     }
 }

@@ -29,6 +29,6 @@ public class LTC_HeartBeatMsg : Message
 
     public override int getID()
     {
-        return 224;
+        return (int)NetProtocol.HeartBeat;
     }
 }

@@ -20,6 +20,6 @@ public class LTC_HideVideoChatMsg : Message {
     }
     public override int getID()
     {
-        return 463;
+        return (int)NetProtocol.HideVideoChat;
     }
 }

@@ -40,6 +40,6 @@ public class LTC_LoginRegisterResultMsg : Message {
 	}
 
 	public override int getID() {
-		return 132;
+		return (int)NetProtocol.LoginRegisterResult;
 	}
 }

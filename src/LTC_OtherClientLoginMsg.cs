@@ -21,6 +21,6 @@ public class LTC_OtherClientLoginMsg : Message {
 	}
 
 	public override int getID() {
-		return 236;
+		return (int)NetProtocol.NextClientExit;
 	}
 }

@@ -31,6 +31,6 @@ public class LTC_OverCallMsg : Message {
     }
     public override int getID()
     {
-        return 230;
+        return (int)NetProtocol.OverCall;
     }
 }

@@ -54,6 +54,6 @@ public class LTC_RankingInfoMsg : Message
 
     public override int getID()
     {
-        return 194;
+        return (int)NetProtocol.RankingInfo;
     }
 }

@@ -55,6 +55,6 @@ public class LTC_RankingTotalInfoMsg : Message
 
     public override int getID()
     {
-        return 252;
+        return (int)NetProtocol.RankingTotalInfo;
     }
 }

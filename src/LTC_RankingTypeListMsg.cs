@@ -49,6 +49,6 @@ public class LTC_RankingTypeListMsg : Message
 
     public override int getID()
     {
-        return 324;
+        return (int)NetProtocol.RankingTypeList;
     }
 }

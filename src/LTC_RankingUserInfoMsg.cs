@@ -54,6 +54,6 @@ public class LTC_RankingUserInfoMsg : Message
 
     public override int getID()
     {
-        return 195;
+        return (int)NetProtocol.RankingSubUserInfo;
     }
 }

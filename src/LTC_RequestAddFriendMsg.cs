@@ -44,6 +44,6 @@ public class LTC_RequestAddFriendMsg : Message
 
 	public override int getID()
 	{
-		return 330;
+		return (int)NetProtocol.RequestAddFriend;
 	}
 }

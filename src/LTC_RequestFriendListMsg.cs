@@ -44,6 +44,6 @@ public class LTC_RequestFriendListMsg : Message
 
 	public override int getID()
 	{
-		return 327;
+		return (int)NetProtocol.RequestFriendList;
 	}
 }

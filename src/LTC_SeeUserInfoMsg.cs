@@ -29,6 +29,6 @@ public class LTC_SeeUserInfoMsg : Message
 
     public override int getID()
     {
-        return 359;
+        return (int)NetProtocol.SeeUserInfo;
     }
 }

@@ -26,6 +26,6 @@ public class LTC_SetLoginInfoMsg : Message {
 	}
 
 	public override int getID() {
-		return 178;
+		return (int)NetProtocol.GetLoginEmail;
 	}
 }

@@ -21,6 +21,6 @@ public class LTC_SetRegisterInfoMsg : Message {
 	}
 
 	public override int getID() {
-		return 113;
+		return (int)NetProtocol.SetRegisterInfo;
 	}
 }

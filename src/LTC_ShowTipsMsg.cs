@@ -33,7 +33,7 @@ public class LTC_ShowTipsMsg : Message
 
     public override int getID()
     {
-        return 232;
+        return (int)NetProtocol.ShowTips;
     }
 
 }

@@ -28,6 +28,6 @@ public class LTC_UpdateFriendTypeMsg : Message
 
 	public override int getID()
 	{
-		return 349;
+		return (int)NetProtocol.UpdateFriendType;
 	}
 }

@@ -249,7 +249,7 @@ public class Main : CustomMonoBehaviour
         int type = int.Parse(strArray[1]);
         switch (type)
         {
-            case 2:
+            case (int)E_CAMERA_TYPE.AUDITING_VIDEO_RECORDER:
                 BaseManager<UserMgr>.GetInstance().VideoRecorderOver(strArray[0],strArray[2]);
                 break;
         }
@@ -266,15 +266,15 @@ public class Main : CustomMonoBehaviour
         int type = int.Parse(strArray[1]);
         switch (type)
         {
-            case 1://用户修改头像
+            case (int)E_CAMERA_TYPE.AUDITING_HEAD://用户修改头像
                 BaseManager<UserMgr>.GetInstance().ChangeUserHead(strArray[0]);
                 break;
-            case 4://修改资料
-            case 5:
+            case (int)E_CAMERA_TYPE.EDITOR_PIC://修改资料
+            case (int)E_CAMERA_TYPE.EDITOR_HEAD:
                 BaseManager<UserMgr>.GetInstance().EditorSelOver(strArray[0], type);
                 break;
-            case 6://实名认证
-            case 7:
+            case (int)E_CAMERA_TYPE.REAL_NAME_FRONT://实名认证
+            case (int)E_CAMERA_TYPE.RRAL_NAME_BACK:
                 BaseManager<UserMgr>.GetInstance().RealNameSelOver(strArray[0], type);
                 break;
             default:

@@ -8,16 +8,16 @@ public class MarkMgr : BaseManager<MarkMgr>
     /// <summary>
     /// 检查是否有此标记
     /// </summary>
-    /// <param name="markIndex"></param>
+    /// <param name="mark"></param>
     /// <returns></returns>
-    public bool CheckMark(int markIndex)
+    public bool CheckMark(int mark)
     {
         if (UserMgr.GetInstance().mainUserInfo == null)
         {
             return false;
         }
 
-        if ((UserMgr.GetInstance().mainUserInfo.userSet & markIndex) != 0)
+        if ((UserMgr.GetInstance().mainUserInfo.userSet & mark) != 0)
         {
             return true;
         }
@@ -28,9 +28,9 @@ public class MarkMgr : BaseManager<MarkMgr>
     /// <summary>
     /// 修改某个标记
     /// </summary>
-    /// <param name="markIndex"></param>
+    /// <param name="mark"></param>
     /// <param name="isAdd"></param>
-    public void ChangeMark(int markIndex, bool isAdd)
+    public void ChangeMark(int mark, bool isAdd)
     {
         if (UserMgr.GetInstance().mainUserInfo == null)
         {
@@ -39,17 +39,17 @@ public class MarkMgr : BaseManager<MarkMgr>
         int set = UserMgr.GetInstance().mainUserInfo.userSet;
         if (isAdd)
         {
-            set |= markIndex;
+            set |= mark;
         }
         else
         {
-            if ((set & markIndex) != 0)
+            if ((set & mark) != 0)
             {
-                set ^= markIndex;
+                set ^= mark;
             }
         }
         UserMgr.GetInstance().mainUserInfo.userSet = set;
 
-        UserMgr.GetInstance().SendCTL_ChangeUserInfoMsg(11, string.Empty, set, 0);
+        UserMgr.GetInstance().SendCTL_ChangeUserInfoMsg((byte)E_USER_INFO_TYPE.SETTING, string.Empty, set, 0);
     }
 }

@@ -68,7 +68,7 @@ public class RankMainPanel : MyBasePanel
         else if (control.name == "togOpenClose")
         {
             GetControl<Image>("openCloseCheck").enabled = !_anchorOpenClose.isOn;
-            BaseManager<MarkMgr>.GetInstance().ChangeMark(1, _anchorOpenClose.isOn);
+            BaseManager<MarkMgr>.GetInstance().ChangeMark(MarkUtil.MARK_NOT_DISTURB, _anchorOpenClose.isOn);
             var panel = BaseManager<UIManager>.GetInstance().GetPanel<SetPanel>("SetPanel");
             panel.UpdateNoDisturb();
         }
@@ -88,7 +88,7 @@ public class RankMainPanel : MyBasePanel
 
 	public void UpdateNoDisturb()
 	{
-		_anchorOpenClose.isOn = BaseManager<MarkMgr>.GetInstance().CheckMark(1);
+		_anchorOpenClose.isOn = BaseManager<MarkMgr>.GetInstance().CheckMark(MarkUtil.MARK_NOT_DISTURB);
 		GetControl<Image>("openCloseCheck").enabled = !_anchorOpenClose.isOn;
 	}
 

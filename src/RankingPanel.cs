@@ -98,9 +98,9 @@ public class RankingPanel : MyBasePanel
 
         _isGetting = true;
 
-        _nowGetIndex += 6;
+        _nowGetIndex += RankingMgr.ONE_PAGE_NUM;
 
-        int startIndex = _nowGetIndex - 6 >= 0 ? _nowGetIndex - 6 : 0;
+        int startIndex = _nowGetIndex - RankingMgr.ONE_PAGE_NUM >= 0 ? _nowGetIndex - RankingMgr.ONE_PAGE_NUM : 0;
 
         if (_nowGetIndex > userIDs.Count)
         {

@@ -33,16 +33,16 @@ public class SetPanel : MyBasePanel
 
         UpdateMemory();
 
-        _togCall.isOn = !BaseManager<MarkMgr>.GetInstance().CheckMark(16);
-        _togSound.isOn = !BaseManager<MarkMgr>.GetInstance().CheckMark(32);
+        _togCall.isOn = !BaseManager<MarkMgr>.GetInstance().CheckMark(MarkUtil.MARK_CLOSE_CALL_MUSIC);
+        _togSound.isOn = !BaseManager<MarkMgr>.GetInstance().CheckMark(MarkUtil.MARK_CLOSE_MSG_SOUND);
     }
 
 
     public void UpdateSettingShow()
     {
-        bool isShow = BaseManager<UserMgr>.GetInstance().mainUserInfo.userState == 4;
+        bool isAnchor = BaseManager<UserMgr>.GetInstance().mainUserInfo.userState == (byte)E_USER_STATE.ANCHOR;
 
-        if (isShow)
+        if (isAnchor)
         {
             GetControl<Image>("imgNoDisturb").gameObject.SetActive(false);
 
@@ -63,7 +63,7 @@ public class SetPanel : MyBasePanel
     public void UpdateNoDisturb()
     {
         //无扰免打扰状态
-        _togNoDisturb.isOn = BaseManager<MarkMgr>.GetInstance().CheckMark(1);
+        _togNoDisturb.isOn = BaseManager<MarkMgr>.GetInstance().CheckMark(MarkUtil.MARK_NOT_DISTURB);
     }
 
 
@@ -74,7 +74,7 @@ public class SetPanel : MyBasePanel
         if (control.name == "togNoDisturb")
         {
             //无扰免打扰状态
-            BaseManager<MarkMgr>.GetInstance().ChangeMark(1, _togNoDisturb.isOn);
+            BaseManager<MarkMgr>.GetInstance().ChangeMark(MarkUtil.MARK_NOT_DISTURB, _togNoDisturb.isOn);
 
             var rankpanel = BaseManager<UIManager>.GetInstance().GetPanel<RankMainPanel>("RankMainPanel");
             rankpanel.UpdateNoDisturb();
@@ -83,12 +83,12 @@ public class SetPanel : MyBasePanel
         else if (control.name == "togCall")
         {
             //关闭语音
-            BaseManager<MarkMgr>.GetInstance().ChangeMark(16, !_togCall.isOn);
+            BaseManager<MarkMgr>.GetInstance().ChangeMark(MarkUtil.MARK_CLOSE_CALL_MUSIC, !_togCall.isOn);
         }
         else if (control.name == "togMsg")
         {
             //关闭消息提示
-            BaseManager<MarkMgr>.GetInstance().ChangeMark(32, !_togSound.isOn);
+            BaseManager<MarkMgr>.GetInstance().ChangeMark(MarkUtil.MARK_CLOSE_MSG_SOUND, !_togSound.isOn);
         }
 
         if (control.name == "btnIndividual")

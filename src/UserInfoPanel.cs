@@ -166,7 +166,7 @@ public class UserInfoPanel : MyBasePanel
         else
         {
             var temMainInfo = BaseManager<UserMgr>.GetInstance().mainUserInfo;
-            if (temMainInfo.userState != 4)
+            if (temMainInfo.userState != (byte)E_USER_STATE.ANCHOR)
             {
                 return;
             }
@@ -211,14 +211,14 @@ public class UserInfoPanel : MyBasePanel
         {
             switch (_userInfo.userState)
             {
-                case 1:
+                case (int)E_USER_STATE.ONLINE_STATE:
                     _btnCallImage.overrideSprite = Resources.Load<Sprite>("UIRes/CallState/free");
                     break;
-                case 2:
+                case (int)E_USER_STATE.CALLING_STATE:
                     _btnCallImage.overrideSprite = Resources.Load<Sprite>("UIRes/CallState/calling");
                     break;
-                case 3:
-                case 4:
+                case (int)E_USER_STATE.BUSY_STATE:
+                case (int)E_USER_STATE.ANSWER_STATE:
                     _btnCallImage.overrideSprite = Resources.Load<Sprite>("UIRes/CallState/busy");
                     break;
             }
@@ -247,13 +247,13 @@ public class UserInfoPanel : MyBasePanel
                 GetControl<Button>("btnFriend").gameObject.SetActive(false);
             }
 
-            GetControl<Image>("imgMoney").gameObject.SetActive(_userInfo.userType == 4);
+            GetControl<Image>("imgMoney").gameObject.SetActive(_userInfo.userType == (int)E_USER_TYPE.BUSINESSMAN);
 
             float txtH = _txtTip.preferredHeight;
             _tipRoot.sizeDelta = new Vector3(_tipRoot.sizeDelta.x, INIT_ROOT_MORE_H+  txtH);
             _contentRoot.sizeDelta = new Vector3(_contentRoot.sizeDelta.x, INIT_CONTENT_H  + txtH);
 
-            if (info.userType != 4)
+            if (info.userType != (int)E_USER_TYPE.BUSINESSMAN)
             {
                 //会员
                 _imgMoney.gameObject.SetActive(false);
@@ -272,24 +272,24 @@ public class UserInfoPanel : MyBasePanel
         }
         else
         {
-            var info_1 = BaseManager<UserMgr>.GetInstance().mainUserInfo;
+            var mainInfo = BaseManager<UserMgr>.GetInstance().mainUserInfo;
             //如果是自己
             GetControl<Button>("btnMore").gameObject.SetActive(false);
 
-            _txtName.text = info_1.userName;
-            _txtMoney.text = info_1.chargeStandard + "虾米/每分钟";
-            DateTime born = Convert.ToDateTime(info_1.userBorn);
+            _txtName.text = mainInfo.userName;
+            _txtMoney.text = mainInfo.chargeStandard + "虾米/每分钟";
+            DateTime born = Convert.ToDateTime(mainInfo.userBorn);
             _txtAge.text = (DateTime.Now.Year - born.Year - (DateTime.Now < born.AddYears(DateTime.Now.Year - born.Year) ? 1 : 0)).ToString();
-            _txtHome.text = info_1.userPos;
-            _txtID.text = info_1.userID.ToString();
+            _txtHome.text = mainInfo.userPos;
+            _txtID.text = mainInfo.userID.ToString();
 
-            _txtTip.text = info_1.information;
+            _txtTip.text = mainInfo.information;
 
 
 
             GetControl<Image>("imgMoney").gameObject.SetActive(false);
 
-            _imgSex.overrideSprite = info_1.sex == 1 ? Resources.Load<Sprite>("UIRes/VideoChatItem/boy_o") : Resources.Load<Sprite>("UIRes/VideoChatItem/gril_o");
+            _imgSex.overrideSprite = mainInfo.sex == 1 ? Resources.Load<Sprite>("UIRes/VideoChatItem/boy_o") : Resources.Load<Sprite>("UIRes/VideoChatItem/gril_o");
 
             float txtH = _txtTip.preferredHeight;
             _tipRoot.sizeDelta = new Vector3(_tipRoot.sizeDelta.x, INIT_ROOT_MORE_H + txtH);
@@ -297,11 +297,11 @@ public class UserInfoPanel : MyBasePanel
 
 
 
-            GetControl<Image>("imgMoney").gameObject.SetActive(info_1.userState == 4);
+            GetControl<Image>("imgMoney").gameObject.SetActive(mainInfo.userState == (byte)E_USER_STATE.ANCHOR);
 
 
 
-            if (info_1.userState != 4)
+            if (mainInfo.userState != (byte)E_USER_STATE.ANCHOR)
             {
                 _giftRoot.gameObject.SetActive(false);
             }

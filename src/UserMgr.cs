@@ -45,7 +45,7 @@ public class UserMgr : BaseManager<UserMgr>
         setPanel.UpdateSettingShow();
 
         RankMainPanel rankMain = BaseManager<UIManager>.GetInstance().GetPanel<RankMainPanel>("RankMainPanel");
-        rankMain.ShowOrHideNoDisturb(mainUserInfo.userState == 4);
+        rankMain.ShowOrHideNoDisturb(mainUserInfo.userState == (byte)E_USER_STATE.ANCHOR);
         rankMain.UpdateNoDisturb();
 
 
@@ -162,14 +162,14 @@ public class UserMgr : BaseManager<UserMgr>
 
     public void RemovePicItem(ImagePicItem item)
     {
-        EditPanel reg = BaseManager<UIManager>.GetInstance().GetPanel<EditPanel>("EditPanel");
-        reg.RemoveImageItem(item);
+        EditPanel edit = BaseManager<UIManager>.GetInstance().GetPanel<EditPanel>("EditPanel");
+        edit.RemoveImageItem(item);
     }
 
     public void EditorSelOver(string fileName, int type)
     {
         EditPanel edit = BaseManager<UIManager>.GetInstance().GetPanel<EditPanel>("EditPanel");
-        if (type == 5)
+        if (type == (int)E_CAMERA_TYPE.EDITOR_HEAD)
         {
             edit.ChangeHead(fileName, false);
         }
@@ -182,7 +182,7 @@ public class UserMgr : BaseManager<UserMgr>
     public void RealNameSelOver(string fileName, int type)
     {
         RealNamePanel real = BaseManager<UIManager>.GetInstance().GetPanel<RealNamePanel>("RealNamePanel");
-        if (type == 6)
+        if (type == (int)E_CAMERA_TYPE.REAL_NAME_FRONT)
         {
             real.AddFrontPic(fileName);
         }
@@ -242,29 +242,29 @@ public class UserMgr : BaseManager<UserMgr>
             case 1:
                 break;
             //返回用户性别
-            case 2:
+            case (byte)E_USER_INFO_TYPE.SEX:
                 mainUserInfo.sex = (byte)msg.intValue;
                 break;
             //返回用户名字
-            case 3:
+            case (byte)E_USER_INFO_TYPE.NAME:
                 mainUserInfo.userName = msg.stringValue;
                 break;
             //返回用户余额
-            case 4:
+            case (byte)E_USER_INFO_TYPE.MONEY:
                 mainUserInfo.userMoney = msg.floatValue;
                 BaseManager<UIManager>.GetInstance().GetPanel<UserPanel>("UserPanel").UpdateMoney();
                 BaseManager<UIManager>.GetInstance().GetPanel<RechargePanel>("RechargePanel").UpdateMoney();
                 break;
             //返回用户头像
-            case 5:
+            case (byte)E_USER_INFO_TYPE.HEAD:
                 mainUserInfo.userHead = msg.stringValue;
                 break;
             //返回用户视频
-            case 6:
+            case (byte)E_USER_INFO_TYPE.VIDEO:
                 mainUserInfo.userVideo = msg.stringValue;
                 break;
             //返回状态
-            case 7:
+            case (byte)E_USER_INFO_TYPE.STATE:
                 mainUserInfo.userState = (byte)msg.intValue;
                 UserStateChange();
                 SetPanel set = BaseManager<UIManager>.GetInstance().GetPanel<SetPanel>("SetPanel");
@@ -272,7 +272,7 @@ public class UserMgr : BaseManager<UserMgr>
                 set.UpdateNoDisturb();
 
                 RankMainPanel rankMain = BaseManager<UIManager>.GetInstance().GetPanel<RankMainPanel>("RankMainPanel");
-                rankMain.ShowOrHideNoDisturb(mainUserInfo.userState == 4);
+                rankMain.ShowOrHideNoDisturb(mainUserInfo.userState == (byte)E_USER_STATE.ANCHOR);
                 rankMain.UpdateNoDisturb();
 
                 break;
@@ -293,18 +293,18 @@ public class UserMgr : BaseManager<UserMgr>
 
                 break;
             //返回用户地址
-            case 12:
+            case (byte)E_USER_INFO_TYPE.BORN_POS:
                 mainUserInfo.userPos = msg.stringValue;
                 break;
             //返回出生年月
-            case 13:
+            case (byte)E_USER_INFO_TYPE.BORN_DATE:
                 mainUserInfo.userBorn = msg.stringValue;
                 break;
             //图片信息
-            case 15:
+            case (byte)E_USER_INFO_TYPE.PIC:
                 mainUserInfo.imgInfo = msg.stringValue;
                 break;
-            case 16:
+            case (byte)E_USER_INFO_TYPE.CHARGE_STANDARD:
                 mainUserInfo.chargeStandard = msg.floatValue;
                 BaseManager<UIManager>.GetInstance().HidePanel("MoneySetPanel");
                 BaseManager<TipsMgr>.GetInstance().ShowCenterTip("修改成功");
@@ -312,34 +312,34 @@ public class UserMgr : BaseManager<UserMgr>
                 BaseManager<SDKManager>.GetInstance().ShowOrHideWaitPanel(false, "请稍等");
                 break;
             //显示礼物信息
-            case 17:
+            case (byte)E_USER_INFO_TYPE.GIFT_INFO:
                 GlobalUtil.Log("礼物信息更新" + msg.stringValue);
                 mainUserInfo.giftInfo = msg.stringValue;
                 break;
-            case 18:
+            case (byte)E_USER_INFO_TYPE.INFORMATION:
                 mainUserInfo.information = msg.stringValue;
                 break;
             //主播余额更新
-            case 20:
+            case (byte)E_USER_INFO_TYPE.INCOME_MONEY:
                 mainUserInfo.incomeMoney = msg.floatValue;
                 AnchorPanel anchorPanel = BaseManager<UIManager>.GetInstance().GetPanel<AnchorPanel>("AnchorPanel");
                 anchorPanel.UpdateMoney();
                 break;
-            case 21:
+            case (byte)E_USER_INFO_TYPE.IDENTIFICATION:
                 mainUserInfo.identification = (byte)msg.intValue;
                 break;
             //返回分享个数
-            case 23:
+            case (byte)E_USER_INFO_TYPE.SHARE_NUM:
                 mainUserInfo.shareNum = msg.intValue;
                 BaseManager<UIManager>.GetInstance().GetPanel<SharePanel>("SharePanel").UpdateShareNum();
                 break;
             //返回本次分享奖励
-            case 24:
+            case (byte)E_USER_INFO_TYPE.SHARE_REWARD:
                 mainUserInfo.shareReward = msg.intValue;
                 BaseManager<UIManager>.GetInstance().GetPanel<ShareRewardPanel>("ShareRewardPanel").UpdateShareMoney();
                 break;
             //返回本次活动累计奖励
-            case 25:
+            case (byte)E_USER_INFO_TYPE.SHARE_TOTAL_REWARD:
                 mainUserInfo.shareTotalReward = msg.intValue;
                 BaseManager<UIManager>.GetInstance().GetPanel<SharePanel>("SharePanel").UpdateShareTotalMoney();
                 break;
@@ -462,8 +462,7 @@ public class UserMgr : BaseManager<UserMgr>
 
     IEnumerator LoadTexture(string name,CallBackTexture call)
     {
-        string path = string.Empty;
-        path = "file://" + (Application.persistentDataPath + name);
+        string path = "file://" + (Application.persistentDataPath + name);
 
         WWW www = new WWW(path);
         while (!www.isDone)

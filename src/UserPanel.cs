@@ -22,7 +22,7 @@ public class UserPanel : MyBasePanel
 
     private bool _isCanRenZheng = true;
 
-    private RectTransform _connect;
+    private RectTransform _content;
 
     public override void InitPanelInfo()
     {
@@ -36,7 +36,7 @@ public class UserPanel : MyBasePanel
         _txtBoZhuGo= GetControl<Text>("txtBoZhuGo");
         _txtBecome = GetControl<Text>("txtBecome");
 
-        _connect = GlobalUtil.GetChildGameObjectComponent<RectTransform>(gameObject, "Content");
+        _content = GlobalUtil.GetChildGameObjectComponent<RectTransform>(gameObject, "Content");
         SetCoverPanel(true);
 
         HideMe();
@@ -46,7 +46,7 @@ public class UserPanel : MyBasePanel
     {
         base.ShowMe();
 
-        _connect.localPosition = Vector3.zero;
+        _content.localPosition = Vector3.zero;
         ChangeType();
     }
 
@@ -66,21 +66,21 @@ public class UserPanel : MyBasePanel
 
         _isCanRenZheng = true;
         _txtBecome.text = "申请Talk King";
-        if (BaseManager<UserMgr>.GetInstance().mainUserInfo.userState == 2)
+        if (BaseManager<UserMgr>.GetInstance().mainUserInfo.userState == (byte)E_USER_STATE.WAITING)
         {
             _txtBoZhuGo.text = "审核中(24小时内完成审核)";
             //审核中
             _isCanRenZheng = false;
-        }else if (BaseManager<UserMgr>.GetInstance().mainUserInfo.userState == 3)
+        }else if (BaseManager<UserMgr>.GetInstance().mainUserInfo.userState == (byte)E_USER_STATE.FAIL)
         {
             _txtBoZhuGo.text = "审核失败(点击重新去认证)";
             //审核失败，可以重新认证
         }
-        else if (BaseManager<UserMgr>.GetInstance().mainUserInfo.userState == 1)
+        else if (BaseManager<UserMgr>.GetInstance().mainUserInfo.userState == (byte)E_USER_STATE.NORMAL)
         {
             _txtBoZhuGo.text = "去认证";
             //未认证
-        }else if(BaseManager<UserMgr>.GetInstance().mainUserInfo.userState == 4)
+        }else if(BaseManager<UserMgr>.GetInstance().mainUserInfo.userState == (byte)E_USER_STATE.ANCHOR)
         {
             //博主
             _txtBecome.text = "Talk King特权";
@@ -119,7 +119,7 @@ public class UserPanel : MyBasePanel
                 return;
             }
 
-            if (BaseManager<UserMgr>.GetInstance().mainUserInfo.userState != 4)
+            if (BaseManager<UserMgr>.GetInstance().mainUserInfo.userState != (byte)E_USER_STATE.ANCHOR)
             {
                 BaseManager<UIManager>.GetInstance().ShowPanel("AgreementPanel");
             }
