@@ -23,11 +23,11 @@ public class AdvertInfo : Bean {
 	}
 
 	public override int getBytesNum(){
-		int _sum = 0;
-		_sum += getNum(uid);
-		_sum += getNum(advertName);
-		_sum += getNum(advertLink);
+		int sum = 0;
+		sum += getNum(uid);
+		sum += getNum(advertName);
+		sum += getNum(advertLink);
 
-		return _sum;
+		return sum;
 	}
 }

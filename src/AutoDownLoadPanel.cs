@@ -77,9 +77,9 @@ public class AutoDownLoadPanel : MyBasePanel
 
 				string filePath = Application.persistentDataPath + "/XiaLiao.apk";
 
-				FileInfo _file = new FileInfo(filePath);
+				FileInfo fileInfo = new FileInfo(filePath);
 
-				using (Stream stream = _file.Create()) {
+				using (Stream stream = fileInfo.Create()) {
 					stream.Write (file, 0, file.Length);
 					stream.Close ();
 					stream.Dispose ();

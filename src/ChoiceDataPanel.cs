@@ -6,9 +6,9 @@ using UnityEngine.UI;
 /// </summary>
 public class ChoiceDataPanel : MyBasePanel
 {
-    private Dropdown _yearDown;
-    private Dropdown _yearMonth;
-    private Dropdown _yearDay;
+    private Dropdown _dropYear;
+    private Dropdown _dropMonth;
+    private Dropdown _dropDay;
     private CallBackString _callBack;
 
 
@@ -17,31 +17,31 @@ public class ChoiceDataPanel : MyBasePanel
     public override void InitPanelInfo()
     {
         base.InitPanelInfo();
-        _yearDown= GetControl<Dropdown>("dropYear");
+        _dropYear= GetControl<Dropdown>("dropYear");
         List<string> _list = new List<string>();
         for (int i = 1970; i <= 2010; i++)
         {
             _list.Add(i.ToString());
         }
-        _yearDown.AddOptions(_list);
-        _yearDown.onValueChanged.AddListener(ChangeYear);
+        _dropYear.AddOptions(_list);
+        _dropYear.onValueChanged.AddListener(ChangeYear);
 
         _list.Clear();
-        _yearMonth = GetControl<Dropdown>("dropMonth");
+        _dropMonth = GetControl<Dropdown>("dropMonth");
         for (int i = 1; i <=12; i++)
         {
             _list.Add(TextUtil.getNumStr(i,2));
         }
-        _yearMonth.AddOptions(_list);
-        _yearMonth.onValueChanged.AddListener(ChangeMonth);
+        _dropMonth.AddOptions(_list);
+        _dropMonth.onValueChanged.AddListener(ChangeMonth);
 
         _list.Clear();
-        _yearDay = GetControl<Dropdown>("dropDay");
+        _dropDay = GetControl<Dropdown>("dropDay");
         for (int i = 1; i <= 31; i++)
         {
             _list.Add(TextUtil.getNumStr(i, 2));
         }
-        _yearDay.AddOptions(_list);
+        _dropDay.AddOptions(_list);
         HideMe();
 
     }
@@ -57,16 +57,16 @@ public class ChoiceDataPanel : MyBasePanel
     //修改天的循环
     private void ResetDay()
     {
-        int _monthDay = SystemUtil.GetMonthDay(int.Parse(_yearDown.options[_yearDown.value].text),int.Parse(_yearMonth.options[_yearMonth.value].text)
+        int _monthDay = SystemUtil.GetMonthDay(int.Parse(_dropYear.options[_dropYear.value].text),int.Parse(_dropMonth.options[_dropMonth.value].text)
             );
         List<string> _list = new List<string>();
         for (int i = 1; i <=_monthDay ; i++)
         {
             _list.Add(TextUtil.getNumStr(i, 2));
         }
-        _yearDay.ClearOptions();
-        _yearDay.AddOptions(_list);
-        _yearDay.value = 0;
+        _dropDay.ClearOptions();
+        _dropDay.AddOptions(_list);
+        _dropDay.value = 0;
     }
     public override void HideMe()
     {
@@ -83,7 +83,7 @@ public class ChoiceDataPanel : MyBasePanel
         base.OnPointerClick(control);
         if (control.name == "btnSure")
         {
-            string str = _yearDown.options[_yearDown.value].text + "-" + _yearMonth.options[_yearMonth.value].text + "-" + _yearDay.options[_yearDay.value].text;
+            string str = _dropYear.options[_dropYear.value].text + "-" + _dropMonth.options[_dropMonth.value].text + "-" + _dropDay.options[_dropDay.value].text;
             if (_callBack != null)
             {
                 _callBack(str);

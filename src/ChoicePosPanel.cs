@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class ChoicePosPanel : MyBasePanel
 {
-    private Dropdown _yearShen;
+    private Dropdown _dropShen;
     private CallBackString _callBack;
 
     private List<string> _listShen;
@@ -55,9 +55,9 @@ public class ChoicePosPanel : MyBasePanel
     public override void InitPanelInfo()
     {
         base.InitPanelInfo();
-        _yearShen = GetControl<Dropdown>("dropShen");
+        _dropShen = GetControl<Dropdown>("dropShen");
        
-        _yearShen.AddOptions(_listShen);
+        _dropShen.AddOptions(_listShen);
 
         HideMe();
     }
@@ -78,7 +78,7 @@ public class ChoicePosPanel : MyBasePanel
         {
             if (_callBack != null)
             {
-                _callBack(_yearShen.options[_yearShen.value].text);
+                _callBack(_dropShen.options[_dropShen.value].text);
             }
             HideMe();
         }

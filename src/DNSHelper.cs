@@ -51,12 +51,12 @@ public class DNSHelper
             return null;
         }
         //先尝试调用Dns对象获取域名IP列表
-        IPAddress[] ipAArray = DoGetHostEntry(hostName);
+        IPAddress[] addresses = DoGetHostEntry(hostName);
 
         //判断结果
-        if (ipAArray != null)
+        if (addresses != null)
         {
-            return ipAArray[0].ToString();
+            return addresses[0].ToString();
         }
         return null;
     }

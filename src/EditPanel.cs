@@ -9,8 +9,8 @@ public class EditPanel : MyBasePanel
     private const int INIT_POS_X = 0;
     private const int OFFSET_W = 230;
     private const int OFFSET_H = 100;
-    private InputField _InputName;
-    private InputField _InputIntroduce;    
+    private InputField _inputName;
+    private InputField _inputIntroduce;    
     private Image _imgHead;
     private RectTransform _rootContent;
     private RectTransform _picContent;
@@ -19,15 +19,15 @@ public class EditPanel : MyBasePanel
  
     private int _upLoadOverNum;
     private int _nowUploadNum;
-    private bool _isUpLoadOver = true;
+    private bool _isUploadSuccess = true;
     private bool _needUploadImg = false;
     public EditPanel() { }
 
     public override void InitPanelInfo()
     {
         base.InitPanelInfo();
-        _InputName = GetControl<InputField>("inputName");
-        _InputIntroduce = GetControl<InputField>("inputInformation");
+        _inputName = GetControl<InputField>("inputName");
+        _inputIntroduce = GetControl<InputField>("inputInformation");
         _imgHead = GetControl<Button>("btnHead").GetComponent<Image>();
 
         _rootContent = GlobalUtil.GetChildGameObjectComponent<RectTransform>(this.gameObject, "Content");
@@ -60,11 +60,11 @@ public class EditPanel : MyBasePanel
         }
         else if (control.name == "btnDelName")
         {
-            _InputName.text = string.Empty;
+            _inputName.text = string.Empty;
         }
         else if (control.name == "btnDelInfo")
         {
-            _InputIntroduce.text = string.Empty;
+            _inputIntroduce.text = string.Empty;
         }
         else if (control.name == "btnBorn")
         {
@@ -89,7 +89,7 @@ public class EditPanel : MyBasePanel
     }
 
     private void SureSave() {
-        if (_InputName.text == string.Empty || _InputIntroduce.text == string.Empty ) {
+        if (_inputName.text == string.Empty || _inputIntroduce.text == string.Empty ) {
             BaseManager<TipsMgr>.GetInstance().ShowCenterTip("名字和自我介绍不能为空!");
             return;
         }
@@ -100,7 +100,7 @@ public class EditPanel : MyBasePanel
         }
         BaseManager<SDKManager>.GetInstance().ShowOrHideWaitPanel(true,"上传中");
         _upLoadOverNum = 0;
-        _isUpLoadOver = true;
+        _isUploadSuccess = true;
         _nowUploadNum = 0;
         _needUploadImg = false;
         UserInfo info = BaseManager<UserMgr>.GetInstance().mainUserInfo;
@@ -132,14 +132,14 @@ public class EditPanel : MyBasePanel
         {
             if (!info.isSuccess)
             {
-                _isUpLoadOver = false;
+                _isUploadSuccess = false;
             }
         }
         
         if (_upLoadOverNum >= _nowUploadNum)
         {
             BaseManager<SDKManager>.GetInstance().ShowOrHideWaitPanel(false, "请稍等");
-            if (_isUpLoadOver)
+            if (_isUploadSuccess)
             {
                 string imgPath = string.Empty;
                 for (int i = 0; i < _picList.Count; i++)
@@ -150,31 +150,31 @@ public class EditPanel : MyBasePanel
                         imgPath += ";";
                     }
                 }
-                UserInfo info1 = BaseManager<UserMgr>.GetInstance().mainUserInfo;
+                UserInfo mainInfo = BaseManager<UserMgr>.GetInstance().mainUserInfo;
                 //防止删除了imageinfo的图片，却没修改掉
                 string lastImgInfo = string.Empty;
-                string[] perIms=  TextUtil.splitStr(info1.imgInfo,1);
-                for (int i = 0; i <perIms.Length; i++)
+                string[] oldImgs=  TextUtil.splitStr(mainInfo.imgInfo,1);
+                for (int i = 0; i <oldImgs.Length; i++)
                 {
-                    if (imgPath.IndexOf(perIms[i]) != -1)
+                    if (imgPath.IndexOf(oldImgs[i]) != -1)
                     {
-                        lastImgInfo += perIms[i] + ";";
+                        lastImgInfo += oldImgs[i] + ";";
                     }
                 }
                 if (lastImgInfo.Length > 0)
                 {
                     lastImgInfo = lastImgInfo.Substring(0, lastImgInfo.Length-1);
                 }
-                if (lastImgInfo != info1.imgInfo)
+                if (lastImgInfo != mainInfo.imgInfo)
                 {                  
                     BaseManager<UserMgr>.GetInstance().SendCTL_ChangeUserInfoMsg(E_CONTROL_USER_INFO.E_COUI_IMAGE_INFO, lastImgInfo, 0, 0);
                 }
-                BaseManager<UserMgr>.GetInstance().SendCTL_ChangeUserInfoMsg(E_CONTROL_USER_INFO.E_COUI_SEX,string.Empty,(GetControl<Toggle>("ToggleMan").isOn?1:0),0); ;
-                BaseManager<UserMgr>.GetInstance().SendCTL_ChangeUserInfoMsg(E_CONTROL_USER_INFO.E_COUI_BIRTH_DAY,this.GetControl<Text>("txtBorn").text,0, 0); ;
-                BaseManager<UserMgr>.GetInstance().SendCTL_ChangeUserInfoMsg(E_CONTROL_USER_INFO.E_COUI_BIRTH_PLACE, this.GetControl<Text>("txtPos").text,0, 0); ;
-                if (_InputName.text != info1.userName || _InputIntroduce.text != info1.information || _headPath != info1.userHead || _needUploadImg)
+                BaseManager<UserMgr>.GetInstance().SendCTL_ChangeUserInfoMsg(E_CONTROL_USER_INFO.E_COUI_SEX,string.Empty,(GetControl<Toggle>("ToggleMan").isOn?1:0),0);
+                BaseManager<UserMgr>.GetInstance().SendCTL_ChangeUserInfoMsg(E_CONTROL_USER_INFO.E_COUI_BIRTH_DAY,this.GetControl<Text>("txtBorn").text,0, 0);
+                BaseManager<UserMgr>.GetInstance().SendCTL_ChangeUserInfoMsg(E_CONTROL_USER_INFO.E_COUI_BIRTH_PLACE, this.GetControl<Text>("txtPos").text,0, 0);
+                if (_inputName.text != mainInfo.userName || _inputIntroduce.text != mainInfo.information || _headPath != mainInfo.userHead || _needUploadImg)
                 {
-                    BaseManager<UserMgr>.GetInstance().SendCTL_CheckUserInfoMsg(_InputName.text,_InputIntroduce.text,_headPath,imgPath);
+                    BaseManager<UserMgr>.GetInstance().SendCTL_CheckUserInfoMsg(_inputName.text,_inputIntroduce.text,_headPath,imgPath);
                     BaseManager<TipsMgr>.GetInstance().ShowCenterTip("上传成功,等待审核");
                 }     
                 else
@@ -206,8 +206,8 @@ public class EditPanel : MyBasePanel
         }
         _picList.Clear();
         
-        _InputIntroduce.text = string.Empty;
-        _InputName.text = string.Empty;
+        _inputIntroduce.text = string.Empty;
+        _inputName.text = string.Empty;
         _picContent.localPosition = Vector3.zero;
         _imgHead.overrideSprite = Resources.Load<Sprite>("UI/normal");
     }
@@ -234,8 +234,8 @@ public class EditPanel : MyBasePanel
             }
         }
       
-        _InputName.text = info.userName;
-        _InputIntroduce.text = info.information;
+        _inputName.text = info.userName;
+        _inputIntroduce.text = info.information;
         GetControl<Text>("txtID").text = info.userID.ToString();
         GetControl<Text>("txtBorn").text = info.userBorn;
         GetControl<Text>("txtPos").text = info.userPos;

@@ -67,7 +67,7 @@ public class FriendMgr : BaseManager<FriendMgr>
 	#endregion
 
 	#region 解析LTC消息
-	public void RecLTC_FriendChangeType(LTC_FriendLoginMsg msg)
+	public void RecLTC_FriendLoginMsg(LTC_FriendLoginMsg msg)
 	{
 		if(myFriendMap.ContainsKey(msg.friendID)){
 			myFriendMap[msg.friendID].online = msg.online;
@@ -88,12 +88,12 @@ public class FriendMgr : BaseManager<FriendMgr>
 		if(msg.friendInfo.friendType == 0){		//my friend
 			if(!myFriendMap.ContainsKey(msg.friendInfo.friendID)){
 				myFriendMap.Add(msg.friendInfo.friendID, msg.friendInfo);
-				List<FriendInfo> temp = new List<FriendInfo>(myFriendMap.Values);
-				temp.Sort(new Comparison<FriendInfo>(SortFriend));
+				List<FriendInfo> sortedFriends = new List<FriendInfo>(myFriendMap.Values);
+				sortedFriends.Sort(new Comparison<FriendInfo>(SortFriend));
 				myFriendMap.Clear();
-				for(int i=0; i< temp.Count; ++i)
+				for(int i=0; i< sortedFriends.Count; ++i)
 				{
-					myFriendMap.Add(temp[i].friendID, temp[i]);
+					myFriendMap.Add(sortedFriends[i].friendID, sortedFriends[i]);
 				}
 				FriendPanel panel = UIManager.GetInstance().GetPanel<FriendPanel>("FriendPanel");
 				panel.UpdatePanel();
@@ -101,12 +101,12 @@ public class FriendMgr : BaseManager<FriendMgr>
 		}else if(msg.friendInfo.friendType == 1){	//my black
 			if(!blackMap.ContainsKey(msg.friendInfo.friendID)){
 				blackMap.Add(msg.friendInfo.friendID, msg.friendInfo);
-				List<FriendInfo> temp = new List<FriendInfo>(blackMap.Values);
-				temp.Sort(new Comparison<FriendInfo>(SortFriend));
+				List<FriendInfo> sortedFriends = new List<FriendInfo>(blackMap.Values);
+				sortedFriends.Sort(new Comparison<FriendInfo>(SortFriend));
 				blackMap.Clear();
-				for(int i=0; i< temp.Count; ++i)
+				for(int i=0; i< sortedFriends.Count; ++i)
 				{
-					blackMap.Add(temp[i].friendID, temp[i]);
+					blackMap.Add(sortedFriends[i].friendID, sortedFriends[i]);
 				}
 				BlackOrderPanel panel = UIManager.GetInstance().GetPanel<BlackOrderPanel>("BlackOrderPanel");
 				panel.UpdatePanel();
@@ -155,8 +155,8 @@ public class FriendMgr : BaseManager<FriendMgr>
 		}
 		FriendPanel panel = UIManager.GetInstance().GetPanel<FriendPanel>("FriendPanel");
 		panel.UpdatePanel();
-		BlackOrderPanel panel2 = UIManager.GetInstance().GetPanel<BlackOrderPanel>("BlackOrderPanel");
-		panel2.UpdatePanel();
+		BlackOrderPanel blackPanel = UIManager.GetInstance().GetPanel<BlackOrderPanel>("BlackOrderPanel");
+		blackPanel.UpdatePanel();
 	}
 	#endregion
 

@@ -166,23 +166,23 @@ public class MathUtil
     /// <summary>
     /// 根据角度计算Unity 3D的弧度
     /// </summary>
-    public static float GetRadianBy(float Radian)
+    public static float GetRadianBy(float angle)
     {
-        if (Radian <= 90f)
+        if (angle <= 90f)
         {
-            return (90f - Radian) * Mathf.PI / HALF_CIRCLE_ANGLE;
+            return (90f - angle) * Mathf.PI / HALF_CIRCLE_ANGLE;
         }
-        else if (Radian <= 180)
+        else if (angle <= 180)
         {
-            return (360f - (Radian - 90f)) * Mathf.PI / HALF_CIRCLE_ANGLE;
+            return (360f - (angle - 90f)) * Mathf.PI / HALF_CIRCLE_ANGLE;
         }
-        else if (Radian <= 270f)
+        else if (angle <= 270f)
         {
-            return (360f - (Radian - 90f)) * Mathf.PI / HALF_CIRCLE_ANGLE;
+            return (360f - (angle - 90f)) * Mathf.PI / HALF_CIRCLE_ANGLE;
         }
-        else if (Radian <= 360f)
+        else if (angle <= 360f)
         {
-            return (360f - (Radian - 90f)) * Mathf.PI / HALF_CIRCLE_ANGLE;
+            return (360f - (angle - 90f)) * Mathf.PI / HALF_CIRCLE_ANGLE;
         }
         return 0;
     }

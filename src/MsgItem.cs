@@ -49,15 +49,15 @@ public class MsgItem : MonoBehaviour
             _btnDel = GlobalUtil.GetChildGameObjectComponent<Button>(this.gameObject, "btnDel");
             _imgTip = GlobalUtil.GetChildGameObjectComponent<Image>(this.gameObject, "imgTip");
             _btnDel.onClick.AddListener(ClickDelBtn);
-            this.gameObject.GetComponent<Button>().onClick.AddListener(ClickUs);
+            this.gameObject.GetComponent<Button>().onClick.AddListener(ClickItem);
             ShowOrHideDel(false);
             ShowOrHideTip(false);
 
             //增加头像的点击事件
-            Button _btnHead = _imgHead.GetComponent<Button>();
-            if (_btnHead != null)
+            Button btnHead = _imgHead.GetComponent<Button>();
+            if (btnHead != null)
             {
-                _btnHead.onClick.AddListener(ClickHead);
+                btnHead.onClick.AddListener(ClickHead);
             }
         }
     }
@@ -121,7 +121,7 @@ public class MsgItem : MonoBehaviour
     /// <summary>
     /// 点击 item 执行的 方法
     /// </summary>
-    private void ClickUs()
+    private void ClickItem()
     {
         //消除红点提示
         ShowOrHideTip(false);

@@ -71,7 +71,7 @@ public class MyScrollView : MonoBehaviour
     }
 
     private Transform _contentRootTrans;
-    private ScrollRect _mScroll;
+    private ScrollRect _scroll;
     private RectTransform _contentRoot;
     private E_MOVE_TYPE _nowMoveType;
 
@@ -144,10 +144,10 @@ public class MyScrollView : MonoBehaviour
         }
 
         _contentRootTrans = _contentRoot;
-        _mScroll = GetComponent<ScrollRect>();
+        _scroll = GetComponent<ScrollRect>();
         _contentRoot.pivot = new Vector2(0.5f, 1);
 
-        _mScroll.onValueChanged.AddListener(a =>
+        _scroll.onValueChanged.AddListener(a =>
         {
             WrapContent();
         });

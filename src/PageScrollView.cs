@@ -127,19 +127,19 @@ public class PageScrollView : MonoBehaviour
         }
 
         //移除多余的图片预制体
-        List<PicImage> moreItems1 = new List<PicImage>();
+        List<PicImage> morePics = new List<PicImage>();
         for (int i = picSiblingIndex; i < _picImgs.Count; i++)
         {
-            moreItems1.Add(_picImgs[i]);
+            morePics.Add(_picImgs[i]);
 
         }
-        for (int i = 0; i < moreItems1.Count; i++)
+        for (int i = 0; i < morePics.Count; i++)
         {
-            moreItems1[i].ResetInfo();
-            BaseManager<CachePoolMgr>.GetInstance().RmoeveObject("User", moreItems1[i].gameObject);
-            _picImgs.Remove(moreItems1[i]);          
+            morePics[i].ResetInfo();
+            BaseManager<CachePoolMgr>.GetInstance().RmoeveObject("User", morePics[i].gameObject);
+            _picImgs.Remove(morePics[i]);          
         }
-        moreItems1.Clear();
+        morePics.Clear();
         _rootContent.anchoredPosition = Vector2.zero;
         int len = _maxPage >= 1 ? _maxPage : 1;
         _rootContent.sizeDelta = new Vector3(PIC_W* len, 1080, 0);

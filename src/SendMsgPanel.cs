@@ -145,19 +145,19 @@ public class SendMsgPanel : MyBasePanel
         //先 申请数据 当前 最下 的高度
         string strName = string.Empty;
         float childH = 0;
-        bool isL = false;
+        bool isSelf = false;
         foreach (XmlNode msgNode in nodeList)
         {
-            isL = msgNode.Attributes["isSelf"].Value == "1";
-            strName = isL ? "ChatRightInfo" : "ChatLeftInfo";
+            isSelf = msgNode.Attributes["isSelf"].Value == "1";
+            strName = isSelf ? "ChatRightInfo" : "ChatLeftInfo";
             ChatInfoItem item = BaseManager<CachePoolMgr>.GetInstance().GetObject("Chat", strName).GetComponent<ChatInfoItem>();
             item.transform.SetParent(_rootContent);
             item.transform.localScale = Vector3.one;
             item.transform.localPosition = new Vector3(0, -childH);
             //自己的userID
             item.InitInfo(msgNode, 
-                isL ? BaseManager<UserMgr>.GetInstance().mainUserInfo.userID : _userID,
-                isL ? BaseManager<UserMgr>.GetInstance().mainUserInfo.userHead : headerPath);
+                isSelf ? BaseManager<UserMgr>.GetInstance().mainUserInfo.userID : _userID,
+                isSelf ? BaseManager<UserMgr>.GetInstance().mainUserInfo.userHead : headerPath);
 
             //存储对象
             _chatInfoList.Add(item);

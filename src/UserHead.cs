@@ -7,7 +7,7 @@ public class UserHead : CustomMonoBehaviour
 {
 	private Text _txtName;
 	private Button _btnHead;
-	private Image _imgBtn;
+	private Image _imgHead;
     private Text _txtMoney;
     private UserItemInfo _userInfo;
     private int _alphaChangeSpeed = 5;
@@ -18,7 +18,7 @@ public class UserHead : CustomMonoBehaviour
 		_txtName = GlobalUtil.GetChildGameObjectComponent<Text>(gameObject, "txtName");
 	    _txtMoney = GlobalUtil.GetChildGameObjectComponent<Text>(gameObject, "txtMoney");
         _btnHead = GlobalUtil.GetChildGameObjectComponent<Button>(gameObject, "btnHead");
-		_imgBtn = GlobalUtil.GetChildGameObjectComponent<Image>(gameObject, "imgHead");
+		_imgHead = GlobalUtil.GetChildGameObjectComponent<Image>(gameObject, "imgHead");
 		_btnHead.onClick.AddListener(ShowAnchorInfo);
     }
 
@@ -43,7 +43,7 @@ public class UserHead : CustomMonoBehaviour
 
 	    _txtMoney.gameObject.SetActive(info.userType == (int) E_USER_TYPE.BUSINESSMAN);
         _txtMoney.text = info.money + "虾米/每分钟";
-        _imgBtn.color = new Color(1, 1, 1, 0);
+        _imgHead.color = new Color(1, 1, 1, 0);
 
 		if (!info.userHead.Equals(string.Empty))
 		{
@@ -57,7 +57,7 @@ public class UserHead : CustomMonoBehaviour
 			return;
 		if (info.isSuccess && gameObject.activeSelf)
 		{
-			_headCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgBtn, info.savePath,SetImgOver));
+			_headCor = BaseManager<GlobalMonoMgr>.GetInstance().StartCoroutine(LoadImageUtil.LoadHeadImage(_imgHead, info.savePath,SetImgOver));
 		}
 	}
 
@@ -68,11 +68,11 @@ public class UserHead : CustomMonoBehaviour
 
 	IEnumerator ChangeImgAlpha()
 	{
-		float alpha = _imgBtn.color.a;
+		float alpha = _imgHead.color.a;
 		while (alpha < 1.0f)
 		{
 			alpha += Time.deltaTime * _alphaChangeSpeed;
-			_imgBtn.color = new Color(1, 1, 1, alpha);
+			_imgHead.color = new Color(1, 1, 1, alpha);
 			yield return 1;
 		}
 	}

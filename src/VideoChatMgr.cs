@@ -14,8 +14,8 @@ public class VideoChatMgr : BaseManager<VideoChatMgr>
 	private Coroutine _timeOutCoroutine;
 
 	private float _money;
-	private int _m;
-	private int _s;
+	private int _minutes;
+	private int _seconds;
 
 	private int _frontMoney = -1;
 
@@ -53,15 +53,15 @@ public class VideoChatMgr : BaseManager<VideoChatMgr>
 	string CalculationMoney(int second)
 	{
 		_money = 0;
-		_m = second / 60;
-		_s = second % 60;
+		_minutes = second / 60;
+		_seconds = second % 60;
 
 		_money += _timeMoney;
-		if (_m >= 1)
+		if (_minutes >= 1)
 		{
-			_money += ((_m - 1) * _timeMoney);
+			_money += ((_minutes - 1) * _timeMoney);
 			//收费规则有30s 先平摊 1分钟以后收费以30s 为基准
-			if (_s >= 30)
+			if (_seconds >= 30)
 			{
 				_money += _timeMoney;
 			}
