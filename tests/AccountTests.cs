@@ -3,7 +3,7 @@ using System.Linq;
 using ServerStandIn;
 using Xunit;
 
-// Jobs J3-J19: login, register, password, logout, home tabs, Me page, played against the server stand-in.
+// Login, register, password, logout, home tabs, Me page, played against the server stand-in.
 public class AccountTests : ServerTests
 {
     // Then Players.WaitCode gets the code of the next request.

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using ServerStandIn;
 using Xunit;
 
-// Jobs V1-V17: video calls between two phones (the plug-in's part played by its callbacks), gifts
+// Video calls between two phones (the plug-in's part played by its callbacks), gifts
 // and the call history, against the server stand-in.
 public class CallTests : ServerTests
 {
@@ -20,7 +20,7 @@ public class CallTests : ServerTests
             account.UserSet = marks;
             if (price > 0)
             {
-                account.UserState = 4;
+                account.UserState = (byte)E_USER_STATE.ANCHOR;
                 account.ChargeStandard = price;
             }
         }
@@ -80,7 +80,7 @@ public class CallTests : ServerTests
             user.WaitFor("native: ShowTwoBtnTipDialog(充值, 余额不足,前往充值, 充值)");
             user.Do("send Main TwoBtnSure");
             user.WaitScreen("RechargePanel");
-            lock (_server.Sync) other.UserState = 4;
+            lock (_server.Sync) other.UserState = (byte)E_USER_STATE.ANCHOR;
             CallFromProfile(anchor, other);
             anchor.WaitFor("native: ShowCenterTips(主播间不能通讯)");
             lock (_server.Sync) Assert.Empty(_server.CallRecords);
@@ -138,10 +138,10 @@ public class CallTests : ServerTests
     public void BusyOrUnavailableCalleeAndNoAnswerInThirtySeconds()
     {
         Players.Register(_server, "13900000021").Dispose();
-        lock (_server.Sync) Account("13900000021").UserState = 4;
+        lock (_server.Sync) Account("13900000021").UserState = (byte)E_USER_STATE.ANCHOR;
         using (PlayerProcess user = User("13900000022", money: 500))
         using (PlayerProcess other = User("13900000023", money: 500))
-        using (PlayerProcess anchor = User("13900000024", price: 100, marks: 16))
+        using (PlayerProcess anchor = User("13900000024", price: 100, marks: MarkUtil.MARK_CLOSE_CALL_MUSIC))
         {
             CallFromProfile(user, Account("13900000021"));
             user.WaitFor("native: ShowCenterTips(对方勿扰中)");

@@ -3,7 +3,7 @@ using System.Linq;
 using ServerStandIn;
 using Xunit;
 
-// Jobs C1-C7: private chat, offline messages and system notices, played by two phones against the server stand-in.
+// Private chat, offline messages and system notices, played by two phones against the server stand-in.
 public class ChatTests : ServerTests
 {
     private int Id(string phone)

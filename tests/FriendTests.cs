@@ -6,7 +6,7 @@ using NPinyin;
 using ServerStandIn;
 using Xunit;
 
-// Jobs F1-F11: friend lists, friend requests, blacklist, friends' logins and finding a user, two phones
+// Friend lists, friend requests, blacklist, friends' logins and finding a user, two phones
 // against the server stand-in.
 public class FriendTests : ServerTests
 {
@@ -55,7 +55,7 @@ public class FriendTests : ServerTests
         Assert.Equal(20, friends.Count);
     }
 
-    // F1: at login and pulled down
+    // at login and pulled down
     [Fact]
     public void ListsShowByInitialAfterLogin()
     {
@@ -81,7 +81,7 @@ public class FriendTests : ServerTests
         }
     }
 
-    // F2-F4: the request's checks, the other phone's red dots and request list, accepted on both phones
+    // the request's checks, the other phone's red dots and request list, accepted on both phones
     [Fact]
     public void RequestIsCheckedSentAndAccepted()
     {
@@ -116,7 +116,7 @@ public class FriendTests : ServerTests
         }
     }
 
-    // F3, F5 (F9's btnAddFriend): a request not answered reaches the other phone again at login (with the head
+    // a request not answered reaches the other phone again at login (with the head
     // picture of who asked); refused, it is gone
     [Fact]
     public void RequestWaitsForLoginAndIsRefused()
@@ -152,7 +152,7 @@ public class FriendTests : ServerTests
         }
     }
 
-    // F6: a friend deleted (off both lists), a user taken off the blacklist
+    // a friend deleted (off both lists), a user taken off the blacklist
     [Fact]
     public void FriendAndBlacklistedUserAreDeleted()
     {
@@ -186,7 +186,7 @@ public class FriendTests : ServerTests
         }
     }
 
-    // F7, F11: the profile's more menu opens and closes; the friend is blacklisted from it (not oneself)
+    // the profile's more menu opens and closes; the friend is blacklisted from it (not oneself)
     [Fact]
     public void MoreMenuBlacklists()
     {
@@ -230,7 +230,7 @@ public class FriendTests : ServerTests
         }
     }
 
-    // F8: a friend's logout and login (its phone restarted) are pushed to the online friend
+    // a friend's logout and login (its phone restarted) are pushed to the online friend
     [Fact]
     public void FriendsAreToldOfLoginAndLogout()
     {
@@ -246,7 +246,7 @@ public class FriendTests : ServerTests
         }
     }
 
-    // F9, F10: the search's checks; a user found shows name and introduction, opens its profile
+    // the search's checks; a user found shows name and introduction, opens its profile
     [Fact]
     public void FindUserChecksIdAndShowsTheUser()
     {

@@ -134,9 +134,9 @@ public class MessageTests
         {
             uint id = (uint)protocol;
             Message msg = pool.getMessage(id);
-            Assert.True(msg != null, "no message for " + (NetProtocol)id);
+            Assert.True(msg != null, "no message for " + protocol);
             Assert.Equal((int)id, msg.getID());
-            Assert.True(pool.getHandler(id) != null, "no handler for " + (NetProtocol)id);
+            Assert.True(pool.getHandler(id) != null, "no handler for " + protocol);
         }
         Assert.Null(pool.getMessage(12345));
         Assert.Null(pool.getHandler(12345));

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using ServerStandIn;
 using Xunit;
 
-// Jobs J10-J29 of the money inventory, J29 and J36 of the account inventory: recharge (the plug-in's payment played
+// Recharge (the plug-in's payment played
 // by its callbacks, the browser by the test), bill, bank card, withdrawal and server tips, against the server stand-in.
 // Billing answers unpaid; the paid path is test code setting Billing.Paid.
 public class MoneyTests : ServerTests
@@ -35,7 +35,7 @@ public class MoneyTests : ServerTests
             account.Money = money;
             account.Identification = identification;
             account.IncomeMoney = income;
-            if (income > 0) account.UserState = 4;
+            if (income > 0) account.UserState = (byte)E_USER_STATE.ANCHOR;
         }
         PlayerProcess player = Players.Restart(first);
         if (income > 0)

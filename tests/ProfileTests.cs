@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using ServerStandIn;
 using Xunit;
 
-// Jobs J20-J28, J30-J35: profiles, pictures, anchor application, real name, settings, feedback, sharing,
+// Profiles, pictures, anchor application, real name, settings, feedback, sharing,
 // played against the server stand-in; the plug-in's camera is the test putting a file where it was asked for.
 public class ProfileTests : ServerTests
 {
@@ -31,7 +31,7 @@ public class ProfileTests : ServerTests
     private PlayerProcess Anchor(string phone)
     {
         PlayerProcess player = Players.Register(_server, phone);
-        lock (_server.Sync) Account(phone).UserState = 2;
+        lock (_server.Sync) Account(phone).UserState = (byte)E_USER_STATE.WAITING;
         _server.Command("approve " + Account(phone).UserId);
         player.WaitScreen("togOpenClose"); // the home page's no-disturb switch of anchors
         player.Do("click btnSelfCenter");

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using ServerStandIn;
 using Xunit;
 
-// Jobs J1-J8 of the money inventory: the home page's ranking tabs and boards, the money cards, the full list of a
+// The home page's ranking tabs and boards, the money cards, the full list of a
 // board, against the server stand-in; the ranked users are accounts test code made, with income and spending.
 public class RankingTests : ServerTests
 {
@@ -16,7 +16,7 @@ public class RankingTests : ServerTests
             Account account = new Account { UserId = _server.NextUserId++, Name = name };
             if (price > 0)
             {
-                account.UserState = 4;
+                account.UserState = (byte)E_USER_STATE.ANCHOR;
                 account.ChargeStandard = price;
                 account.Information = "hello";
             }
@@ -218,11 +218,11 @@ public class RankingTests : ServerTests
             Account account;
             lock (_server.Sync) account = _server.AccountsByPhone["13600000002"];
             Assert.DoesNotContain("togOpenClose", player.Show());
-            lock (_server.Sync) account.UserState = 2;
+            lock (_server.Sync) account.UserState = (byte)E_USER_STATE.WAITING;
             _server.Approve(account.UserId);
             player.WaitScreen("togOpenClose isOn=False");
             player.Do("click togOpenClose");
-            Players.WaitUntil(() => account.UserSet == 1, "no-disturb marked");
+            Players.WaitUntil(() => account.UserSet == MarkUtil.MARK_NOT_DISTURB, "no-disturb marked");
             Assert.Contains("togOpenClose isOn=True", player.Show());
             player.Do("click togOpenClose");
             Players.WaitUntil(() => account.UserSet == 0, "no-disturb unmarked");

@@ -3,7 +3,7 @@ using System.IO;
 using ServerStandIn;
 using Xunit;
 
-// Jobs of the start: access server, logic server, first screen, maintenance, forced update, back key.
+// The start: access server, logic server, first screen, maintenance, forced update, back key.
 public class StartTests
 {
     public static GameServer StartServer(string version = "1.1.5", bool maintenance = false)

@@ -14,7 +14,7 @@ namespace ServerStandIn
         public byte Sex;
         public string Head = string.Empty;        // FTP name of the head picture, without extension
         public string Video = string.Empty;
-        public byte UserState = 1;                // 1 not certified, 2 under review, 3 failed, 4 anchor
+        public byte UserState = (byte)E_USER_STATE.NORMAL;                // 1 not certified, 2 under review, 3 failed, 4 anchor
         public int Money;                         // new accounts start with no money
         public int UserSet;                       // bit mask: 1 no-disturb, 16 call sound off, 32 message sound off
         public string Pos = string.Empty;

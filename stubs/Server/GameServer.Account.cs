@@ -1,7 +1,7 @@
 // The server stand-in: a plain replacement of the app's access/logic server, run off-device.
 // Area: finding the logic server, connection, heartbeat, gift table, accounts by phone
 // (register, SMS code, login, password change, kick, logout) and what the client sends right
-// after a login (jobs J1-J19 of the account inventory, part C).
+// after a login.
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
@@ -55,7 +55,7 @@ namespace ServerStandIn
             Gifts.Add(gift);
         }
 
-        // C1: the access server names the logic server (ip "" = maintenance; another version = forced update)
+        // the access server names the logic server (ip "" = maintenance; another version = forced update)
         private void SendLogicServerInfo(Session session)
         {
             ATC_LogicServerInfoMsg reply = new ATC_LogicServerInfoMsg();
@@ -67,7 +67,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // C2: on connecting to the logic server the client gets the FTP address (and the rankings) unasked
+        // on connecting to the logic server the client gets the FTP address (and the rankings) unasked
         private void Connected(Session session)
         {
             LTC_FtpInfoMsg msg = new LTC_FtpInfoMsg();
@@ -79,7 +79,6 @@ namespace ServerStandIn
             PushRanking(session);
         }
 
-        // C11
         private void HeartBeat(Session session, CTL_HeartBeatMsg msg)
         {
             LTC_HeartBeatMsg reply = new LTC_HeartBeatMsg();
@@ -88,7 +87,7 @@ namespace ServerStandIn
             ChargeCall(session);
         }
 
-        // J3: the gift table, asked for on every connection
+        // the gift table, asked for on every connection
         private void GetGiftInfo(Session session, CTL_GetGiftInfoMsg msg)
         {
             LTC_GetGiftInfoMsg reply = new LTC_GetGiftInfoMsg();
@@ -103,7 +102,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // C3: remember the phone; known -> its user id, unknown -> go register
+        // remember the phone; known -> its user id, unknown -> go register
         private void LoginOrRegisterByPhone(Session session, CTL_LoginOrRegisterByPhoneMsg msg)
         {
             session.Phone = msg.phoneNum.Trim();
@@ -120,7 +119,7 @@ namespace ServerStandIn
             }
         }
 
-        // C5: a code for the session's phone, "sent" by SMS (printed); no reply
+        // a code for the session's phone, "sent" by SMS (printed); no reply
         private void PleasePhoneValidateCode(Session session, CTL_PleasePhoneValidateCodeMsg msg)
         {
             if (session.Phone == string.Empty)
@@ -140,7 +139,7 @@ namespace ServerStandIn
             return SmsCodes.TryGetValue(phone, out sent) && sent == code.Trim();
         }
 
-        // C6: register, then logged in
+        // register, then logged in
         private void PhoneRegister(Session session, CTL_PhoneRegisterInfoMsg msg)
         {
             string phone = msg.phoneNum.Trim() != string.Empty ? msg.phoneNum.Trim() : session.Phone;
@@ -172,7 +171,7 @@ namespace ServerStandIn
             SendResult(session, account, RESULT_OK);
         }
 
-        // C4: password login (by hand or the saved one); the user id is only a hint
+        // password login (by hand or the saved one); the user id is only a hint
         private void PhoneLogin(Session session, CTL_PhoneLoginInfoMsg msg)
         {
             string phone = msg.phoneNum.Trim() != string.Empty ? msg.phoneNum.Trim() : session.Phone;
@@ -191,7 +190,7 @@ namespace ServerStandIn
             SendResult(session, account, RESULT_OK);
         }
 
-        // C7: new password for the session's phone, then logged in (result 8)
+        // new password for the session's phone, then logged in (result 8)
         private void ChangePassword(Session session, CTL_ChangePasswordMsg msg)
         {
             if (!CodeMatches(session.Phone, msg.validateCode))
@@ -210,14 +209,13 @@ namespace ServerStandIn
             SendResult(session, account, RESULT_PASSWORD_CHANGED);
         }
 
-        // C9: leaves the login panels, or logs out (the only message of a logout)
+        // leaves the login panels, or logs out (the only message of a logout)
         private void CancelLogin(Session session, CTL_CancelLoginMsg msg)
         {
             Logout(session);
             session.Phone = string.Empty;
         }
 
-        // C8
         private void UserFromPlat(Session session, CTL_UserFromPlatMsg msg)
         {
             Account account = AccountOf(session);
@@ -228,7 +226,7 @@ namespace ServerStandIn
             }
         }
 
-        // C8 / J13: the push token of the logged-in user
+        // the push token of the logged-in user
         private void UserPostCode(Session session, CTL_UserPostCodeMsg msg)
         {
             Account account = AccountOf(session);
@@ -238,7 +236,6 @@ namespace ServerStandIn
             }
         }
 
-        // C10 / J14
         private void UserIsGoBack(Session session, CTL_UserIsGoBackMsg msg)
         {
             session.IsBack = msg.isBack;
@@ -277,7 +274,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        /// <summary>Logs the account in on this session; C12: an older session of it is told and logged out.</summary>
+        /// <summary>Logs the account in on this session: an older session of it is told and logged out.</summary>
         private void Login(Session session, Account account)
         {
             if (session.UserId != account.UserId)

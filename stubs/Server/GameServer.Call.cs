@@ -1,7 +1,6 @@
 // The server stand-in: a plain replacement of the app's access/logic server, run off-device.
 // Area: video calls between a paying user and an anchor (room, push and pull URLs, answer, begin
-// time, charge by the minute, end for both), gifts, hiding one's picture and the call records
-// (jobs V1-V17 of the social inventory, part C).
+// time, charge by the minute, end for both), gifts, hiding one's picture and the call records.
 using System.Collections.Generic;
 
 namespace ServerStandIn
@@ -48,7 +47,7 @@ namespace ServerStandIn
             return Rooms.TryGetValue(session.UserId, out room) ? room : null;
         }
 
-        // 1: one side must be an anchor and the other pay its price; a room and LTC_CallUserMsg to both
+        // one side must be an anchor and the other pay its price; a room and LTC_CallUserMsg to both
         private void CallUser(Session session, CTL_CallUserMsg msg)
         {
             Account caller = AccountOf(session);
@@ -122,7 +121,7 @@ namespace ServerStandIn
             return "rtmp://" + Host + "/live/" + room.Record.roomID + "_" + userId;
         }
 
-        // 2-3: once the callee answered and both streams are up, each side plays the other's
+        // once the callee answered and both streams are up, each side plays the other's
         private void PushSuccess(Session session, CTL_PushSuccessMsg msg)
         {
             CallRoom room = RoomOf(session);
@@ -157,7 +156,7 @@ namespace ServerStandIn
             }
         }
 
-        // 4: both show the other's picture: the call begins, its first minute is paid now
+        // both show the other's picture: the call begins, its first minute is paid now
         private void CanBegin(Session session, CTL_CanBeginMsg msg)
         {
             CallRoom room = RoomOf(session);
@@ -199,7 +198,7 @@ namespace ServerStandIn
             return paid == due;
         }
 
-        // 6: on each heartbeat of a member of a running call; a payer out of money ends it
+        // on each heartbeat of a member of a running call; a payer out of money ends it
         private void ChargeCall(Session session)
         {
             CallRoom room = RoomOf(session);
@@ -209,7 +208,7 @@ namespace ServerStandIn
             }
         }
 
-        // 5: the end for both (the sender's reason), the record closed, the balances after the call
+        // the end for both (the sender's reason), the record closed, the balances after the call
         private void EndCall(CallRoom room, byte overType, byte errorType)
         {
             if (room == null)
@@ -245,7 +244,7 @@ namespace ServerStandIn
             }
         }
 
-        // 7: the price of the server's table, from the giver to the receiver's income and gift counts
+        // the price of the server's table, from the giver to the receiver's income and gift counts
         private void GiveGift(Session session, CTL_GiveGiftMsg msg)
         {
             Account giver = AccountOf(session);
@@ -281,7 +280,6 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // 8
         private void HideVideoChat(Session session, CTL_HideVideoChatMsg msg)
         {
             CallRoom room = RoomOf(session);
@@ -293,7 +291,7 @@ namespace ServerStandIn
             }
         }
 
-        // 9: getType 0, the user's calls, newest first (1 and 2 ask for the bill's money records, GameServer.Money.cs)
+        // getType 0, the user's calls, newest first (1 and 2 ask for the bill's money records, GameServer.Money.cs)
         private void GetVideoChatID(Session session, CTL_GetVideoChatIDMsg msg)
         {
             if (msg.getType != 0)
@@ -313,7 +311,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // 9: the asked records with the other party's sex and call state
+        // the asked records with the other party's sex and call state
         private void GetVideoChatList(Session session, CTL_GetVideoChatListMsg msg)
         {
             if (msg.getType != 0)

@@ -1,5 +1,5 @@
 // The server stand-in: a plain replacement of the app's access/logic server, run off-device.
-// Area: private chat (jobs C1-C7 of the social inventory, part C). A chat is charged to its sender,
+// Area: private chat. A chat is charged to its sender,
 // then relayed to its recipient, or kept for the recipient's CTL_RequestOffLineMsgMsg (answered in
 // GameServer.Account.cs). System notices are the console's "notice TEXT" (GameServer.cs).
 using System.Collections.Generic;
@@ -15,7 +15,7 @@ namespace ServerStandIn
             On<CTL_ChatMsgMsg>(ChatMsg);
         }
 
-        // C2-C4: charge the sender and push its balance; relay to the recipient, or keep it while offline
+        // charge the sender and push its balance; relay to the recipient, or keep it while offline
         private void ChatMsg(Session session, CTL_ChatMsgMsg msg)
         {
             Account account = AccountOf(session);

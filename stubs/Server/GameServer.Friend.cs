@@ -1,6 +1,6 @@
 // The server stand-in: a plain replacement of the app's access/logic server, run off-device.
 // Area: friend and black lists, friend requests (kept until answered, sent again at login), accept
-// and reject, delete, blacklist, friends' logins and logouts (jobs F1-F8 of the social inventory, part C).
+// and reject, delete, blacklist, friends' logins and logouts.
 using System.Collections.Generic;
 
 namespace ServerStandIn
@@ -33,7 +33,7 @@ namespace ServerStandIn
             return info;
         }
 
-        // 13 (after login, on the friend pages): the friend and black lists
+        // after login, on the friend pages: the friend and black lists
         private void RequestFriendList(Session session, CTL_RequestFriendListMsg msg)
         {
             Account account = AccountOf(session);
@@ -49,7 +49,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // 14: the request waits on the other account (not if it lists the caller already) and reaches it if online
+        // the request waits on the other account (not if it lists the caller already) and reaches it if online
         private void RequestAddFriend(Session session, CTL_RequestAddFriendMsg msg)
         {
             Account account = AccountOf(session);
@@ -65,7 +65,7 @@ namespace ServerStandIn
             SendTo(friend.UserId, push);
         }
 
-        // 15: the answer ends the request; agreed -> friends on both lists, both told
+        // the answer ends the request; agreed -> friends on both lists, both told
         private void CheckAddFriend(Session session, CTL_CheckAddFriendMsg msg)
         {
             Account account = AccountOf(session);
@@ -92,7 +92,7 @@ namespace ServerStandIn
             }
         }
 
-        // 16: off the caller's friend or black list; a friendship ends on both lists
+        // off the caller's friend or black list; a friendship ends on both lists
         private void DelFriend(Session session, CTL_DelFriendMsg msg)
         {
             Account account = AccountOf(session);
@@ -107,7 +107,7 @@ namespace ServerStandIn
             }
         }
 
-        // 17: friendID goes on the caller's black list, whatever friendType says; the caller gets it as
+        // friendID goes on the caller's black list, whatever friendType says; the caller gets it as
         // LTC_AddFriendMsg (a friend it had is taken off by the list it asks for next)
         private void UpdateFriendType(Session session, CTL_UpdateFriendTypeMsg msg)
         {
@@ -143,7 +143,7 @@ namespace ServerStandIn
             SendTo(account.UserId, msg);
         }
 
-        /// <summary>18: each online user who lists this one is told of its login (1) or logout (0); 14: at login it
+        /// <summary>Each online user who lists this one is told of its login (1) or logout (0); at login it
         /// gets the requests still waiting for its answer.</summary>
         private void FriendLogin(int userId, byte online)
         {

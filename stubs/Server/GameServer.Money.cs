@@ -1,8 +1,7 @@
 // The server stand-in: a plain replacement of the app's access/logic server, run off-device.
 // Area: recharge orders (Alipay through the plug-in, WeChat through the payment page on HttpPort,
 // iOS), settled by the billing stand-in; the money-change records of the bills; bank card and
-// withdrawal requests; server tips (jobs J10-J29 of the money inventory, J29 and J36 of the
-// account inventory, part C). Money is in hundredths of a yuan; orders are in yuan.
+// withdrawal requests; server tips. Money is in hundredths of a yuan; orders are in yuan.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -79,7 +78,7 @@ namespace ServerStandIn
             return order;
         }
 
-        // J11-J12: type 1 an Alipay order for the plug-in; else a WeChat order, its fields posted to the payment page
+        // type 1 an Alipay order for the plug-in; else a WeChat order, its fields posted to the payment page
         private void Recharge(Session session, CTL_RechargeMsg msg)
         {
             RechargeOrder order = NewOrder(session, msg.money);
@@ -101,7 +100,7 @@ namespace ServerStandIn
             session.Send(weiXin);
         }
 
-        // J14: whatever status the client reports, billing says whether the order was paid
+        // whatever status the client reports, billing says whether the order was paid
         private void RechargeOver(Session session, CTL_RechargeOverMsg msg)
         {
             RechargeOrder order;
@@ -111,7 +110,7 @@ namespace ServerStandIn
             }
         }
 
-        // J16-J17 (and J36, an iOS purchase): paid (once), credited, recorded and the balance pushed; the result either
+        // paid (once, also an iOS purchase), credited, recorded and the balance pushed; the result either
         // way (1 = success for the client)
         private void Settle(RechargeOrder order)
         {
@@ -132,7 +131,7 @@ namespace ServerStandIn
             SendTo(account.UserId, result);
         }
 
-        // J15 on HttpPort: POST /pay with an open order's fields -> a page whose form links to /pay/ID (anything else
+        // on HttpPort: POST /pay with an open order's fields -> a page whose form links to /pay/ID (anything else
         // gets no page: "签名错误"); GET /pay/ID is the user paying there
         private void PayPage(HttpListenerContext context, string path)
         {
@@ -157,7 +156,7 @@ namespace ServerStandIn
             Reply(context, 200, "text/html; charset=utf-8", Encoding.UTF8.GetBytes(page));
         }
 
-        // J20: the ids of the user's money changes, newest first: getType 1 what it spent, 2 what it got
+        // the ids of the user's money changes, newest first: getType 1 what it spent, 2 what it got
         private void SendMoneyChangeIDs(Session session, byte getType)
         {
             LTC_GetVideoChatIDMsg reply = new LTC_GetVideoChatIDMsg();
@@ -172,7 +171,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // J20-J21: the asked money changes of the user, in the asked order
+        // the asked money changes of the user, in the asked order
         private void SendMoneyChanges(Session session, CTL_GetVideoChatListMsg msg)
         {
             LTC_GetVideoChatListMsg reply = new LTC_GetVideoChatListMsg();
@@ -188,7 +187,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // J22-J23: the bound card, "" when none
+        // the bound card, "" when none
         private void RequestBankInfo(Session session, CTL_RequestBankInfoMsg msg)
         {
             CTL_BankInfoMsg card;
@@ -202,7 +201,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // J24: the card is kept; a bound card changes only once the income is withdrawn
+        // the card is kept; a bound card changes only once the income is withdrawn
         private void BankInfo(Session session, CTL_BankInfoMsg msg)
         {
             Account account = AccountOf(session);
@@ -218,7 +217,7 @@ namespace ServerStandIn
             BankCards[account.UserId] = msg;
         }
 
-        // J25: the whole income to the bound card, for a real-name user with at least 100 yuan; the income left is pushed
+        // the whole income to the bound card, for a real-name user with at least 100 yuan; the income left is pushed
         private void RequestGetCash(Session session, CTL_RequestGetCashMsg msg)
         {
             Account account = AccountOf(session);

@@ -1,7 +1,7 @@
 // The server stand-in: a plain replacement of the app's access/logic server, run off-device.
 // Area: profiles (one's own and others'), field changes, the reviews the console's "approve" passes
-// (profile change, anchor audit, real name), feedback and share payout requests (jobs J20-J35 of
-// the account inventory, part C). Pictures and the check video are on the FTP server, /<userID>/<name>.
+// (profile change, anchor audit, real name), feedback and share payout requests.
+// Pictures and the check video are on the FTP server, /<userID>/<name>.
 using System;
 using System.Collections.Generic;
 
@@ -102,7 +102,7 @@ namespace ServerStandIn
             }
         }
 
-        // C13: any user's profile; an unknown id gets a bean with userID 0
+        // any user's profile; an unknown id gets a bean with userID 0
         private void SeeUserInfo(Session session, CTL_SeeUserInfoMsg msg)
         {
             Account account;
@@ -111,7 +111,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // C14: 0 while a profile change is under review
+        // 0 while a profile change is under review
         private void CanCheckUserInfo(Session session, CTL_CanCheckUserInfoMsg msg)
         {
             LTC_CanCheckUserInfoMsg reply = new LTC_CanCheckUserInfoMsg();
@@ -119,7 +119,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // C15: fields a user changes without review, echoed (the user's marks are not); money only by an iOS purchase
+        // fields a user changes without review, echoed (the user's marks are not); money only by an iOS purchase
         private void ChangeUserInfo(Session session, CTL_ChangeUserInfoMsg msg)
         {
             Account account = AccountOf(session);
@@ -144,7 +144,7 @@ namespace ServerStandIn
             PushInfo(account, (E_USER_INFO_TYPE)msg.infoType);
         }
 
-        // C16: name, head, pictures and introduction wait for "approve"
+        // name, head, pictures and introduction wait for "approve"
         private void CheckUserInfo(Session session, CTL_CheckUserInfoMsg msg)
         {
             if (session.UserId == 0)
@@ -158,7 +158,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // C17: the application (head photo, check video, its number) waits for "approve"
+        // the application (head photo, check video, its number) waits for "approve"
         private void SubmitAnchorAudit(Session session, CTL_SubmitAnchorAuditMsg msg)
         {
             Account account = AccountOf(session);
@@ -173,7 +173,7 @@ namespace ServerStandIn
             PushInfo(account, E_USER_INFO_TYPE.STATE);
         }
 
-        // C19: the real name waits for "approve" (identification 1 pending, 3 passed)
+        // the real name waits for "approve" (identification 1 pending, 3 passed)
         private void CheckIDCardInfo(Session session, CTL_CheckIDCardInfoMsg msg)
         {
             Account account = AccountOf(session);
@@ -188,7 +188,6 @@ namespace ServerStandIn
             PushInfo(account, E_USER_INFO_TYPE.IDENTIFICATION);
         }
 
-        // C20
         private void FeedBack(Session session, CTL_FeedBackMsg msg)
         {
             Feedbacks.Add(new KeyValuePair<int, string>(session.UserId, msg.feedBackContent));
@@ -198,7 +197,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // C21: the reward (at least 300 yuan) is requested for payout and leaves the account; the answer closes the wait
+        // the reward (at least 300 yuan) is requested for payout and leaves the account; the answer closes the wait
         private void GetShareMoney(Session session, CTL_GetShareMoenyMsg msg)
         {
             Account account = AccountOf(session);

@@ -1,5 +1,5 @@
 // The server stand-in: a plain replacement of the app's access/logic server, run off-device.
-// Area: rankings (jobs J1-J8 of the money inventory, part C): the three tab names and the boards,
+// Area: rankings: the three tab names and the boards,
 // computed from the accounts' income and spending in the money changes (GameServer.Money.cs:
 // calls, gifts, chats); a board's full list and its users six at a time.
 using System;
@@ -95,7 +95,7 @@ namespace ServerStandIn
             return users.GetRange(0, Math.Min(users.Count, RankMaxNum));
         }
 
-        // C: type 1 the home tabs' boards and tab 3's income boards, type 2 tab 3's spending boards; each with its top 10
+        // type 1 the home tabs' boards and tab 3's income boards, type 2 tab 3's spending boards; each with its top 10
         private void SendBoards(Session session, byte type)
         {
             LTC_RankingTotalInfoMsg reply = new LTC_RankingTotalInfoMsg();
@@ -121,7 +121,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // C: the ids of a board's users in rank order (the board is named by rankID)
+        // the ids of a board's users in rank order (the board is named by rankID)
         private void GetRankingInfo(Session session, CTL_GetRankingInfoMsg msg)
         {
             LTC_RankingInfoMsg reply = new LTC_RankingInfoMsg();
@@ -134,7 +134,7 @@ namespace ServerStandIn
             session.Send(reply);
         }
 
-        // C: the asked users in the asked order; always answered, or the list stops paging
+        // the asked users in the asked order; always answered, or the list stops paging
         private void GetRankingUserInfo(Session session, CTL_GetRankingUserInfoMsg msg)
         {
             LTC_RankingUserInfoMsg reply = new LTC_RankingUserInfoMsg();

@@ -366,7 +366,7 @@ namespace ServerStandIn
             lock (Sync)
             {
                 Received.Add(type.Name);
-                Print("<- " + type.Name + " from " + session.Who + (known ? string.Empty : " (not handled yet, ignored)"));
+                Print("<- " + type.Name + " from " + session.Who + (known ? string.Empty : " (not handled, ignored)"));
                 if (known)
                 {
                     try
