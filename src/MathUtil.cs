@@ -119,13 +119,13 @@ public class MathUtil
         /// <param name="time">所用时间</param>
         Vector3 BezierPos(Vector3 startPoint, Vector3 midPoint, Vector3 endPoint, float time)
         {
-            float dis = 1 - time;
-            float x = Mathf.Pow(time, 2);
-            float y = Mathf.Pow(dis, 2);
+            float rest = 1 - time;
+            float timeSquared = Mathf.Pow(time, 2);
+            float restSquared = Mathf.Pow(rest, 2);
 
-            Vector3 point = startPoint * y;
-            point += 2 * midPoint * time * dis;
-            point += endPoint * x;
+            Vector3 point = startPoint * restSquared;
+            point += 2 * midPoint * time * rest;
+            point += endPoint * timeSquared;
 
             return point;
         }

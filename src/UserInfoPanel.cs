@@ -157,10 +157,10 @@ public class UserInfoPanel : MyBasePanel
     {
         if (_userInfo != null)
         {
-            var g = TextUtil.splitStr(_userInfo.giftInfo,1);
+            var giftCounts = TextUtil.splitStr(_userInfo.giftInfo,1);
             for (int i = 1; i <= 6; i++)
             {
-                GetControl<Text>("txt" + (i)).text = BaseManager<GiftMgr>.GetInstance().giftInfos[i - 1].giftName + "x" + ((g.Length == 0) ? "0" : g[i - 1]);
+                GetControl<Text>("txt" + (i)).text = BaseManager<GiftMgr>.GetInstance().giftInfos[i - 1].giftName + "x" + ((giftCounts.Length == 0) ? "0" : giftCounts[i - 1]);
             }
         }
         else
@@ -174,10 +174,10 @@ public class UserInfoPanel : MyBasePanel
             {
                 GlobalUtil.Log("礼物信息面板刷新"+temMainInfo.giftInfo);
 
-                var g = TextUtil.splitStr(temMainInfo.giftInfo, 1);
+                var giftCounts = TextUtil.splitStr(temMainInfo.giftInfo, 1);
                 for (int i = 1; i <= 6; i++)
                 {
-                    GetControl<Text>("txt" + (i)).text = BaseManager<GiftMgr>.GetInstance().giftInfos[i - 1].giftName + "x" + ((g.Length == 0) ? "0" : g[i - 1]);
+                    GetControl<Text>("txt" + (i)).text = BaseManager<GiftMgr>.GetInstance().giftInfos[i - 1].giftName + "x" + ((giftCounts.Length == 0) ? "0" : giftCounts[i - 1]);
                 }
             }
         }
