@@ -195,6 +195,13 @@ public class UserInfoPanel : MyBasePanel
         }
     }
 
+    //周岁, 今年生日未到的少一岁
+    private static string GetAge(string bornDate)
+    {
+        DateTime born = Convert.ToDateTime(bornDate);
+        return (DateTime.Now.Year - born.Year - (DateTime.Now < born.AddYears(DateTime.Now.Year - born.Year) ? 1 : 0)).ToString();
+    }
+
     public void InitInfo(UserItemInfo info = null)
     {
         _userInfo = info;
@@ -233,8 +240,7 @@ public class UserInfoPanel : MyBasePanel
 
             _txtName.text = info.userName;
             _txtMoney.text = info.money + "虾米/每分钟";
-            DateTime born = Convert.ToDateTime(info.bornDate);
-            _txtAge.text = (DateTime.Now.Year - born.Year - (DateTime.Now < born.AddYears(DateTime.Now.Year - born.Year) ? 1 : 0)).ToString();
+            _txtAge.text = GetAge(info.bornDate);
             _txtHome.text = info.bornPos;
             _txtID.text = info.userID.ToString();
 
@@ -278,8 +284,7 @@ public class UserInfoPanel : MyBasePanel
 
             _txtName.text = mainInfo.userName;
             _txtMoney.text = mainInfo.chargeStandard + "虾米/每分钟";
-            DateTime born = Convert.ToDateTime(mainInfo.userBorn);
-            _txtAge.text = (DateTime.Now.Year - born.Year - (DateTime.Now < born.AddYears(DateTime.Now.Year - born.Year) ? 1 : 0)).ToString();
+            _txtAge.text = GetAge(mainInfo.userBorn);
             _txtHome.text = mainInfo.userPos;
             _txtID.text = mainInfo.userID.ToString();
 
